@@ -1,0 +1,4 @@
+/// <summary>
+/// Receives one decoded packet from the socket layer.
+/// </summary>
+public delegate void DataReceiver(NDataPack data);

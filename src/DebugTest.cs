@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members, so adding it to an object changes no behaviour.
+/// </summary>
+public class DebugTest : MonoBehaviour
+{
+}

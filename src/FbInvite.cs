@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Clicking calls the external interface with id 2; the callback ignores the data.
+/// </summary>
+public class FbInvite : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	}
+	private void OnClick(){
+		ExternalInterface.callExtern(2,abc);
+	}
+	
+	private void abc(string data){
+	}
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Click handler that takes no arguments.
+/// </summary>
+public delegate void OnClickHelperHandler();
