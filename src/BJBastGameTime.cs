@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Cyrador.Game;
-using Cyrador.MainHall;
 using UnityEngine.UI;
 
 /// <summary>

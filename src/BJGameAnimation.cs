@@ -1,5 +1,4 @@
 using UnityEngine;
-using Game;
 
 /// <summary>
 /// Holds no members.

@@ -2,8 +2,6 @@
  * 庄家申请按钮
  */
 using UnityEngine;
-using Game.UI;
-using Game;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 

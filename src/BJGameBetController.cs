@@ -3,7 +3,6 @@
  */
 using UnityEngine;
 
-using Game;
 using DG.Tweening;
 using UnityEngine.UI;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Game.UI;
 
 /// <summary>
 /// Forwards the click with its configured direction. clicked must be assigned first, or OnClick

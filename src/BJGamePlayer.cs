@@ -3,12 +3,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Net.Sockets;
-using Asyncoroutine;
-using Thrift.Protocol;
-using ConsoleApp1.BGToken.Protocol;
 using Gif.Components;
 using Cyrador.Game;
-using Cyrador.Activity;
 /// <summary>
 /// 每个玩家所拥有的游戏控件
 /// </summary>
@@ -1004,7 +1000,7 @@ public class BJGamePlayer : MonoBehaviour, BGIRequestResult
     //通过顺序获取钻石和骰子
     public void RequiresUrl()
     {
-        string baseUrl = Cyrador.Game.Configs.HttpServerUrl + "/main/purpose.php?ac=senCaiCard";
+        string baseUrl = Configs.HttpServerUrl + "/main/purpose.php?ac=senCaiCard";
         string urlStr = baseUrl + "&sk=" + UserData.sessionKey;
         Debug.Log("RewardDiamond_cardUrl=" + baseUrl);
     }

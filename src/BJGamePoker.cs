@@ -1,5 +1,4 @@
 using UnityEngine;
-using AssetBundles;
 using DG.Tweening;
 using UnityEngine.UI;
 

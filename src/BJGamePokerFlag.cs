@@ -1,5 +1,4 @@
 using UnityEngine;
-using AssetBundles;
 using UnityEngine.UI;
 
 public class BJGamePokerFlag : MonoBehaviour

@@ -1,7 +1,5 @@
 using UnityEngine;
-using FjSocket;
 using Cyrador;
-using com.google.zxing.common;
 /// <summary>
 /// Static wrappers over BGHttpRequest.simpleRequest. They return its int result and always pass
 /// false for both trailing flags.

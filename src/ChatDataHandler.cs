@@ -345,6 +345,7 @@ public class ChatDataHandler : MonoBehaviour
 
 				// Re-reading the body makes the cached object take every new field, not only id
 				// and roomid.
+				bytes.body ().Position = 0;
 				cachback.readExternal (bytes.body ());
 				
 			}

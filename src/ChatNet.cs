@@ -195,11 +195,8 @@ public class NRoomInfo  : NDataObject
 		get {return (int)GET(tableid_str,0);}
 		set {SET(tableid_str,value);}
 	}
-	/// <summary>
-	/// onlinenum is declared as an int field but read as uint.
-	/// </summary>
-	public uint onlinenum {
-		get {return (uint)GET(onlinenum_str,0);}
+	public int onlinenum {
+		get {return (int)GET(onlinenum_str,0);}
 		set {SET(onlinenum_str,value);}
 	}
 }

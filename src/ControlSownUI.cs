@@ -1,5 +1,4 @@
 using UnityEngine;
-using Cyrador.MainHall;
 using Cyrador.Game;
 
 public class ControlSownUI : MonoBehaviour {															//控制雪花UI的

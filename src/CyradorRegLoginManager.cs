@@ -276,12 +276,12 @@ public class CyradorRegLoginManager : MonoBehaviour
 
     void OnLoginBack(object data)
     {
+        deletLoading();
         if (data == null)
         {
             showAlert(Localization.instance.Get("loginfailbyserver"), null);
             return;
         }
-        deletLoading();
         Hashtable getdata = MiniJSON.jsonDecode(data.ToString()) as Hashtable;
         if (getdata == null)
             return;

@@ -1,4 +1,3 @@
-using obtarix.framework.ui;
 using Cyrador.Game;
 using System.Collections;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using AssemblyCSharp;
-using BaseCSharp.Common;
 using Cyrador.Game;
 using System;
 using System.Collections;

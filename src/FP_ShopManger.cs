@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using AssemblyCSharp;
 using Cyrador.Game;
-using BaseCSharp.Common;
 using UnityEngine;
 public class FP_ShopManger : MonoBehaviour, BGIRequestResult
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using DG.Tweening;
 using System.Collections.Generic;
-using Cyrador.Tcp;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Cyrador.Game;

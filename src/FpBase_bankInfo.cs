@@ -5,7 +5,6 @@ using Cyrador.Game;
 using UnityEngine;
 using UnityEngine.UI;
 
-using BG.Framework.Http;
 
 
 /// <summary>

@@ -3,7 +3,6 @@ using Cyrador.Game;
 using UnityEngine;
 using UnityEngine.UI;
 
-using BG.Framework.Http;
 
 
 /// <summary>

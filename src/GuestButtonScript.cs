@@ -6,7 +6,7 @@ public class GuestButtonScript : MonoBehaviour {
         // Clicks arrive through the EventTriggerListener on this same object, and the listener is
         // removed again in OnDestroy.
         gameObject.GetComponent<EventTriggerListener>().onClick += listener;
-        FPanelHelper.ButtEnlargeAnim(gameObject,new Vector3(0.95f,0.95f,0.95f));
+        FPanelHelper.ButtEnlargeAnim(gameObject,new Vector3(0.95f,0.95f,0.95f), 0.07f);
     }
 
     void OnDestroy()

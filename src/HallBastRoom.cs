@@ -1,5 +1,4 @@
 using Cyrador.Game;
-using MiniJSON;
 using System;
 using System.Collections;
 using UnityEngine;

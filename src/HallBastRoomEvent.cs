@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Cyrador.Game;
-using MiniJSON;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Cyrador.Game;
-using TcpClient;
 
 /// <summary>
 /// Lobby controller: plays the panel intro, loads special rooms and mail, and queues start-up

@@ -386,7 +386,7 @@ public class HallShopItem : MonoBehaviour
         else if (ret == 3)
         {
             Debug.Log("ret=" + ret.ToString());
-            FPAlertDialog.showDialog(this.gameObject, null, FPAlertDialog.AlertStyle.Message, LangPack.getLang("pay _fail1", string.Empty), true);
+            FPAlertDialog.showDialog(this.gameObject, null, FPAlertDialog.AlertStyle.Message, LangPack.getLang("pay_fail1", string.Empty), true);
         }
     }
 

@@ -47,6 +47,7 @@ public class NDataProtocol{
     public IDataPack next(ByteStream buffer)
     {
         FluorineFx.AMF3.ByteArray header = buffer.read(NDataProtocol.HEADER_SIZE);
+        header.endian = FluorineFx.AMF3.Endian.LITTLE_ENDIAN;
 
         ushort type = header.ReadUnsignedShort();
         ushort result = header.ReadUnsignedShort();

@@ -1,5 +1,4 @@
 using UnityEngine;
-using obtarix.framework.ui.element;
 
 public class NewSettingPanelControl : MonoBehaviour
 {

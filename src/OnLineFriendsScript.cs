@@ -1,11 +1,5 @@
 using UnityEngine;
-using inject;
 using obtarix.framework.data.binding;
-using obtarix.framework.context;
-using obtarix.framework.service.message;
-using obtarix.framework.service;
-using obtarix.framework.data.model;
-using obtarix.framework.model;
 using Cyrador.Game;
 
 public class OnLineFriendsScript : MonoBehaviour

@@ -639,7 +639,7 @@ public class TurnTable : MonoBehaviour, BGIRequestResult
     void CallbackRequestUrl()
     {
         // This uses tag 2, whose success reply is ignored.
-        string str_url = Configs.HttpServerUrl + "/main/ajax.php?r=turnPlate&new_user_login" + UserData.new_user_login+"&sk=" + UserData.sessionKey;
+        string str_url = Configs.HttpServerUrl + "/main/ajax.php?r=turnPlate&new_user_login=" + UserData.new_user_login+"&sk=" + UserData.sessionKey;
         headid = BGHttpRequest.newRequest(this, BGHttpRequest.RequestType.TEXT, str_url, TurnTableTag1);
         // Clearing these makes resetData and OnClick stop reusing the preloaded first-spin result.
         UserData.new_user_login = 0;

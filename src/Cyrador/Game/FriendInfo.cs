@@ -1,7 +1,5 @@
 using UnityEngine;
 using obtarix.framework.data;
-using Cyrador.Tcp;
-using hs.game;
 
 namespace Cyrador.Game {
     /// <summary>

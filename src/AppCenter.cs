@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// 应用推荐: checks for a new app of the maker to advertise. There is no app center to ask in this
+/// build, so none is shown.
+/// </summary>
+public static class AppCenter
+{
+	public static void CheckNewApp()
+	{
+		Debug.Log("AppCenter: no app center available");
+	}
+}

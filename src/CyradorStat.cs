@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// 统计打点: records that the player reached a point of the game (event, label, category).
+/// </summary>
+public static class CyradorStat
+{
+	public static void setPoint(string eventId, string label)
+	{
+		setPoint(eventId, label, string.Empty);
+	}
+
+	public static void setPoint(string eventId, string label, string category)
+	{
+		Debug.Log("stat: " + eventId + " " + label + " " + category);
+	}
+}
