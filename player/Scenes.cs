@@ -1,6 +1,7 @@
 // The scenes the game loads by name ("Login", "Hall", "Game", "empty"): each builds the scene's root objects, named as the
 // code finds them, and adds the project's components. Missing art stays blank; fields left null get the engine's placeholders.
 using System;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -29,33 +30,55 @@ public static class Scenes
 		return go.GetComponent<EventTriggerListener>();
 	}
 
+	// What every scene has: the UGUI root "Canvas" and the sounds.
 	static Transform Canvas()
 	{
+		Node("SoundsManager", null, typeof(AudioListener), typeof(SoundsManager));
 		GameObject canvas = Node("Canvas", null, typeof(RectTransform), typeof(Canvas), typeof(UGUI_RootHelper));
 		((RectTransform)canvas.transform).sizeDelta = new Vector2(1136, 640);
 		return canvas.transform;
 	}
 
-	// The prefabs the login screens instantiate (Resources gives blank placeholder objects: on them Find makes a missing
-	// child and GetComponent adds a missing component). The form shows or hides a field's parent.parent.
+	// A prefab from Resources: a blank placeholder object, on which Find makes a missing child and GetComponent adds a
+	// missing component.
+	static Transform Prefab(string path)
+	{
+		return ((GameObject)Resources.Load(path)).transform;
+	}
+
+	// The component T on a prefab, each of its object fields wired to the child at paths[field] (by default the field's name).
+	// Done here rather than left to the engine, which would hand such a field any EventTriggerListener already in the scene.
+	static T Wire<T>(Transform prefab, params string[] paths) where T : Component
+	{
+		T c = prefab.GetComponent<T>();
+		foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			if (f.GetValue(c) != null || (f.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(f.FieldType)))
+				continue;
+			int at = Array.IndexOf(paths, f.Name);
+			Transform t = prefab.Find(at >= 0 ? paths[at + 1] : f.Name);
+			f.SetValue(c, f.FieldType == typeof(GameObject) ? t.gameObject : t.GetComponent(f.FieldType));
+		}
+		return c;
+	}
+
+	static GameObject Instance(Transform prefab, string name, Transform parent)
+	{
+		GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab.gameObject);
+		go.name = name;
+		go.transform.SetParent(parent, false);
+		return go;
+	}
+
+	// The prefabs of the login form (the form shows or hides a field's parent.parent) and of the lost-password panel.
 	static void LoginPrefabs()
 	{
-		Transform p = ((GameObject)Resources.Load("RegLoginPrefab")).transform;
-		p.GetComponent<PositionTween>();
-		CyradorRegLoginManager form = p.GetComponent<CyradorRegLoginManager>();
-		form.title = p.Find("title").GetComponent<Text>();
-		form.notice = p.Find("notice").GetComponent<Text>();
-		form.backbutton = p.Find("backbutton").GetComponent<EventTriggerListener>();
-		form.regEmail = p.Find("Register/emailRow/regEmail").GetComponent<InputField>();
-		form.regNickname = p.Find("Register/nicknameRow/regNickname").GetComponent<InputField>();
-		form.regPass = p.Find("Register/passRow/regPass").GetComponent<InputField>();
-		form.ButtonReg = p.Find("Register/ButtonReg").GetComponent<EventTriggerListener>();
-		form.ButtonGoLogin = p.Find("Register/ButtonGoLogin").GetComponent<EventTriggerListener>();
-		form.loginEmail = p.Find("Login/emailRow/loginEmail").GetComponent<InputField>();
-		form.loginPass = p.Find("Login/passRow/loginPass").GetComponent<InputField>();
-		form.ButtonLogin = p.Find("Login/ButtonLogin").GetComponent<EventTriggerListener>();
-		form.lostPassword = p.Find("Login/lostPassword").GetComponent<EventTriggerListener>();
-		((GameObject)Resources.Load("FindPassword")).GetComponent<CyradorResetPass>();
+		Prefab("RegLoginPrefab").GetComponent<PositionTween>();
+		Wire<CyradorRegLoginManager>(Prefab("RegLoginPrefab"), "regEmail", "Register/emailRow/regEmail", "regNickname", "Register/nicknameRow/regNickname",
+			"regPass", "Register/passRow/regPass", "ButtonReg", "Register/ButtonReg", "ButtonGoLogin", "Register/ButtonGoLogin",
+			"loginEmail", "Login/emailRow/loginEmail", "loginPass", "Login/passRow/loginPass", "ButtonLogin", "Login/ButtonLogin",
+			"lostPassword", "Login/lostPassword");
+		Wire<CyradorResetPass>(Prefab("FindPassword"));
 	}
 
 	// "Socket" (the room, task and chat connections) is kept across scenes; it is made again when Login loads without one.
@@ -68,8 +91,7 @@ public static class Scenes
 		Node("WebLoginManager", null, typeof(WebLoginManager));
 		Transform canvas = Canvas();
 
-		GameObject form = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("RegLoginPrefab"), canvas);
-		form.name = "RegLogin";
+		GameObject form = Instance(Prefab("RegLoginPrefab"), "RegLogin", canvas);
 		GuestButtonScript cyrador = Button("CyradorButton", canvas, "Cyrador").gameObject.AddComponent<GuestButtonScript>();
 		cyrador.LoginByCyrador = form.GetComponent<CyradorRegLoginManager>();
 		Button("FacebookButton", canvas, "Facebook");
@@ -94,9 +116,12 @@ public static class Scenes
 	{
 		LoginPrefabs();
 		Transform hallPanel = Node("HallPanel", Canvas(), typeof(RectTransform)).transform;
-		HallSettingPanel settings = Node("setPanel", hallPanel, typeof(RectTransform), typeof(HallSettingPanel)).GetComponent<HallSettingPanel>();
-		settings.logout = Button("logOutButt", settings.transform, "Log out");
-		Node("HallSceneManager", null, typeof(HallSceneManager));
+		GameObject top = Node("topPanel", hallPanel, typeof(RectTransform), typeof(HallPlayerInfoManger));
+		// The settings panel tells its buttons apart by their objects' names.
+		Wire<HallSettingPanel>(Prefab("setPanel"), "closePanel", "closeButt", "backButt", "backButton", "logout", "logOutButt",
+			"taqButt", "TaqTitleBg", "editButt", "editTitleBg", "loginButt", "QQOrfacebookButt");
+		Instance(Prefab("setPanel"), "setPanel", hallPanel);
+		Node("HallSceneManager", null, typeof(HallSceneManager)).GetComponent<HallSceneManager>().topPanel = (RectTransform)top.transform;
 		Node("NewAccountButton", Node("Panel", null).transform, typeof(CyradorHallNewAccountBtn));
 	}
 

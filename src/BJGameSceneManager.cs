@@ -549,7 +549,7 @@ public class BJGameSceneManager : MonoBehaviour
         Hashtable hash = MiniJSON.jsonDecode(msgBody) as Hashtable;
         // The result codes are listed below; only 0 acts on the client.
         int result = int.Parse(hash["result"].ToString());
-        int nMoney = (int)hash["nMoney"];
+        int nMoney = System.Convert.ToInt32(hash["nMoney"]);
         // 0-成功 1-非法操作 2-你不是房主 3- 是房主，但对方不在房间 4-被踢玩家携带携码不足
         if (result == 0)
         {//被踢出房间

@@ -435,6 +435,7 @@ public class BJGameSelfManager : MonoBehaviour ,BGIRequestResult {
                 checkBetTotal();
 				isOK = true;
                 GameObject.Find("Socket").GetComponent<BlackJackSocketHandler> ().sendBetTotal(selfBetTotal,BJPlayerManager.selfPlayer.pos);
+                lastBetTotal = selfBetTotal;
         }
 
         switchButtonsShow(ButtonShow.BS_NONE);

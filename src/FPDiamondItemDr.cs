@@ -716,12 +716,12 @@ public class FPDiamondItemDr : MonoBehaviour, BGIRequestResult
 
 	private void AnalyzeActiveDiamondData(string data)
 	{
-		UnityEngine.Debug.Log("AnalyzeDiamondData={\"state\":1}------tester-----" + data);
-		if (string.IsNullOrEmpty("{\"state\":1}"))
+		UnityEngine.Debug.Log("AnalyzeDiamondData=" + data);
+		if (string.IsNullOrEmpty(data))
 		{
 			return;
 		}
-		Hashtable result = MiniJSON.jsonDecode("{\"state\":1}") as Hashtable;
+		Hashtable result = MiniJSON.jsonDecode(data) as Hashtable;
 		if (result != null)
 		{
 			string state = result["state"].ToString();

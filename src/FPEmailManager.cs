@@ -872,7 +872,7 @@ public class FPEmailManager : MonoBehaviour {
 				return;
 			}
 			Hashtable dataList = (Hashtable)hash ["read"];
-			selectItem.fpEmail.title = Convert.ToString ( dataList ["ps"]);
+			selectItem.fpEmail.ps = Convert.ToString ( dataList ["ps"]);
 			// The state from the server replaces the local one. The red-dot counters drop only
 			// when that state is non-zero and stay clamped at zero.
 			selectItem.fpEmail.state = Convert.ToString (dataList ["state"]);

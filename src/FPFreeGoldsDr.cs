@@ -95,7 +95,7 @@ public class FPFreeGoldsDr : MonoBehaviour
                 }
 
                 //* 显示获得金币
-                fpdayItemlist[dayIndex].goldtext.text = NumberUtil.formatAddDou(_reward[0].ToString());
+                fpdayItemlist[dayIndex].goldtext.text = NumberUtil.formatAddDou(_reward[dayIndex].ToString());
 
                 for (int i = 0; i < 5; i++)
                 {
@@ -128,7 +128,7 @@ public class FPFreeGoldsDr : MonoBehaviour
                 int lastIndex = dayIndex - 1;
 
                 //* 显示获得金币
-                fpdayItemlist[lastIndex].goldtext.text = NumberUtil.formatAddDou(_reward[0].ToString());
+                fpdayItemlist[lastIndex].goldtext.text = NumberUtil.formatAddDou(_reward[lastIndex].ToString());
 
                 for (int j = 0; j < 5; j++)
                 {

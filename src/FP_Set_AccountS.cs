@@ -21,8 +21,7 @@ public class FP_Set_AccountS : MonoBehaviour {
 		musicSlider.sliderValue = SoundsManager._musicvol;
 		// If auto-login has never been saved, it counts as on.
 		autologin.isChecked = (PlayerPrefs.GetInt ("autoLogin", 1) == 1);
-        // Runs OnAutoLogin(true) after 0.2 seconds, which always saves autoLogin as 1, whatever
-        // the saved value was.
+        // Runs OnAutoLogin with the loaded state after 0.2 seconds, which moves the knob to it.
         Invoke("tart",0.2f);
         
 
@@ -30,7 +29,7 @@ public class FP_Set_AccountS : MonoBehaviour {
 
     void tart()
     {
-        OnAutoLogin(true);
+        OnAutoLogin(autologin.isChecked);
     }
 	
 	/// <summary>

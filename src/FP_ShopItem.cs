@@ -252,10 +252,10 @@ public class FP_ShopItem : MonoBehaviour, BGIRequestResult
     public void OnClick()
     {
         Debug.Log(shopindex);
-        pp[2] = (FPPayItem)FP_ShopManger.Product_Information[2][shopindex];
         if (shopTable == 3)
         {
-            if (Cyrador.Game.HallInfo.instance.player.stones < int.Parse(pp[2].stones))
+            pp[2] = (FPPayItem)FP_ShopManger.Product_Information[2][shopindex];
+            if (Cyrador.Game.HallInfo.instance.player.stones >= int.Parse(pp[2].stones))
             {
                 getListData();
             }

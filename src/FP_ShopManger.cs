@@ -329,6 +329,8 @@ public class FP_ShopManger : MonoBehaviour, BGIRequestResult
         }
         int num = tipinfoArrayList.Count;
         Hashtable hasItemField = null;
+        Product_Information1.Clear();
+        Product_Information2.Clear();
 
         for (int i = 0; i < num; i++)
         {
@@ -350,11 +352,26 @@ public class FP_ShopManger : MonoBehaviour, BGIRequestResult
             obtarix.framework.utils.ObjectUtils.copyValues(tipinfoArrayList[i], item, hasItemField);
             Debug.Log(string.Format("{0},{1},{2}", item.payway, item.paykey, item.symbol));
             item.symbol = "$";
+            (i < 6 ? Product_Information1 : Product_Information2).Add(item); //前6个筹码, 其余宝石
         }
 
 
         Product_Information[0] = Product_Information1;
         Product_Information[1] = Product_Information2;
+        fillRows(items, Product_Information1);
+        fillRows(Gemitems, Product_Information2);
+    }
+
+    //商品给到预制里的各行 (按 shopindex)
+    private static void fillRows(FP_ShopItem[] rows, ArrayList packs)
+    {
+        foreach (FP_ShopItem row in rows)
+        {
+            if (row.shopindex < packs.Count)
+            {
+                row.fpPayItem = (FPPayItem)packs[row.shopindex];
+            }
+        }
     }
 
     /// <summary>
@@ -382,6 +399,7 @@ public class FP_ShopManger : MonoBehaviour, BGIRequestResult
         int num = tipinfoArrayList.Count;
         Debug.Log("@@@@@@@########" + num);
         Hashtable hasItemField = null;
+        Product_Information3.Clear();
 
         for (int i = 0; i < num; i++)
         {
@@ -396,10 +414,11 @@ public class FP_ShopManger : MonoBehaviour, BGIRequestResult
 
             Debug.Log("@@@@@@@########" + i);
             item.symbol = string.Empty;
-
+            Product_Information3.Add(item);
         }
 
         Product_Information[2] = Product_Information3;
+        fillRows(ChipGemitems, Product_Information3);
     }
 
     //转入网页，url改变

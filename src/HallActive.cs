@@ -364,7 +364,7 @@ public class HallActiveManger :MonoBehaviour {
 
 	    // The loading dialog retries through this same method; handlerid lets it cancel the
 	    // pending request.
-	    load = FPAlertDialog.showloading(this.transform,Vector2.zero,new EventTriggerListener.VoidDelegate(activeUrl),failMessage,false,handlerid);
+	    load = FPAlertDialog.showloading(this.transform,Vector2.zero,new EventTriggerListener.VoidDelegate(this.activeUrl),failMessage,false,handlerid);
 
 
 		handlerid = BJRequestURL.RequestTextUrl(activeUrl, new HttpRequestCallBack((object data) => 

@@ -133,7 +133,7 @@ public class HallGradeRankPrefab : MonoBehaviour {
 	}
 	//赞赞
 	void RequireZanUrl(GameObject obj){
-		string serverUrl = Configs.HttpServerUrl  +"/main/rank_like.php?ac=like&like_uid="+friendInfo.uid;
+		string serverUrl = Configs.HttpServerUrl  +"/main/rank_like.php?ac=like&like_uid="+friendInfo.uid+"&sk="+UserData.sessionKey;
 		Debug.LogError("zanUrl---"+serverUrl);
 		handid = BGHttpRequest.simpleRequest(delegate (object data) {
 			if(data == null){

@@ -131,6 +131,7 @@ public class HallSceneManager : MonoBehaviour
 	{
         if (is_MoveBastRoom)
         {
+            is_MoveBastRoom = false;
             if (HallButtEvent.intance)
             {
                 HallButtEvent.intance.listener(HallButtEvent.intance.activeButt.gameObject);

@@ -204,6 +204,17 @@ namespace GameServer
 			return true;
 		}
 
+		// A system notice (UPID_CHAT_NOTIFY) to everyone on the chat server.
+		public void Notify(string msg)
+		{
+			NChatNotify notify = new NChatNotify();
+			notify.msg = msg;
+			lock (server.state.Lock)
+				foreach (ChatClient c in clients)
+					if (c.listed)
+						c.Send(NET_PROTO.UPID_CHAT_NOTIFY, notify);
+		}
+
 		// The player as the chat server tells of them (NChatInfo; `other` carries what f_other spreads).
 		static NChatInfo Info(Player p, bool online)
 		{

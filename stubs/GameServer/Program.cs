@@ -46,6 +46,9 @@ namespace GameServer
 			s.sockets = new GameSockets(s);
 			s.chat = new ChatServer(s);
 			Web.Register(s);
+			HallWeb.Register(s);
+			Hall2Web.Register(s);
+			FpWeb.Register(s);
 			s.ports = new Ports();
 			s.http.Start(ports.http);
 			s.ports.http = s.http.port;

@@ -1,5 +1,5 @@
 // The room (table) server: players that logged in with 01CONN<pkey>|<roomid>[|<roomidx>[|<tableid>|<gameid>]].
-// The table itself (seats, bets, deal, settling; table.md §1.3-1.5) is a later issue's work: it goes in Login, Command and Leave.
+// The tables themselves (seats, bets, deal, settling; table.md §1.3-1.5) are in Table/ (RoomTables, TableGame).
 using System;
 
 namespace GameServer
@@ -8,11 +8,13 @@ namespace GameServer
 	{
 		readonly Server server;
 		readonly GameSockets sockets;
+		public readonly RoomTables tables;
 
 		public RoomService(Server server, GameSockets sockets)
 		{
 			this.server = server;
 			this.sockets = sockets;
+			tables = new RoomTables(server.state.Lock);
 		}
 
 		// Called under server.state.Lock, as are Command and Leave.
@@ -24,14 +26,17 @@ namespace GameServer
 				c.player.roomid = room.roomid;
 				c.player.roomtype = room.roomtype;
 			}
+			tables.Login(c, room);
 		}
 
 		public void Command(GameConnection c, string tag, string args)
 		{
+			tables.Command(c, tag, args);
 		}
 
 		public void Leave(GameConnection c)
 		{
+			tables.Leave(c);
 			c.player.roomid = string.Empty;
 			c.player.roomtype = 0;
 		}

@@ -81,7 +81,10 @@ namespace GameServer
 		public bool taskServer = Environment.GetEnvironmentVariable("GAMESERVER_TASK") == "1";
 		public long startGolds = 20000;
 		public int startStones = 10;
-		public int spinStones = 10;		// gems a spin of the wheel costs
+		public int spinStones = 5;		// gems a spin of the wheel costs (TurnTable takes 5 off locally)
+		public readonly HallState hall = new HallState();	// shop, mall, wheel, sign-in, relief, special rooms (Hall/)
+		public readonly Hall2State hall2 = new Hall2State();	// mail, friends, ranks, likes, red packs, activities (Hall2/)
+		public readonly FpState fp = new FpState();	// bank log, VIP rebate (Fp/)
 		int nextUid = 10001;
 
 		public readonly List<RoomConfig> rooms = new List<RoomConfig> {

@@ -36,8 +36,9 @@ public abstract class UITweener : MonoBehaviour
 		if (end) f = 1;
 		else if (style == Style.Loop) f -= Mathf.Floor(f);
 		else if (style == Style.PingPong) { f %= 2; if (f > 1) f = 2 - f; }
+		float before = mTime;
 		OnUpdate(Ease(f), end);
-		if (!end) return;
+		if (!end || mTime != before) return; // not done, or begun again from inside OnUpdate
 		mDone = true;
 		enabled = false;
 		if (onFinished != null) onFinished(this);

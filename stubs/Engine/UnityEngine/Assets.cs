@@ -14,21 +14,25 @@ namespace UnityEngine
 
     public sealed class Texture2D : Texture
     {
-        Color32[] pixels;
+        byte[] rgba;
 
         public Texture2D() : this(2, 2) { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
         public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 
-        Color32[] Pixels => pixels ??= new Color32[width * height];
-        void Resize(int w, int h) { width = w; height = h; pixels = null; }
+        byte[] Pixels => rgba ??= new byte[width * height * 4];
+        void Resize(int w, int h) { width = w; height = h; rgba = null; }
         public void Apply() { }
         // Nothing is rendered here, so the screen reads as black.
         public void ReadPixels(Rect source, int destX, int destY)
         {
-            var black = new Color32(0, 0, 0, 255);
             for (int y = destY; y < destY + (int)source.height && y < height; y++)
-                for (int x = destX; x < destX + (int)source.width && x < width; x++) Pixels[y * width + x] = black;
+                for (int x = destX; x < destX + (int)source.width && x < width; x++)
+                {
+                    int i = (y * width + x) * 4;
+                    Pixels[i] = Pixels[i + 1] = Pixels[i + 2] = 0;
+                    Pixels[i + 3] = 255;
+                }
         }
 
         // Reads the size from a PNG or JPEG header; the picture itself stays blank.
@@ -59,7 +63,7 @@ namespace UnityEngine
             for (int y = height - 1; y >= 0; y--)
             {
                 raw.WriteByte(0);
-                for (int x = 0; x < width; x++) { var p = Pixels[y * width + x]; raw.WriteByte(p.r); raw.WriteByte(p.g); raw.WriteByte(p.b); raw.WriteByte(p.a); }
+                raw.Write(Pixels, y * width * 4, width * 4);
             }
             var z = new MemoryStream();
             using (var zs = new ZLibStream(z, CompressionLevel.Fastest, true)) raw.WriteTo(zs);
@@ -108,6 +112,7 @@ namespace UnityEngine
         public Texture mainTexture { get; set; }
         public Material() { }
         public Material(Shader shader) { name = shader?.name ?? ""; }
+        public Material(Material source) { name = source.name; mainTexture = source.mainTexture; }
     }
 
     public sealed class AudioClip : Object { }

@@ -371,7 +371,7 @@ namespace UnityEngine
                 return m.Invoke(target, args);
             }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
-            catch (ArgumentException e) { Debug.LogException(e); }
+            catch (Exception e) { Debug.LogException(e); }
             return null;
         }
 

@@ -9,7 +9,8 @@ namespace UnityEngine
     public static partial class EngineHost
     {
         // ---- Instantiate ----
-        internal static Object Clone(Object original, Transform parent, bool worldStays, Vector3? pos, Quaternion? rot)
+        // The copy is a root object placed at pos/rot in the world.
+        internal static Object Clone(Object original, Vector3 pos, Quaternion rot)
         {
             if (Object.IsDead(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -26,11 +27,9 @@ namespace UnityEngine
             dst.name = src.name + "(Clone)";
             foreach (var pair in map)
                 if (pair.Key is Component sc && !(sc is Transform)) CopyFields(sc, pair.Value, sc.GetType(), map);
-            var t = dst.transform;
-            if (parent != null) t.SetParent(parent, false);
-            else AddRoot(t);
-            if (pos.HasValue) { t.position = pos.Value; t.rotation = rot.Value; }
-            else if (parent == null || worldStays) { t.position = src.transform.position; t.rotation = src.transform.rotation; }
+            AddRoot(dst.transform);
+            dst.transform.localPosition = pos;
+            dst.transform.localRotation = rot;
             foreach (var go in made)
                 foreach (var c in go.components.ToArray())
                     if (!c.destroyed && go.activeInHierarchy) Wake(c);
@@ -126,7 +125,7 @@ namespace UnityEngine
             for (var t = c.GetType(); t != null && t.Assembly != engineAsm; t = t.BaseType)
                 foreach (var f in t.GetFields(All))
                 {
-                    if (f.IsStatic || f.IsLiteral || f.IsInitOnly || f.IsNotSerialized || f.IsDefined(typeof(HideInInspector), true)) continue;
+                    if (f.IsStatic || f.IsLiteral || f.IsInitOnly || f.IsNotSerialized) continue;
                     if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
                     Type ft = f.FieldType;
                     object v = f.GetValue(c);
@@ -155,7 +154,7 @@ namespace UnityEngine
         static Object MakeRef(Component owner, Type type, string name)
         {
             if (type != typeof(GameObject) && type.Assembly != engineAsm)
-                foreach (var c in SceneComponents(false)) if (type.IsInstanceOfType(c)) return c;
+                foreach (var c in SceneComponents(false)) if (type.IsInstanceOfType(c) && !c.gameObject.isPlaceholder) return c;
             if (type.IsAbstract || type.IsInterface) return null;
             var t = NewPlaceholder(name, owner.transform);
             if (type == typeof(GameObject)) return t.gameObject;

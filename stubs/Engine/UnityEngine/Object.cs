@@ -36,14 +36,13 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.keepOnLoad = true;
         }
 
-        public static Object Instantiate(Object original) => EngineHost.Clone(original, null, false, null, null);
-        public static Object Instantiate(Object original, Transform parent) => EngineHost.Clone(original, parent, false, null, null);
-        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays) => EngineHost.Clone(original, parent, worldPositionStays, null, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => EngineHost.Clone(original, null, false, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => EngineHost.Clone(original, parent, false, position, rotation);
+        public static Object Instantiate(Object original)
+        {
+            Transform t = (original as GameObject)?.transform ?? (original as Component)?.transform;
+            return EngineHost.Clone(original, t != null ? t.position : Vector3.zero, t != null ? t.rotation : Quaternion.identity);
+        }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => EngineHost.Clone(original, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
 
         public static Object FindObjectOfType(Type type)
         {

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
-
     public class Transform : Component, IEnumerable
     {
         internal Transform parentRef;
@@ -44,8 +42,6 @@ namespace UnityEngine
             return children[index];
         }
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentRef) if (t == p) return true; return false; }
-        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null); }
 
         List<Transform> Siblings => parentRef != null ? parentRef.children : EngineHost.roots;
         public int GetSiblingIndex() => Siblings.IndexOf(this);
@@ -55,8 +51,6 @@ namespace UnityEngine
             if (!s.Remove(this)) return;
             s.Insert(Math.Max(0, Math.Min(index, s.Count)), this);
         }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
         public Transform Find(string path)
         {
@@ -86,10 +80,6 @@ namespace UnityEngine
             set => localPosition = parentRef == null ? value : parentRef.InverseTransformPoint(value);
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
-        public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -97,33 +87,12 @@ namespace UnityEngine
             Vector3 v = Quaternion.Inverse(rotation) * (p - position), s = lossyScale;
             return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
         }
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
-        public void Translate(Vector3 d) => Translate(d, Space.Self);
-        public void Translate(Vector3 d, Space space) => position += space == Space.Self ? rotation * d : d;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-        public void Rotate(Vector3 euler) => Rotate(euler, Space.Self);
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
-        public void Rotate(Vector3 euler, Space space)
-        {
-            var q = Quaternion.Euler(euler);
-            if (space == Space.Self) localRotation = localRotation * q;
-            else rotation = q * rotation;
-        }
-        public void LookAt(Transform target) => LookAt(target.position);
-        public void LookAt(Vector3 target)
-        {
-            Vector3 d = (target - position).normalized;
-            if (d == Vector3.zero) return;
-            float yaw = Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg, pitch = -Mathf.Asin(d.y) * Mathf.Rad2Deg;
-            rotation = Quaternion.Euler(pitch, yaw, 0);
-        }
+        public void Rotate(float x, float y, float z) => localRotation = localRotation * Quaternion.Euler(x, y, z);
     }
 
     public sealed class RectTransform : Transform
     {
-        public enum Axis { Horizontal, Vertical }
         public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
@@ -154,17 +123,6 @@ namespace UnityEngine
         {
             get { Vector2 a = AnchorPoint; return new Vector2(localPosition.x - a.x, localPosition.y - a.y); }
             set { Vector2 a = AnchorPoint; localPosition = new Vector3(value.x + a.x, value.y + a.y, localPosition.z); }
-        }
-        public Vector3 anchoredPosition3D
-        {
-            get => new Vector3(anchoredPosition.x, anchoredPosition.y, localPosition.z);
-            set { anchoredPosition = value; localPosition = new Vector3(localPosition.x, localPosition.y, value.z); }
-        }
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            Vector2 ps = ParentSize;
-            if (axis == Axis.Horizontal) sizeDelta = new Vector2(size - ps.x * (anchorMax.x - anchorMin.x), sizeDelta.y);
-            else sizeDelta = new Vector2(sizeDelta.x, size - ps.y * (anchorMax.y - anchorMin.y));
         }
         public void GetWorldCorners(Vector3[] corners)
         {

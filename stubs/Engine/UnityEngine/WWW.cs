@@ -1,4 +1,4 @@
-// Stand-in for Unity's yield instructions and UnityEngine.WWW / WWWForm: HTTP through HttpClient, which takes the proxy from HTTP_PROXY.
+// Stand-in for Unity's yield instructions and UnityEngine.WWW: HTTP through HttpClient, which takes the proxy from HTTP_PROXY.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -28,28 +28,7 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    public sealed class WWWForm
-    {
-        readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
-        public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
-        public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
-        public Dictionary<string, string> headers => new Dictionary<string, string> { ["Content-Type"] = "application/x-www-form-urlencoded" };
-        public byte[] data
-        {
-            get
-            {
-                var sb = new StringBuilder();
-                foreach (var f in fields)
-                {
-                    if (sb.Length > 0) sb.Append('&');
-                    sb.Append(WWW.EscapeURL(f.Key)).Append('=').Append(WWW.EscapeURL(f.Value));
-                }
-                return Encoding.UTF8.GetBytes(sb.ToString());
-            }
-        }
-    }
-
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         static HttpClient client;
         internal static HttpClient Client
@@ -70,10 +49,8 @@ namespace UnityEngine
         Texture2D tex;
 
         public string url { get; }
-        public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
 
         public WWW(string url) : this(url, (byte[])null, null) { }
-        public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
         public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
@@ -101,8 +78,6 @@ namespace UnityEngine
                 using (var resp = await Client.SendAsync(req))
                 {
                     body = await resp.Content.ReadAsByteArrayAsync();
-                    foreach (var h in resp.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
-                    foreach (var h in resp.Content.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
                     if (!resp.IsSuccessStatusCode) failure = (int)resp.StatusCode + " " + resp.ReasonPhrase;
                 }
             }
@@ -112,7 +87,6 @@ namespace UnityEngine
 
         public override bool keepWaiting => !done;
         public bool isDone => done;
-        public float progress => done ? 1f : 0f;
         public string error => done ? failure : null;
         public byte[] bytes => done ? body : new byte[0];
         public string text
@@ -132,8 +106,6 @@ namespace UnityEngine
                 return tex;
             }
         }
-        public void LoadImageIntoTexture(Texture2D t) { if (done) t.LoadImage(body); }
-        public void Dispose() { }
 
         public static string EscapeURL(string s) => s == null ? null : WebUtility.UrlEncode(s);
         public static string UnEscapeURL(string s) => s == null ? null : WebUtility.UrlDecode(s);

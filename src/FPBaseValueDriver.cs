@@ -1,0 +1,18 @@
+using Cyrador.Game;
+using UnityEngine;
+
+/// <summary>
+/// 基本信息: the player whose values the base info tabs show; the VIP tab reads the rebate
+/// (player.vipbonus) from here.
+/// </summary>
+public class FPBaseValueDriver : MonoBehaviour
+{
+	public static FPBaseValueDriver intance = null;
+	public Player player;
+
+	void Awake()
+	{
+		intance = this;
+		player = HallInfo.instance.player;
+	}
+}

@@ -1,0 +1,36 @@
+// The older screens' part of the server stand-in's memory (gaps/fp.md §2b): each player's bank log and VIP rebate day
+// (FpPlayer, by uid). Their cards and packs are the hall's (HallState). All access goes through ServerState.Lock.
+using System;
+using System.Collections.Generic;
+
+namespace GameServer
+{
+	public class BankLog
+	{
+		public int type;		// 1 save, 2 get
+		public long golds;
+		public DateTime created;
+	}
+
+	public class FpPlayer
+	{
+		public readonly List<BankLog> bankLog = new List<BankLog>();	// newest first
+		public DateTime rebateDate;		// the day the VIP rebate was last taken
+	}
+
+	public class FpState
+	{
+		public readonly Dictionary<int, FpPlayer> players = new Dictionary<int, FpPlayer>();
+		public int bankLogSize = 20;
+		public long vipBonus = 5000;	// the day's rebate per VIP level
+		public int nicknameMax = 16;
+
+		public FpPlayer Of(int uid)
+		{
+			FpPlayer f;
+			if (!players.TryGetValue(uid, out f))
+				players.Add(uid, f = new FpPlayer());
+			return f;
+		}
+	}
+}
