@@ -77,7 +77,7 @@ public static class Scenes
 		Wire<CyradorRegLoginManager>(Prefab("RegLoginPrefab"), "regEmail", "Register/emailRow/regEmail", "regNickname", "Register/nicknameRow/regNickname",
 			"regPass", "Register/passRow/regPass", "ButtonReg", "Register/ButtonReg", "ButtonGoLogin", "Register/ButtonGoLogin",
 			"loginEmail", "Login/emailRow/loginEmail", "loginPass", "Login/passRow/loginPass", "ButtonLogin", "Login/ButtonLogin",
-			"lostPassword", "Login/lostPassword");
+			"lostPassword", "Login/lostPassword", "target", "");
 		Wire<CyradorResetPass>(Prefab("FindPassword"));
 	}
 
@@ -94,8 +94,9 @@ public static class Scenes
 		GameObject form = Instance(Prefab("RegLoginPrefab"), "RegLogin", canvas);
 		GuestButtonScript cyrador = Button("CyradorButton", canvas, "Cyrador").gameObject.AddComponent<GuestButtonScript>();
 		cyrador.LoginByCyrador = form.GetComponent<CyradorRegLoginManager>();
-		Button("FacebookButton", canvas, "Facebook");
-		Button("QQButton", canvas, "QQ").gameObject.AddComponent<TencentButtonScript>();
+		GameObject facebook = Button("FacebookButton", canvas, "Facebook").gameObject;
+		GameObject qq = Button("QQButton", canvas, "QQ").gameObject;
+		qq.AddComponent<TencentButtonScript>();
 
 		ChangeLanguage language = Node("Language", canvas, typeof(RectTransform), typeof(ChangeLanguage)).GetComponent<ChangeLanguage>();
 		language.currentLanguage = Button("currentLanguage", language.transform, "").gameObject;
@@ -108,8 +109,8 @@ public static class Scenes
 		LocaleManager locale = manager.GetComponent<LocaleManager>();
 		locale.GuestChina = login.guestButt.gameObject;
 		locale.CyradorChina = cyrador.gameObject;
-		locale.Facebook = GameObject.Find("FacebookButton");
-		locale.QQ = GameObject.Find("QQButton");
+		locale.Facebook = facebook;
+		locale.QQ = qq;
 	}
 
 	static void Hall()

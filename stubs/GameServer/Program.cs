@@ -49,6 +49,7 @@ namespace GameServer
 			HallWeb.Register(s);
 			Hall2Web.Register(s);
 			FpWeb.Register(s);
+			Table2Web.Register(s);
 			s.ports = new Ports();
 			s.http.Start(ports.http);
 			s.ports.http = s.http.port;

@@ -14,7 +14,8 @@ namespace UnityEngine
         public override bool Equals(object o) => o is Object other ? this == other : o == null && IsDead(this);
         public override int GetHashCode() => base.GetHashCode();
 
-        internal static bool IsDead(Object o) => ReferenceEquals(o, null) || o.destroyed;
+        // A component made with `new` (not added to an object) counts as null, as in Unity.
+        internal static bool IsDead(Object o) => ReferenceEquals(o, null) || o.destroyed || (o is Component c && ReferenceEquals(c.go, null));
         public static bool operator ==(Object a, Object b)
         {
             if (ReferenceEquals(a, b)) return true;

@@ -1,0 +1,127 @@
+// The table's HTTP answers (gaps/table.md §2, §4.2), from ServerState and its Table2State. An answer this file does not
+// give goes on to the path's earlier handler (404 if none).
+//
+//   /main/personal.php  type=username&username=U → {level,uid,nickname,username,exps,rounds,wins,golds,vip,seniorVip} (no session:
+//                                                  the player panel asks without one) | 404 unknown player
+//   /main/purpose.php   ac=fourhour&sessionKey   → {state:0,bonuschips,fourhour,systime} the chest's chips credited and its next step
+//                                                  | {state:1,fourhour,systime} not open yet. fourhour = {time,seq,idx:{timelen,bonus}}
+//                       ac=drop&cmd=addfriend&sk → {state:0} (the client ignores the reply)
+//   /main/ajax.php      ac=bankrupt&sk           → {is_show:1,count_down (unix end),data:{"1","2":{all_golds,rate}}} while the day's
+//                                                  first-charge offer runs and gold + bank is under the room's minimum | {is_show:0}
+//   /main/login.php                              → the login's reply with the chest's fourhour added (HallInfo.fourhour)
+using System;
+using System.Collections;
+using System.Text;
+
+namespace GameServer
+{
+	public static class Table2Web
+	{
+		public static void Register(Server server)
+		{
+			ServerState state = server.state;
+			HttpServer.Handler earlierPersonal;
+			server.http.routes.TryGetValue("/main/personal.php", out earlierPersonal);
+			server.http.routes["/main/personal.php"] = r => {
+				lock (state.Lock)
+				{
+					foreach (Player p in state.players.Values)
+						if (r.Arg("type") == "username" && p.username == r.Arg("username"))
+							return HttpReply.Json(Personal(state, p));
+				}
+				return earlierPersonal == null ? HttpReply.Status(404) : earlierPersonal(r);
+			};
+			Route(server, "/main/purpose.php", (s, p, r) => r.Arg("ac") == "fourhour" ? FourHour(s, p, true)
+				: r.Arg("ac") == "drop" ? new Hashtable { {"state", 0} } : null);
+			Route(server, "/main/ajax.php", (s, p, r) => r.Arg("ac") == "bankrupt" ? Bankrupt(s, p) : null);
+
+			HttpServer.Handler login;
+			server.http.routes.TryGetValue("/main/login.php", out login);
+			server.http.routes["/main/login.php"] = r => {
+				HttpReply reply = login(r);
+				Hashtable json = reply.status == 200 ? MiniJSON.jsonDecode(Encoding.UTF8.GetString(reply.body)) as Hashtable : null;
+				if (json == null || Convert.ToInt32(json["ret"]) != 0)
+					return reply;
+				lock (state.Lock)
+				{
+					Player p = state.BySession((string)json["sessionKey"]);
+					json["fourhour"] = FourHour(state, p, false)["fourhour"];
+				}
+				return HttpReply.Json(json);
+			};
+		}
+
+		delegate object Handler(ServerState state, Player p, HttpRequest r);
+
+		static void Route(Server server, string path, Handler handler)
+		{
+			ServerState state = server.state;
+			HttpServer.Handler earlier;
+			server.http.routes.TryGetValue(path, out earlier);
+			server.http.routes[path] = r => {
+				lock (state.Lock)
+				{
+					Player p = state.BySession(r.Arg("sk") ?? r.Arg("sessionKey"));
+					object reply = p == null ? null : handler(state, p, r);
+					if (reply != null)
+						return HttpReply.Json(reply);
+				}
+				return earlier == null ? HttpReply.Status(404) : earlier(r);
+			};
+		}
+
+		static Hashtable Personal(ServerState state, Player p)
+		{
+			Hall2Player h = state.hall2.Of(p.uid);
+			return new Hashtable { {"level", p.level}, {"uid", p.uid}, {"nickname", p.nickname}, {"username", p.username},
+				{"exps", p.exp}, {"rounds", h.rounds}, {"wins", h.wins}, {"golds", p.golds}, {"vip", p.vip}, {"seniorVip", 0} };
+		}
+
+		// The chest: a claim once the step's wait is over credits its chips and starts the next step's wait.
+		static Hashtable FourHour(ServerState state, Player p, bool claim)
+		{
+			Table2State t2 = state.table2;
+			long now = HallState.Now();
+			Table2Player t = t2.Chest(p.uid, now);
+			Hashtable reply = new Hashtable { {"state", 1} };
+			int last = t2.chestSteps.Length - 1;
+			if (claim && t.chestSeq <= last && now >= t.chestTime + t2.chestSteps[t.chestSeq])
+			{
+				long bonus = t2.chestBonus[t.chestSeq];
+				p.golds += bonus;
+				t.chestSeq++;
+				t.chestTime = now;
+				reply["state"] = 0;
+				reply["bonuschips"] = bonus;
+			}
+			int seq = Math.Min(t.chestSeq, last);
+			reply["fourhour"] = new Hashtable { {"time", t.chestTime}, {"seq", t.chestSeq},
+				{"idx", new Hashtable { {"timelen", t2.chestSteps[seq]}, {"bonus", t2.chestBonus[seq]} }} };
+			reply["systime"] = now;
+			return reply;
+		}
+
+		// The first-charge offer starts the first time a broke player asks in a day and runs offerLength seconds.
+		static Hashtable Bankrupt(ServerState state, Player p)
+		{
+			Table2State t2 = state.table2;
+			long now = HallState.Now();
+			RoomConfig room = state.Room(p.roomid) ?? state.rooms[0];
+			Table2Player t = t2.Of(p.uid);
+			if (p.golds + p.bank >= room.minBringChip || state.hall.chipPacks.Count < 2)
+				return new Hashtable { {"is_show", 0} };
+			if (t.offerDay != HallState.Day(now))
+			{
+				t.offerDay = HallState.Day(now);
+				t.offerUntil = now + t2.offerLength;
+			}
+			if (now >= t.offerUntil)
+				return new Hashtable { {"is_show", 0} };
+			Hashtable data = new Hashtable();
+			for (int i = 0; i < 2; i++)
+				data[(i + 1).ToString()] = new Hashtable { {"all_golds", state.hall.chipPacks[i].golds * (100 + t2.offerRate) / 100},
+					{"rate", t2.offerRate + "%"} };
+			return new Hashtable { {"is_show", 1}, {"count_down", t.offerUntil}, {"data", data} };
+		}
+	}
+}
