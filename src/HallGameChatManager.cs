@@ -70,9 +70,9 @@ public class HallGameChatManager : MonoBehaviour
 		chatText.Add (tmpTextObject);
 
 		Color col = new Color ();
-		if (body.type == NChatMsg.Chat_Type_World || body.type == NChatMsg.Chat_Type_WorldRoomDes || body.type == NChatMsg.Chat_Type_WorldBullet) {
+		if (body.type == NChatMsg.TYPE_WORLD || body.type == NChatMsg.TYPE_ALL || body.type == NChatMsg.TYPE_RESULT_BROADCAST) {
 			col = NGUIMath.HexToColor (4294921727);
-		} else if (body.type == NChatMsg.Chat_Type_Private) {
+		} else if (body.type == NChatMsg.TYPE_PRIVATE) {
 			col = NGUIMath.HexToColor (4285373951);
 		} else {
 			col = NGUIMath.HexToColor (0xffffffff);

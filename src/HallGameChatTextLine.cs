@@ -43,17 +43,17 @@ public class HallGameChatTextLine : MonoBehaviour
 			body.fromid = 0;
 			txt = LangPack.getLang ("chatPunish", "您已經被禁言，請稍後再試");
 		} else {
-			if (body.type == NChatMsg.Chat_Type_Private && body.result == 5) {
+			if (body.type == NChatMsg.TYPE_PRIVATE && body.result == 5) {
 				name = LangPack.getLang ("chatOfflineSign", " [離線信息] ") + name;
 			}
-			if (body.type == NChatMsg.Chat_Type_Private && body.result != 5) {
+			if (body.type == NChatMsg.TYPE_PRIVATE && body.result != 5) {
 
 				if (body.toid == HallInfo.instance.player.uid) {
 					name = body.fromnick + LangPack.getLang ("chat_toyou", "對你說:");
 				} else if (body.fromid == HallInfo.instance.player.uid) {
 					name = string.Format (LangPack.getLang ("chat_tosome", "你對{0}說:"), body.tonick);
 				}
-			} else if (body.type == (int)NChatMsg.Chat_Type_System || body.fromid == 0) {
+			} else if (body.type == (int)NChatMsg.TYPE_RESULT_SYSTEM || body.fromid == 0) {
 				name = LangPack.getLang ("chat_system", "系統:");
 			}
 			type = body.type;
@@ -86,7 +86,7 @@ public class HallGameChatTextLine : MonoBehaviour
 	{
 		Debug.Log (msg.toid + msg.toname + msg.tonick + msg.fromid + msg.fromname + msg.fromnick);
 		
-		if (msg.fromid == HallInfo.instance.player.uid && msg.type == NChatMsg.Chat_Type_Private) {
+		if (msg.fromid == HallInfo.instance.player.uid && msg.type == NChatMsg.TYPE_PRIVATE) {
 			UserInfoPanel.newUserInfo (msg.toname, 0L);
 		} else if (msg.fromid != HallInfo.instance.player.uid) {
 			UserInfoPanel.newUserInfo (msg.fromname, 0L);
