@@ -122,15 +122,258 @@ public static class Scenes
 		Wire<HallSettingPanel>(Prefab("setPanel"), "closePanel", "closeButt", "backButt", "backButton", "logout", "logOutButt",
 			"taqButt", "TaqTitleBg", "editButt", "editTitleBg", "loginButt", "QQOrfacebookButt");
 		Instance(Prefab("setPanel"), "setPanel", hallPanel);
-		Node("HallSceneManager", null, typeof(HallSceneManager)).GetComponent<HallSceneManager>().topPanel = (RectTransform)top.transform;
+		HallSceneManager manager = Node("HallSceneManager", null, typeof(HallSceneManager), typeof(HallStartBastData)).GetComponent<HallSceneManager>();
+		manager.topPanel = (RectTransform)top.transform;
 		Node("NewAccountButton", Node("Panel", null).transform, typeof(CyradorHallNewAccountBtn));
+		Hall2(hallPanel);
+		Hall1(hallPanel, manager);
 	}
 
+	static UUIEventListener Tab(string name, Transform parent, string label)
+	{
+		UUIEventListener tab = Listener(name, parent);
+		Add<Image>("Image", tab.transform);
+		Add<Text>("Text", tab.transform).text = label;
+		return tab;
+	}
+
+	// Rooms, special rooms, shop, mall, lucky wheel, relief fund, daily sign-in, help, rate-us, top lotto (gaps/hall.md §2).
+	// The top bar: the player, the wheel, the relief fund (hidden until the server offers it), the top lotto. The shop and
+	// the mall are active at load (their intance is used before they open), parked below the screen; the menu bar
+	// (HallButtEvent) is the menu that "menuButton" opens and closes.
+	static void Hall1(Transform hallPanel, HallSceneManager manager)
+	{
+		GameObject.Find("SoundsManager").GetComponent<SoundsManager>().TurnTableSound = Resources.Load<AudioClip>("TurnTableSound");
+		Wire<TurnTable>(Prefab("TurnTablePrefab"), "spinButt", "panel/spinButt", "moreSpinButt", "panel/moreSpinButt", "backButt", "tipInfo/backButt",
+			"Turntable_bottom1", "panel/wheel", "itemParent", "panel/wheel/items");
+		Wire<FPFreeGoldsDr>(Prefab("HallSignPrizePanel"));
+		Wire<HallBastTop>(Prefab("HallBastRankPanel"), "listContral", "list/listContral");
+		Wire<HallBastRoomEvent>(Prefab("hallActivetypanel").GetComponent<HallActiveManger>().bastRoomScrip.transform);
+		Wire<HallShopItem>(Prefab("shopItemPrefab"), "stonePriceTxt", "stonePrice/stonePriceTxt");
+		Prefab("FP_RateUsPrefab").Find("closeButton").GetComponent<FPAlertClose>();
+		Prefab("HelpPrefab").Find("pages").GetComponent<HelpMove>();
+		Prefab("HelpPrefab").Find("closeButton").GetComponent<HelpHide>().panel = Prefab("HelpPrefab").gameObject;
+
+		HallPlayerInfoManger info = hallPanel.Find("topPanel").GetComponent<HallPlayerInfoManger>();
+		info.nickname = Add<Text>("nickname", info.transform);
+		info.golds = Add<Text>("golds", info.transform);
+		info.stones = Add<Text>("stones", info.transform);
+		info.turnTableButt = Tab("turnTableButt", info.transform, "Lucky wheel");
+		Hall_ReliefFund relief = Node("AlmsButton", info.transform, typeof(RectTransform), typeof(Image), typeof(Hall_ReliefFund)).GetComponent<Hall_ReliefFund>();
+		manager.AlmsButton = relief.AlmsButton = relief.gameObject;
+		relief.timeLabel = Add<Text>("timeLabel", relief.transform);
+		Hall_openTopLotto lotto = Button("topLottoButton", info.transform, "Top lotto").gameObject.AddComponent<Hall_openTopLotto>();
+		lotto.Hall = Node("lottoPanel", hallPanel, typeof(RectTransform), typeof(BJGameOptionsController), typeof(BoxCollider), typeof(Hall_TopLottoValue));
+		lotto.Hall_TopLottoPrefab = Node("topLotto", lotto.Hall.transform, typeof(RectTransform));
+		lotto.Hall_FreeGemsPrefab = Node("freeGems", lotto.Hall.transform, typeof(RectTransform), typeof(BJGameOptionsController));
+		Hall_TopLottoValue lottoList = lotto.Hall.GetComponent<Hall_TopLottoValue>();
+		lottoList.todaySum = Add<UILabel>("todaySum", lotto.Hall_TopLottoPrefab.transform);
+		lottoList.names = new UILabel[5];
+		lottoList.values = new UILabel[5];
+		for (int i = 0; i < 5; i++)
+		{
+			Transform row = Node("row" + (i + 1), lotto.Hall_TopLottoPrefab.transform, typeof(RectTransform)).transform;
+			lottoList.names[i] = Add<UILabel>("name", row);
+			lottoList.values[i] = Add<UILabel>("value", row);
+		}
+		lotto.Hall_TopLottoPrefab.SetActive(false);
+		lotto.Hall_FreeGemsPrefab.SetActive(false);
+
+		Transform rooms = Node("roomPanel", hallPanel, typeof(RectTransform), typeof(HallRoomManger)).transform;
+		for (int i = 1; i <= 4; i++)
+		{
+			HallRoomItem room = Node("room" + i, rooms, typeof(RectTransform), typeof(Image), typeof(EventTriggerListener), typeof(HallRoomItem)).GetComponent<HallRoomItem>();
+			room.index = i;
+			room.buttEvent = room.GetComponent<EventTriggerListener>();
+			room.name = Add<Text>("name", room.transform);
+			room.enterCondition = Add<Text>("enterCondition", room.transform);
+			room.bankerLimit = Add<Text>("bankerLimit", room.transform);
+		}
+
+		HallShopManger shop = Node("shopPanel", hallPanel, typeof(RectTransform), typeof(PositionTween), typeof(HallShopManger)).GetComponent<HallShopManger>();
+		shop.transform.localPosition = new Vector3(0, -1000, 0);
+		manager.shopmanger = shop;
+		shop.chipNum = Add<Text>("chipNum", shop.transform);
+		shop.stoneNum = Add<Text>("stoneNum", shop.transform);
+		shop.backButt = Tab("backButt", shop.transform, "Back");
+		shop.buyChipButt = Tab("buyChipButt", shop.transform, "Chips");
+		shop.buyStoneButt = Tab("buyStoneButt", shop.transform, "Gems");
+		shop.exchangeChipButt = Tab("exchangeStoneButt", shop.transform, "Exchange");
+		shop.AlllistPanel = Node("AlllistPanel", shop.transform, typeof(RectTransform));
+		shop.buyChipPanel = Node("buyChipPanel", shop.AlllistPanel.transform, typeof(RectTransform)).transform;
+		shop.buyStonePanel = Node("buyStonePanel", shop.AlllistPanel.transform, typeof(RectTransform)).transform;
+		shop.exchangeChipPanel = Node("exchangeChipPanel", shop.AlllistPanel.transform, typeof(RectTransform)).transform;
+
+		// The mall's lists and its price and buy button are each shown and hidden through their parent.
+		HallMallManger mall = Node("PropPanel", hallPanel, typeof(RectTransform), typeof(PositionTween), typeof(HallMallManger)).GetComponent<HallMallManger>();
+		mall.transform.localPosition = new Vector3(0, -1000, 0);
+		mall.golds = Add<Text>("golds", mall.transform);
+		mall.stones = Add<Text>("stones", mall.transform);
+		mall.backButt = Tab("backButt", mall.transform, "Back");
+		mall.propButt = Tab("propButt", mall.transform, "Mall");
+		mall.myProp = Tab("myProp", mall.transform, "My items");
+		mall.myPropHot = Add<Image>("point", mall.myProp.transform);
+		mall.BuySeniorVipButt = Tab("BuySeniorVipButt", mall.transform, "Senior VIP");
+		mall.propGrid = Add<UpdateGrid_WidthOrHight>("propGrid", Node("propList", mall.transform, typeof(RectTransform)).transform).transform;
+		mall.myPropGrid = Add<UpdateGrid_WidthOrHight>("myPropGrid", Node("myPropList", mall.transform, typeof(RectTransform)).transform).transform;
+		mall.panel = Node("panel", mall.transform, typeof(RectTransform));
+		mall.PropUI = Node("propUI", mall.panel.transform, typeof(RectTransform)).transform;
+		mall.currentPropInfo = Add<Text>("currentPropInfo", mall.panel.transform);
+		mall.currentPropInfo.gameObject.AddComponent<TextWidth>();
+		mall.currentStone = Add<Text>("currentStone", Node("price", mall.panel.transform, typeof(RectTransform)).transform);
+		mall.buyPropButt = Tab("buyPropButt", Node("buyRow", mall.panel.transform, typeof(RectTransform)).transform, "Buy");
+		mall.buyPropButt.gameObject.AddComponent<Button>();
+
+		HallButtEvent bar = hallPanel.Find("HallButtEvent").GetComponent<HallButtEvent>();
+		manager.bottomPanel = (RectTransform)bar.transform;
+		bar.shopPanel = shop.gameObject;
+		bar.PropPanel = mall.gameObject;
+		bar.signButt.gameObject.AddComponent<FPFreeBtDr>();
+		bar.helpButt.gameObject.AddComponent<HelpButton>().pan = hallPanel.gameObject;
+		HallMenu menu = Node("menu", hallPanel, typeof(RectTransform), typeof(HallMenu)).GetComponent<HallMenu>();
+		menu.menuButt = Button("menuButton", menu.transform, "Menu");
+		menu.menuPanel = bar.gameObject;
+		menu.menuPoint = Add<Image>("point", menu.menuButt.transform);
+		menu.emailPoint = Add<Image>("point", bar.emailButt.transform);
+		menu.propPoint = Add<Image>("point", bar.propButt.transform);
+		menu.activePoint = Add<Image>("point", bar.activeButt.transform);
+	}
+
+	// Mail, friends, ranks, activities and chat (gaps/hall.md §2, fp.md §2a). The mail panel shows a list as its grid's
+	// parent.parent; a rank grid's parent is its board. The menu opens the mail, activity and friend panels by button name.
+	static void Hall2(Transform hallPanel)
+	{
+		Wire<HallWriteEmailToFriend>(Wire<FPEmailManager>(Prefab("HallEmailPanel"), "writeEmailbutt", "writeButt",
+			"friendGrid", "friendList/view/friendGrid", "sysGrid", "sysList/view/sysGrid").writeEmailPanel.transform);
+		HallActiveManger active = Wire<HallActiveManger>(Prefab("hallActivetypanel"));
+		Wire<HallRedPackInfo>(active.redPackScrip.transform);
+		Wire<HallTurnPlateTimeInfo>(active.turnPlateScrip.transform);
+		Wire<HallDianZanInfoPanel>(active.dianZanScrip.transform);
+		Wire<NormalActiveInfoPanel>(active.normScrip.transform);
+		Wire<RebateDialog>(Prefab("RebateDialogPrefab"));
+		Wire<HallFriendManger>(Prefab("friendPanel")).GetComponent<PositionTween>();
+		HallGradeRankManger rank = Wire<HallGradeRankManger>(Prefab("rankPanel"), "allRankButt", "scope/allRankButt", "fbRankButt", "scope/fbRankButt");
+		rank.grid = new Transform[8];
+		for (int i = 0; i < 8; i++)
+			rank.grid[i] = Prefab("rankPanel").Find("board" + i + "/grid");
+		Wire<FloatChatManager>(Prefab("FloatChatPanel"));
+
+		Wire<HallButtEvent>(Prefab("HallButtEvent"), "ShopButt", "shopButton", "propButt", "PropButton", "emailButt", "EmailButton",
+			"activeButt", "ActiveButton", "friendButt", "FriendButton", "setButt", "SetButton", "helpButt", "hallHelpButt", "signButt", "hallSignButt");
+		HallButtEvent menu = Instance(Prefab("HallButtEvent"), "HallButtEvent", hallPanel).GetComponent<HallButtEvent>();
+		menu.setPanel = hallPanel.Find("setPanel").gameObject;
+		menu.friendPanel = Instance(Prefab("friendPanel"), "friendPanel", hallPanel);
+		Instance(Prefab("rankPanel"), "rankPanel", hallPanel);
+		Instance(Prefab("FloatChatPanel"), "FloatChatPanel", hallPanel);
+		Node("HallData", null, typeof(HallFloatChatMsg), typeof(HallStartRedPackData), typeof(HallStartTurnPlateData));
+		// The online list of the older NGUI hall: a row a player the chat server lists.
+		Wire<OnLinePlayerScript>(Prefab("OnlinePlayerButton")).tmpObject = Wire<FriendInfoitem>(Prefab("onlineRow")).gameObject;
+		Prefab("OnlinePlayerButton").Find("bg").GetComponent<UISlicedSprite>();
+		Instance(Prefab("OnlinePlayerButton"), "OnlinePlayerButton", Node("FriendSelectPlane", hallPanel, typeof(UIPanel), typeof(UIStopWhereOnChild)).transform);
+	}
+
+	static T Add<T>(string name, Transform parent) where T : Component
+	{
+		return Node(name, parent, typeof(RectTransform), typeof(T)).GetComponent<T>();
+	}
+
+	static UUIEventListener Listener(string name, Transform parent)
+	{
+		return Node(name, parent, typeof(RectTransform), typeof(Image), typeof(UUIEventListener)).GetComponent<UUIEventListener>();
+	}
+
+	// The table's prefabs: a seat (its head), a hand's cards (the flags' parent is shown and hidden; a flag has three images),
+	// the chip buttons (hidden until betting opens), the bet's OK button (it calls okBetButtonClicked on its target), the
+	// insurance box and the menu.
+	static void GamePrefabs()
+	{
+		Transform seat = Prefab("GamePrefab/BJGamePlayerPrefab");
+		BJGamePlayer player = seat.GetComponent<BJGamePlayer>();
+		player.head = seat.Find("head").GetComponent<BJGamePlayerHead>();
+		player.headObj = player.head.gameObject;
+		Transform hand = Wire<BJGamePokersSet>(Prefab("GamePrefab/BJGamePokersSetPrefab"), "flag1", "flags/flag1", "flag2", "flags/flag2").transform;
+		foreach (string flag in new[] { "flags/flag1", "flags/flag2" })
+			hand.Find(flag).GetComponent<BJGamePokerFlag>().pokerflags = new Image[3];	// bust, five cards, blackjack
+		for (int i = 1; i <= 5; i++)
+			Prefab("GamePrefab/BJGameChipButt_" + i).gameObject.SetActive(false);
+		Transform sure = Prefab("GamePrefab/BJGameSureBetButt");
+		sure.GetComponent<Image>();
+		sure.GetComponent<BJGameSureBetButton>();
+		sure.GetComponent<UIButtonMessage>().functionName = "okBetButtonClicked";
+		Wire<BJBuyInsuranceMessageBox>(Prefab("GamePrefab/BJGameBuyInsurPrefab"), "okButtonHelper", "okButton", "cancelButtonHelper", "cancelButton");
+		Transform menu = Wire<BJGameMenuContral>(Prefab("GamePrefab/menuContrals")).transform;
+		menu.Find("NormRoompanel/standUpButt").GetComponent<BJStandUp>();
+		menu.Find("NormRoompanel/changeTableButt").GetComponent<BJChangeTableButton>();
+		menu.Find("NormRoompanel/returnButt").GetComponent<BJReturnButton>();
+	}
+
+	// The table (gaps/table.md §1.1): the managers on "GameSceneManager", the seats, cards, chips and buttons under
+	// Canvas/GamePanel, the operate buttons (0 double, 1 stand, 2 split, 3 hit), the quick bet, the toolbar with its menu.
 	static void Game()
 	{
-		Node("GamePanel", Canvas(), typeof(RectTransform));
-		Node("GameSceneManager", null);
+		GamePrefabs();
+		Transform panel = Node("GamePanel", Canvas(), typeof(RectTransform)).transform;
 		Node("UICamera", null, typeof(Camera));
 		Node("Panel", null);
+		GameObject manager = Node("GameSceneManager", null, typeof(BJGameSceneManager), typeof(BJPlayerManager), typeof(BJGameSelfManager),
+			typeof(BlackJackGameDataSocketHandler));
+
+		BJGameSceneManager scene = manager.GetComponent<BJGameSceneManager>();
+		scene.roomName = Add<Text>("roomName", panel);
+		scene.waitProgressController = Add<BJGameWaitProgressController>("waitProgress", panel);
+		scene.beDealer = Add<BJGameBeBankerButton>("beDealer", panel).gameObject;
+		scene.LottoPanel2 = Node("LottoPanel2", panel, typeof(RectTransform), typeof(BJLottoBtn), typeof(BJBastGameTime));
+		scene.LottoPanel2.GetComponent<BJBastGameTime>().lottButt = Listener("lottButt", scene.LottoPanel2.transform);
+		Add<Text>("lottoValue", scene.LottoPanel2.transform);
+		Add<Text>("timeValue", scene.LottoPanel2.transform);
+		scene.sysGold_lab = Add<Text>("sysGold_lab", Node("sysGoldPanel", panel, typeof(RectTransform)).transform);
+		scene.BustSprite = Add<Image>("BustSprite", panel);
+
+		BJPlayerManager players = manager.GetComponent<BJPlayerManager>();
+		players.seatParent = Node("seats", panel, typeof(RectTransform)).transform;
+		players.pokerInfoParent = Node("pokers", panel, typeof(RectTransform)).transform;
+		players.chipsParent = Node("chips", panel, typeof(RectTransform)).transform;
+		players.anim_3dParent = Node("anim3d", panel, typeof(RectTransform)).transform;
+		players.BetButtParent = Node("betButtons", panel, typeof(RectTransform));
+		players.lightController = Add<BJGameLightController>("light", panel);
+
+		BJGameSelfManager self = manager.GetComponent<BJGameSelfManager>();
+		self.recordLabel = Add<Text>("record", panel);
+		self.lotteryLabel = Add<Text>("jackpot", panel);
+		self.leveling = Listener("backButton", panel).gameObject;
+		BJGameOperateButtonsManager operate = Add<BJGameOperateButtonsManager>("operateButtons", panel);
+		string[] names = { "doubleButton", "stopButton", "splitButton", "givePokerButton" };
+		BJGameOperateButton[] buttons = new BJGameOperateButton[4];
+		for (int i = 0; i < 4; i++)
+		{
+			buttons[i] = Node(names[i], operate.transform, typeof(RectTransform), typeof(Image), typeof(BJGameOperateButton)).GetComponent<BJGameOperateButton>();
+			buttons[i].index = i;
+		}
+		operate.doubleButton = buttons[0];
+		operate.stopButton = buttons[1];
+		operate.splitButton = buttons[2];
+		operate.givePokerButton = buttons[3];
+		self.operateButtonsManager = operate;
+
+		// The quick bet: the first click opens the slider, + and - step it, the second click bets.
+		BJGameBetController bet = Add<BJGameBetController>("betController", panel);
+		bet.Panel = Node("sliderPanel", bet.transform, typeof(RectTransform));
+		bet.sliderObj = Add<Slider>("slider", bet.Panel.transform);
+		UUIEventListener.Get(bet.sliderObj.gameObject).onUp += go => bet.ChangeValue();
+		bet.jiaButt = Listener("plusButton", bet.Panel.transform);
+		bet.jianButt = Listener("minusButton", bet.Panel.transform);
+		bet.betValue = Add<Text>("betValue", bet.Panel.transform);
+		BJGameBetButton quick = Add<BJGameBetButton>("quickBetButton", bet.transform);
+		quick.butt = quick.gameObject.AddComponent<UUIEventListener>();
+		bet.quickBetButt = quick.gameObject;
+		bet.reBetButtonObj = Add<BJBetAgainButton>("reBetButton", bet.transform).gameObject;
+
+		BJGameButtsContral bar = Add<BJGameButtsContral>("toolbar", panel);
+		bar.menuButt = Listener("menuButt", bar.transform);
+		bar.shopButt = Listener("shopButt", bar.transform);
+		bar.chestButt = Listener("chestButt", bar.transform);
+		bar.SendExpressButt = Listener("SendExpressButt", bar.transform);
+		bar.chatButt = Listener("chatButt", bar.transform);
+		bar.lottoButt = Listener("lottoButt", bar.transform);
 	}
 }

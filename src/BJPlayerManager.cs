@@ -53,11 +53,7 @@ public class BJPlayerManager : MonoBehaviour
     #region 座位
     private BJGamePlayer getGamePlayer(int pos)
     {
-        if (pos < 0 || pos >= seatList.Count || seatList[pos] == null)
-        {
-            return null;
-        }
-        GameObject seat = seatList[pos] as GameObject;
+        GameObject seat = pos >= 0 && pos < seatList.Count ? seatList[pos] as GameObject : null;
         return seat == null ? null : seat.GetComponent<BJGamePlayer>();
     }
 
@@ -377,12 +373,14 @@ public class BJPlayerManager : MonoBehaviour
     public void handleGiveCard(string givecardStr)
     {
         Hashtable turn = MiniJSON.jsonDecode(givecardStr) as Hashtable;
-        if (turn == null)
+        if (turn != null)
         {
-            return;
+            startTurn(Convert.ToInt32(turn["nPos"]), Convert.ToInt32(turn["split"]), Convert.ToInt32(turn["totalTime"]));
         }
-        int nPos = Convert.ToInt32(turn["nPos"]);
-        int split = Convert.ToInt32(turn["split"]);
+    }
+
+    private void startTurn(int nPos, int split, int totalTime)
+    {
         for (int i = 0; i < 6; i++)
         {
             BJGamePlayer other = getGamePlayer(i);
@@ -398,7 +396,7 @@ public class BJPlayerManager : MonoBehaviour
         }
         lightController.switchLight(nPos);
         // 时间条从满开始 (BJGamePlayerHead 用 0..1 的比例)
-        gp.startCount(Convert.ToInt32(turn["totalTime"]), 0, split);
+        gp.startCount(totalTime, 0, split);
         gp.lightPoker(split, gp.pokersSet.line2Pokers.Count > 0);
         if (nPos == selfPlayer.pos)
         {
@@ -628,11 +626,7 @@ public class BJPlayerManager : MonoBehaviour
         int turnPos = Convert.ToInt32(status["nTurnPos"]);
         if (turnPos >= 0)
         {
-            Hashtable turn = new Hashtable();
-            turn["nPos"] = turnPos;
-            turn["split"] = status["nTurnSplit"];
-            turn["totalTime"] = status["totalTime"];
-            handleGiveCard(MiniJSON.jsonEncode(turn));
+            startTurn(turnPos, Convert.ToInt32(status["nTurnSplit"]), Convert.ToInt32(status["totalTime"]));
         }
     }
     #endregion

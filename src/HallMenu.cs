@@ -5,7 +5,7 @@ using Cyrador.Game;
 using obtarix.framework.data.binding;
 
 /// <summary>
-/// 大厅菜单：菜单按钮展开/收起菜单栏(flag 1=展开)，按钮上的红点跟随 pointInfo。
+/// 大厅菜单：菜单按钮展开/收起菜单栏(flag 1=展开)，选了某项后收起；按钮上的红点跟随 pointInfo。
 /// </summary>
 public class HallMenu : MonoBehaviour
 {
@@ -48,8 +48,7 @@ public class HallMenu : MonoBehaviour
 	void Awake()
 	{
 		intance = this;
-		flag = 0;
-		menuPanel.SetActive(false);
+		flag = menuPanel.activeSelf ? 1 : 0;
 		Binding.bind(HallInfo.instance.pointInfo, this, DataUtil.Hash("emailAllPointNum", "SetEmailPoint", "propPointNum", "SetPropPoint", "activePointNum", "SetActivePoint"), BindingMode.ONE_WAY);
 	}
 

@@ -7,9 +7,9 @@ using UnityEngine;
 using Xunit;
 
 // The older screens, created as their prefabs would be and driven through their own handlers, against the in-process server.
-public class FpTests : IDisposable
+public class FpTests
 {
-	readonly Server server = Server.Start(new Ports { http = 0, room = 0, task = 0, chat = 0 });
+	readonly Server server = TestWorld.server;
 	readonly GameServer.Player me;
 
 	// A guest logs in at the in-process server: the login reply's appserver (UserData.analyzeLoginInfo) sends the game's
@@ -26,11 +26,6 @@ public class FpTests : IDisposable
 		HallInfo.instance.player.uid = 0;
 		Global.reloadUserInfo();
 		Assert.True(EngineHost.RunUntil(() => HallInfo.instance.player.uid == me.uid, 5));
-	}
-
-	public void Dispose()
-	{
-		server.Stop();
 	}
 
 	// The screen's prefab (not in the project: a placeholder) loaded as the game loads its panels. The placeholders would give

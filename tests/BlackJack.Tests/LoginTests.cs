@@ -19,10 +19,11 @@ public static class TestWorld
 		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + server.ports.http, true);
 	}
 
-	// A fresh engine with the player's scenes, at the login screen after its first frame.
+	// A fresh engine with the player's scenes, at the login screen after its first frame, on a new device (a new guest).
 	public static void AtLogin()
 	{
 		EngineHost.Reset();
+		PlayerPrefs.DeleteKey("deviceid");
 		Scenes.Register();
 		EngineHost.LoadScene("Login");
 		EngineHost.Tick();

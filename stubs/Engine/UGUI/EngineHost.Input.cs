@@ -7,19 +7,19 @@ namespace UnityEngine
 {
 	public static partial class EngineHost
 	{
-		// Down, up, click, as a tap does: uGUI handlers go to the nearest object upwards that has one (as ExecuteEvents does),
-		// NGUI gets OnPress(true), OnPress(false) and OnClick messages on the object itself.
+		// Down, up, click, as a tap does: uGUI handlers go to the nearest object upwards that has one (as ExecuteEvents does);
+		// an object that no uGUI handler takes is an NGUI one and gets OnPress(true), OnPress(false) and OnClick messages.
 		public static void Click(GameObject go)
 		{
 			if (go == null || !go.activeInHierarchy) throw new InvalidOperationException("cannot click " + (go == null ? "a missing object" : go.name + ": it is inactive"));
 			FingerGestures.Tap(Vector2.zero);
 			var data = new PointerEventData(EventSystem.current) { clickCount = 1, pointerPress = go };
-			Execute<IPointerDownHandler>(go, h => h.OnPointerDown(data));
-			go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-			Execute<IPointerUpHandler>(go, h => h.OnPointerUp(data));
-			go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-			Execute<IPointerClickHandler>(go, h => h.OnPointerClick(data));
-			go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			bool ugui = Execute<IPointerDownHandler>(go, h => h.OnPointerDown(data));
+			if (!ugui) go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			ugui |= Execute<IPointerUpHandler>(go, h => h.OnPointerUp(data));
+			if (!ugui) go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+			ugui |= Execute<IPointerClickHandler>(go, h => h.OnPointerClick(data));
+			if (!ugui) go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		}
 
 		// Typing a whole text and leaving the field: InputField.text (onValueChanged) then onEndEdit, or NGUI's UIInput.text.
@@ -34,7 +34,7 @@ namespace UnityEngine
 			inputs[0].text = text;
 		}
 
-		static void Execute<T>(GameObject go, Action<T> call) where T : class
+		static bool Execute<T>(GameObject go, Action<T> call) where T : class
 		{
 			for (Transform t = go.transform; t != null; t = t.parent)
 			{
@@ -46,8 +46,9 @@ namespace UnityEngine
 					call(h);
 					handled = true;
 				}
-				if (handled) return;
+				if (handled) return true;
 			}
+			return false;
 		}
 	}
 }

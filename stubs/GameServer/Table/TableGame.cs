@@ -170,8 +170,6 @@ namespace GameServer
 			foreach (GameConnection o in watchers)
 				if (o != c)
 					o.Send(ACK | OGID_GAME_MSG, new Hashtable { {"username", c.player.username}, {"nickname", c.player.nickname} });
-			if (state == INVALID)
-				Riff();
 		}
 
 		// The round on entry: every stake's cards and chips, the banker's (hole card down) and whose turn it is.
@@ -238,6 +236,8 @@ namespace GameServer
 			seats[pos] = new Seat { conn = c, player = c.player, pos = pos };
 			Broadcast(GLID_BLACKJACK_CHANGESIT, new Hashtable { {"result", 0}, {"username", c.player.username}, {"nPos", pos} });
 			Broadcast(OGID_GAME_USERLIST, Players());
+			if (state == INVALID)
+				Riff();
 		}
 
 		void StandUp(GameConnection c)
@@ -254,12 +254,13 @@ namespace GameServer
 
 		// ---- the round ----
 
+		// The rounds run while someone is seated; the first to sit down starts them again.
 		void Riff()
 		{
 			round.Clear();
 			banker.cards.Clear();
 			revealed = false;
-			if (watchers.Count == 0)
+			if (Seated == 0)
 			{
 				state = INVALID;
 				timeline++;
@@ -278,7 +279,7 @@ namespace GameServer
 		{
 			Seat s = SeatOf(c);
 			string[] a = args.Split('|');
-			long total;
+			long total = 0;
 			bool ok = (state == BET || state == BETWAIT) && s != null && a.Length == 2 && a[0] == s.pos.ToString()
 				&& long.TryParse(a[1], out total) && total >= room.lessBet && total <= room.maxBet && total <= c.player.golds
 				&& !round.Contains(s);
@@ -288,7 +289,6 @@ namespace GameServer
 					{"bet", 0}, {"golds", c.player.golds} });
 				return;
 			}
-			total = long.Parse(a[1]);
 			c.player.golds -= total;
 			s.hands.Clear();
 			s.hands.Add(new Hand { bet = total });
@@ -553,12 +553,11 @@ namespace GameServer
 			});
 		}
 
-		// ---- the rest of the table's commands ----
+		// ---- the table's commands (its extras, emotes to the player banker, are Table2's) ----
 
 		public void Command(GameConnection c, string tag, string args)
 		{
 			Seat s = SeatOf(c);
-			int pos = s == null ? -1 : s.pos;
 			switch (tag)
 			{
 			case "SITD":
@@ -586,72 +585,7 @@ namespace GameServer
 					s.lotto = true;
 				c.Send(GLID_BLACKJACK_BUYLOTTERY, new Hashtable { {"result", bought ? 0 : 4} });
 				break;
-			case "SMIL":	// <id:2 digits><type>, from a seat
-				int id = 0, type = 0;
-				bool emo = pos >= 0 && args.Length > 2 && int.TryParse(args.Substring(0, 2), out id) && int.TryParse(args.Substring(2), out type);
-				Hashtable smile = new Hashtable { {"nState", emo ? 0 : 1}, {"username", c.player.username}, {"nSeat", pos},
-					{"nSmillieType", type}, {"nSmillieID", id} };
-				if (emo)
-					Broadcast(ACK | GLID_BACCARAT_PLAYER_SMILIE, smile);
-				else
-					c.Send(ACK | GLID_BACCARAT_PLAYER_SMILIE, smile);
-				break;
-			case "CMBK":
-				if (s != null)
-					Broadcast(GLID_BLACKJACK_LEAVE, new Hashtable { {"nPos", pos}, {"leave", 0} });
-				break;
-			case "APBS":	// the system banks at every table
-				c.Send(GLID_BACCARAT_BOSS_INFO, new Hashtable { {"result", 1}, {"username", c.player.username}, {"nPos", pos} });
-				break;
-			case "UNBS":
-				c.Send(GLID_BACCARAT_BOSS_INFO, new Hashtable { {"result", 2}, {"username", c.player.username}, {"nPos", pos} });
-				break;
-			case "KICK":	// <pos>|<type>: 0 spends a free invitation, 1 five stones
-				Kick(c, args.Split('|'));
-				break;
-			case "PROP":	// <pid>|<toName>
-				string[] prop = args.Split('|');
-				GameConnection to = prop.Length == 2 ? watchers.Find(o => o.player.username == prop[1]) : null;
-				if (to != null)
-				{
-					to.player.charms++;
-					Broadcast(GLID_BACCARAT_USE_PROP, new Hashtable { {"fromname", c.player.username}, {"toname", prop[1]},
-						{"nPid", int.TryParse(prop[0], out p) ? p : 0}, {"nBonusChips", 0}, {"nBonusCharms", 1} });
-				}
-				break;
-			case "FRID":	// the invitation goes to the other player
-				GameConnection friend = watchers.Find(o => o.player.username == args);
-				if (friend != null)
-					friend.Send(GLID_BACCARAT_FRIEND, new Hashtable { {"fusername", c.player.username}, {"ntype", 0}, {"nrel", 0},
-						{"username", args}, {"fnickname", c.player.nickname} });
-				break;
 			}
-		}
-
-		void Kick(GameConnection c, string[] a)
-		{
-			int pos, type;
-			Seat target = a.Length == 2 && int.TryParse(a[0], out pos) && pos > 0 && pos < 6 ? seats[pos] : null;
-			int result = 0;
-			if (SeatOf(c) == null || target == null || target.conn == c || !int.TryParse(a[1], out type))
-				result = 1;
-			else if (type == 0 && c.player.viptusers > 0)
-				c.player.viptusers--;
-			else if (type == 1 && c.player.stones >= 5)
-				c.player.stones -= 5;
-			else
-				result = 4;
-			Hashtable body = new Hashtable { {"result", result}, {"fromname", c.player.username},
-				{"toname", target == null ? string.Empty : target.player.username}, {"nPos", target == null ? -1 : target.pos} };
-			if (result != 0)
-			{
-				c.Send(GLID_BLACKJACK_Dismissed, body);
-				return;
-			}
-			Broadcast(GLID_BLACKJACK_Dismissed, body);
-			GameConnection victim = target.conn;
-			victim.Send(ACK | GLID_BLACKJACK_KICKTOHALL, new Hashtable { {"result", 0}, {"nMoney", 0} });
-			tables.Leave(victim);
 		}
 	}
 }

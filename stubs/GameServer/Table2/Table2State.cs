@@ -50,11 +50,20 @@ namespace GameServer
 		public int kickStones = 5;		// 05KICK type 1 without a kick card
 		public string kickCard = "39";	// the hall's counted card that kicks
 		public int maxFriends = 100;
-		public int awayRounds = 2;		// bet phases a seated player may sit out before being marked away
+		public int awayRounds = 2;
+		public int expWin = 20, expPlay = 10;	// exp for a settled stake that won, or any other
+		public long levelGolds = 1000;			// chips for reaching a level, times the level		// bet phases a seated player may sit out before being marked away
 
 		// Event rooms (the hall's special rooms): a round played there counts for the event's ranking; the system bank
 		// holds bossGolds and the room closes when it is broken or the event's window ends.
 		public int bastLastRound = 60;	// seconds before the close when 0x08003077 warns the round won't count
+
+		// The exp a level starts at (the player panel's bar, BJGameUserInfoPanel.getexp): level 2 at 400, 3 at 1600, ...
+		public static long LevelExp(long level)
+		{
+			long n = level - 1;
+			return n > 0 ? 200 * n * (n + 1) * (2 * n + 4) / 6 : 0;
+		}
 
 		public Table2Player Of(int uid)
 		{

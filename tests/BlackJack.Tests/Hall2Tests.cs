@@ -1,0 +1,118 @@
+using System;
+using System.Net.Sockets;
+using Cyrador.Game;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+public class Hall2Tests
+{
+	static ServerState State => TestWorld.server.state;
+
+	// A new player of the server, the guest of a device of its own (set up before the login), and that device.
+	static GameServer.Player Guest(out string device)
+	{
+		lock (State.Lock)
+		{
+			GameServer.Player p = State.NewPlayer(null);
+			device = "hall2-" + Guid.NewGuid().ToString("N");
+			State.guests.Add(device, p.uid);
+			return p;
+		}
+	}
+
+	// The login screen's guest login on this device, into the hall.
+	static void InHall(string device)
+	{
+		TestWorld.AtLogin();
+		PlayerPrefs.SetString("deviceid", device);
+		EngineHost.Click(GameObject.Find("/Canvas/GuestButton"));
+		Assert.True(EngineHost.RunUntil(() => EngineHost.SceneName == "Hall", 10));
+		EngineHost.Tick();
+	}
+
+	// The welcome mail: its text comes with the read, then its chips are collected on both sides.
+	[Fact]
+	public void MailIsReadAndItsChipsCollected()
+	{
+		string device;
+		GameServer.Player me = Guest(out device);
+		InHall(device);
+		// the hall's mail poll replaces the list of an earlier login
+		Assert.True(EngineHost.RunUntil(() => FPanelData.EmailList != null && FPanelData.EmailList.Count == 1 && ((FPEmail)FPanelData.EmailList[0]).toid == me.uid.ToString(), 10));
+		EngineHost.Click(HallButtEvent.intance.emailButt.gameObject);
+		FPEmailManager mail = null;
+		Assert.True(EngineHost.RunUntil(() => (mail = FPEmailManager.intance) != null && mail.sysprefabsList.Count == 1, 10));
+		EngineHost.Click(mail.sysButt.gameObject);
+		Assert.True(EngineHost.RunUntil(() => mail.emailMsg.text == State.hall2.welcomeText, 10));
+
+		long golds = HallInfo.instance.player.golds;
+		EngineHost.Click(mail.collectButt.gameObject);
+		Assert.True(EngineHost.RunUntil(() => HallInfo.instance.player.golds == golds + State.hall2.welcomeGolds, 10));
+		Assert.Equal("0", mail.chipPrize.text);
+		lock (State.Lock)
+		{
+			Assert.Equal(golds + State.hall2.welcomeGolds, me.golds);
+			Assert.Equal(0, State.hall2.Of(me.uid).mails[0].golds);
+		}
+	}
+
+	// Another player's world line, sent on a chat connection of its own, shows in the hall's float chat.
+	[Fact]
+	public void WorldChatReachesTheHall()
+	{
+		string device;
+		Guest(out device);
+		InHall(device);
+		Assert.True(EngineHost.RunUntil(() => HallInfo.instance.onlineListSort.ContainsKey(HallInfo.instance.player.uid), 10));
+		GameServer.Player bob;
+		lock (State.Lock)
+		{
+			bob = State.NewPlayer("Bob");
+			State.NewSession(bob);
+		}
+		ChatLogin login = new ChatLogin();
+		login.uid = bob.uid;
+		login.username = bob.username;
+		login.nickname = bob.nickname;
+		login.pkey = bob.pkey;
+		NChatMsg msg = new NChatMsg();
+		msg.msg = "hello hall";
+		using (TcpClient tcp = new TcpClient("127.0.0.1", TestWorld.server.ports.chat))
+		{
+			foreach (NDataPack pack in new[] { new NDataPack((short)NET_PROTO.CHAT_LOGIN, 0, login), new NDataPack((short)NET_PROTO.CHAT_MSG, 0, msg) })
+			{
+				byte[] frame = pack.generate();
+				tcp.GetStream().Write(frame, 0, frame.Length);
+			}
+			Assert.True(EngineHost.RunUntil(() => FloatChatManager.intance.chatText.text.Contains("Bob:hello hall"), 10));
+		}
+		NChatMsg got = FPanelData.pubNChatMsgList[FPanelData.pubNChatMsgList.Count - 1];
+		Assert.Equal(bob.uid, got.fromid);
+		Assert.Equal(NChatMsg.TYPE_WORLD, got.type);
+	}
+
+	// The friends the server keeps, as cards ranked by their chips.
+	[Fact]
+	public void FriendsAreListedByGold()
+	{
+		string device;
+		GameServer.Player me = Guest(out device);
+		lock (State.Lock)
+		{
+			GameServer.Player ann = State.NewPlayer("Ann"), ben = State.NewPlayer("Ben");
+			ann.golds = 5000;
+			ben.golds = 900000;
+			State.hall2.MakeFriends(me.uid, ann.uid);
+			State.hall2.MakeFriends(me.uid, ben.uid);
+		}
+		InHall(device);
+		EngineHost.Click(HallButtEvent.intance.friendButt.gameObject);
+		HallFriendManger friends = HallFriendManger.intance;
+		Assert.True(EngineHost.RunUntil(() => friends.friendItemlist.Count == 2, 10));
+
+		Assert.Equal(new[] { "Ben", "Ann" }, friends.friendItemlist.ConvertAll(f => f.nickname.text));
+		Assert.Equal(new[] { "1", "2" }, friends.friendItemlist.ConvertAll(f => f.rank.text));
+		Assert.Equal("900,000", friends.friendItemlist[0].chipText.text);
+	}
+}

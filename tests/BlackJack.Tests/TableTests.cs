@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using Cyrador.Game;
+using UnityEngine;
+using Xunit;
+
+// The table ("Game" scene) against the room server: a guest logs in, enters the first room with the hall's room button,
+// sits down, stakes a chip with its button and confirms; the server deals from a deck the test stacks (the player's first
+// card, the banker's, the player's second, the banker's hole card, then the draws).
+public class TableTests
+{
+	const string Panel = "/Canvas/GamePanel/";
+
+	static void Click(string path)
+	{
+		EngineHost.RunFor(0.2f);	// a new button hooks its click in Start
+		EngineHost.Click(GameObject.Find(Panel + path));
+	}
+
+	static BJGameOperateButtonsManager Operate { get { return BJGameSelfManager.instance.operateButtonsManager; } }
+
+	// Up to the player's turn, the operate buttons live; the gold before the stake is returned.
+	static long StakeAndDeal(string deck)
+	{
+		TestWorld.server.sockets.room.tables.NewDeck = () => new List<string>(deck.Split(','));
+		TestWorld.AtLogin();
+		EngineHost.Click(GameObject.Find("/Canvas/GuestButton"));
+		Assert.True(EngineHost.RunUntil(() => EngineHost.SceneName == "Hall", 10));
+		EngineHost.RunFor(0.2f);
+		EngineHost.Click(GameObject.Find("/Canvas/HallPanel/roomPanel/room1"));
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(Panel + "seats/BJGameSitDownButt(Clone)") != null, 10));
+		long golds = HallInfo.instance.player.golds;
+		Click("seats/BJGameSitDownButt(Clone)");
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(Panel + "betButtons/BJGameChipButt_1(Clone)") != null, 10));
+		Click("betButtons/BJGameChipButt_1(Clone)");
+		Click("betButtons/BJGameSureBetButt(Clone)");
+		Assert.True(EngineHost.RunUntil(() => Operate.stopButton.gameObject.activeInHierarchy && Operate.stopButton.isActive
+			&& !Operate.isPerDone, 15));
+		return golds;
+	}
+
+	// 19 stands against the banker's 17: the stake of 100 is won, on the seat, in the hall's player and at the server.
+	[Fact]
+	public void RoundPaysTheSettledAmount()
+	{
+		long golds = StakeAndDeal("sT,c8,s9,h9");
+		Click("operateButtons/stopButton");
+
+		Assert.True(EngineHost.RunUntil(() => HallInfo.instance.player.golds != golds - 100, 15));
+		Assert.Equal(golds + 100, HallInfo.instance.player.golds);
+		Assert.Equal(100, BJGameSelfManager.instance.record);
+		lock (TestWorld.server.state.Lock)
+			Assert.Equal(golds + 100, TestWorld.server.state.players[HallInfo.instance.player.uid].golds);
+		Assert.Equal(NumberUtil.formatLongNumber((golds + 100).ToString(), 0),
+			BJPlayerManager.instance.getSelfGamePlayer().head.goldLabel.text);
+	}
+
+	// 16 takes a king: the hand is bust and over (the buttons go, the bust flag shows) and the stake is lost.
+	[Fact]
+	public void HitThatBustsEndsTheHand()
+	{
+		long golds = StakeAndDeal("sT,c8,s6,h9,sK");
+		Click("operateButtons/givePokerButton");
+
+		BJGamePokersSet hand = BJPlayerManager.instance.getSelfGamePlayer().pokersSet;
+		Assert.True(EngineHost.RunUntil(() => hand.flag1.activeInHierarchy, 10));
+		Assert.False(Operate.givePokerButton.gameObject.activeInHierarchy);
+		Assert.Equal(3, hand.line1Pokers.Count);
+		Assert.True(EngineHost.RunUntil(() => BJGameSelfManager.instance.record == -100, 10));
+		Assert.Equal(golds - 100, HallInfo.instance.player.golds);
+	}
+
+	// A pair of eights splits: two hands of two cards, the stake laid again for the second; both lose to the banker's 19.
+	[Fact]
+	public void SplitMakesTwoHands()
+	{
+		long golds = StakeAndDeal("s8,c9,h8,hT,d3,c2");
+		Click("operateButtons/splitButton");
+
+		BJGamePlayer seat = BJPlayerManager.instance.getSelfGamePlayer();
+		Assert.True(EngineHost.RunUntil(() => seat.pokersSet.line1Pokers.Count == 2 && seat.pokersSet.line2Pokers.Count == 2, 10));
+		Assert.Equal(200, seat.head.betGold);
+		Assert.Equal(golds - 200, HallInfo.instance.player.golds);
+		Assert.True(EngineHost.RunUntil(() => Operate.stopButton.gameObject.activeInHierarchy && Operate.stopButton.isActive, 10));
+		Click("operateButtons/stopButton");
+		Assert.True(EngineHost.RunUntil(() => Operate.stopButton.gameObject.activeInHierarchy && Operate.stopButton.isActive, 10));
+		Click("operateButtons/stopButton");
+		Assert.True(EngineHost.RunUntil(() => BJGameSelfManager.instance.record == -200, 15));
+		Assert.Equal(golds - 200, HallInfo.instance.player.golds);
+	}
+}
