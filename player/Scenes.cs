@@ -312,6 +312,7 @@ public static class Scenes
 	static void Game()
 	{
 		GamePrefabs();
+		Table2Prefabs();
 		Transform panel = Node("GamePanel", Canvas(), typeof(RectTransform)).transform;
 		Node("UICamera", null, typeof(Camera));
 		Node("Panel", null);
@@ -375,5 +376,56 @@ public static class Scenes
 		bar.SendExpressButt = Listener("SendExpressButt", bar.transform);
 		bar.chatButt = Listener("chatButt", bar.transform);
 		bar.lottoButt = Listener("lottoButt", bar.transform);
+		Table2(panel, scene, self, bar);
+	}
+
+	// The prefabs of the table's extras (gaps/table.md §2), wired before the scene has listeners of its own: the player panel
+	// (a gift's click calls the panel's itemButtonClick(1..6), as the prefab's entry does), the paid emote buttons (an image
+	// to darken), the menu's settings, the settings panel, the chat panel.
+	static void Table2Prefabs()
+	{
+		Transform info = Wire<BJGameUserInfoPanel>(Prefab("GamePrefab/BJPlayerInfoPrefab")).transform;
+		for (int i = 1; i <= 6; i++)
+		{
+			PrefabCall gift = info.Find("normGiftParent/gift" + i).GetComponent<PrefabCall>();
+			gift.method = "itemButtonClick";
+			gift.argument = i;
+		}
+		for (int i = 1; i <= 20; i++)
+		{
+			Prefab("EmoAnimButtPrefab/moFaEmoButt_" + i).GetComponent<Image>();
+			Prefab("EmoAnimButtPrefab/xuanWuEmoButt_" + i).GetComponent<Image>();
+		}
+		Transform menu = Prefab("GamePrefab/menuContrals");
+		menu.Find("NormRoompanel/setButt").GetComponent<BJSetButt>();
+		menu.Find("bastRoomPanel/setButt").GetComponent<BJSetButt>();
+		menu.Find("bastRoomPanel/returnButt").GetComponent<BJReturnButton>();
+		Wire<HallSettingPanel>(Prefab("hallSettingPanel"), "closePanel", "closeButt", "backButt", "backButton", "logout", "logOutButt",
+			"taqButt", "TaqTitleBg", "editButt", "editTitleBg", "loginButt", "QQOrfacebookButt");
+		Wire<FloatChatManager>(Prefab("FloatChatPanel"));
+	}
+
+	// The table's extras: the emote picker parked above the table (its tabs are told apart by name), the chest on the
+	// toolbar, the chat panel below the table, the away button (shown while away) and the first-charge offer's button.
+	static void Table2(Transform panel, BJGameSceneManager scene, BJGameSelfManager self, BJGameButtsContral bar)
+	{
+		GameEmoManager emo = Node("emoPanel", panel, typeof(RectTransform), typeof(GameEmoManager)).GetComponent<GameEmoManager>();
+		emo.transform.localPosition = new Vector3(0, 1000, 0);
+		emo.boxImage = Listener("boxImage", emo.transform);
+		emo.EmoButt1 = Listener("EmoButt_1", emo.transform);
+		emo.EmoButt2 = Listener("EmoButt_2", emo.transform);
+		emo.EmoButt3 = Listener("EmoButt_3", emo.transform);
+		emo.EmoGrid1 = Add<UpdateGrid_WidthOrHight>("EmoGrid1", Node("normPanel", emo.transform, typeof(RectTransform)).transform).transform;
+		emo.EmoGrid2 = Add<UpdateGrid_WidthOrHight>("EmoGrid2", Node("moFaPanel", emo.transform, typeof(RectTransform)).transform).transform;
+		emo.EmoGrid3 = Add<UpdateGrid_WidthOrHight>("EmoGrid3", Node("xuanWuPanel", emo.transform, typeof(RectTransform)).transform).transform;
+
+		bar.chestButt.gameObject.AddComponent<BJGiftController>();
+		bar.chatMangerPanel = Instance(Prefab("FloatChatPanel"), "chatMangerPanel", panel).transform;
+		bar.chatMangerPanel.localPosition = new Vector3(0, -1000, 0);
+		self.leveling.SetActive(false);
+		scene.PreferChipButt = Node("PreferChipButt", panel, typeof(RectTransform), typeof(Image), typeof(BJPreferChipInfo));
+		scene.PreferChipButt.SetActive(false);
+		// The offer's panel is made when the server offers it: the field is empty until then, not the engine's placeholder.
+		FrameDelayCall.Add(() => scene.PreferValuePanel = null, 1);
 	}
 }

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using System.Threading.Tasks;
 using FluorineFx;
 
@@ -73,7 +74,8 @@ namespace GameServer
 				try { tcp = await listener.AcceptTcpClientAsync(); }
 				catch (Exception) { return; }
 				ChatClient c = new ChatClient { tcp = tcp };
-				_ = Task.Run(() => Serve(c));
+				// a thread of its own: Serve's blocking reads, held for the connection's life, would starve the thread pool
+				new Thread(() => Serve(c)) { IsBackground = true }.Start();
 			}
 		}
 

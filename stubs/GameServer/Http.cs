@@ -8,6 +8,7 @@ using System.IO.Compression;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace GameServer
@@ -77,7 +78,8 @@ namespace GameServer
 				TcpClient client;
 				try { client = await listener.AcceptTcpClientAsync(); }
 				catch (Exception) { return; }
-				_ = Task.Run(() => Serve(client));
+				// a thread of its own: Serve's blocking reads, held for the connection's life, would starve the thread pool
+				new Thread(() => Serve(client)) { IsBackground = true }.Start();
 			}
 		}
 

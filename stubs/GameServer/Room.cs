@@ -15,11 +15,14 @@ namespace GameServer
 			this.server = server;
 			this.sockets = sockets;
 			tables = new RoomTables(server.state.Lock);
+			tables.extras = new Table2(server.state, tables);
 		}
 
 		// Called under server.state.Lock, as are Command and Leave.
 		public void Login(GameConnection c, string[] args)
 		{
+			if (tables.extras.EventLogin(c, args))
+				return;
 			RoomConfig room = server.state.Room(args.Length > 1 ? args[1] : null);
 			if (room != null)
 			{
@@ -31,7 +34,8 @@ namespace GameServer
 
 		public void Command(GameConnection c, string tag, string args)
 		{
-			tables.Command(c, tag, args);
+			if (!tables.extras.Command(c, tag, args))
+				tables.Command(c, tag, args);
 		}
 
 		public void Leave(GameConnection c)

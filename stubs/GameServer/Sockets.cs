@@ -12,6 +12,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace GameServer
@@ -91,7 +92,8 @@ namespace GameServer
 				try { tcp = await listener.AcceptTcpClientAsync(); }
 				catch (Exception) { return; }
 				GameConnection c = new GameConnection { tcp = tcp };
-				_ = Task.Run(() => Serve(c));
+				// a thread of its own: Serve's blocking reads, held for the connection's life, would starve the thread pool
+				new Thread(() => Serve(c)) { IsBackground = true }.Start();
 			}
 		}
 

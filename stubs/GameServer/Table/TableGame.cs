@@ -149,6 +149,8 @@ namespace GameServer
 				if (s != null)
 					list.Add(new Hashtable { {"nPos", s.pos}, {"uid", s.player.uid}, {"username", s.player.username},
 						{"nickname", s.player.nickname}, {"golds", s.player.golds}, {"vip", s.player.vip}, {"leave", 0} });
+			if (tables.extras != null)
+				tables.extras.Players(this, list);
 			return list;
 		}
 
@@ -158,9 +160,12 @@ namespace GameServer
 			c.player.tableid = tableId;
 			c.player.roomidx = room.index;
 			c.Send(ACK | OGID_ROOMSVR_ENTERROOM, new Hashtable { {"result", 0} });
-			c.Send(GLID_BACCARAT_ROOM_INFO, new Hashtable { {"lottery", tables.LotteryPrice(room)}, {"nRoomId", room.roomid},
+			Hashtable info = new Hashtable { {"lottery", tables.LotteryPrice(room)}, {"nRoomId", room.roomid},
 				{"nRoomIdx", room.index}, {"nTableId", tableId}, {"lchip", tables.Pool(room)}, {"bosschip", 0},
-				{"nNowTime", DateTimeOffset.UtcNow.ToUnixTimeSeconds()}, {"nCloseTime", 0} });
+				{"nNowTime", DateTimeOffset.UtcNow.ToUnixTimeSeconds()}, {"nCloseTime", 0} };
+			if (tables.extras != null)
+				tables.extras.RoomInfo(this, info);
+			c.Send(GLID_BACCARAT_ROOM_INFO, info);
 			c.Send(OGID_GAME_USERLIST, Players());
 			if (state >= DEALCARD)
 				c.Send(ACK | GLID_BLACKJACK_STARTGAME, Snapshot());
@@ -257,6 +262,12 @@ namespace GameServer
 		// The rounds run while someone is seated; the first to sit down starts them again.
 		void Riff()
 		{
+			if (tables.extras != null && !tables.extras.Riff(this))
+			{
+				state = INVALID;
+				timeline++;
+				return;
+			}
 			round.Clear();
 			banker.cards.Clear();
 			revealed = false;
@@ -541,6 +552,8 @@ namespace GameServer
 					{"total", total}, {"safe", safe}, {"hands", hands} });
 			}
 			state = RESULT;
+			if (tables.extras != null)
+				tables.extras.Settled(this, bankerNet, players);
 			Broadcast(ACK | GLID_BLACKJACK_RESULT, new Hashtable { {"banker", bankerNet}, {"players", players} });
 			foreach (Seat s in round)
 				if (s.lotto && s.hands.Exists(h => h.Blackjack))
