@@ -74,6 +74,8 @@ public static class BGHttpRequest
 	private static int start(Request r, string url, float timeout)
 	{
 		if (pump == null) {
+			// A new pump means a new world (the old one was torn down), so the old world's requests go.
+			requests.Clear();
 			GameObject go = new GameObject("BGHttpRequest");
 			UnityEngine.Object.DontDestroyOnLoad(go);
 			pump = go.AddComponent<Pump>();

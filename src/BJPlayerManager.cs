@@ -662,7 +662,7 @@ public class BJPlayerManager : MonoBehaviour
         {
             if (dismiss["fromname"].ToString() == UserData.username)
             {
-                GameIPHONEMessageShowBoard.showBoard(LangPack.getLang("dismissResult" + result, string.Empty));
+                GameIPHONEMessageShowBoard.showBoard(LangPack.getLang("DismissResult" + result, string.Empty));
             }
             return;
         }

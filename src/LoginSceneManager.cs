@@ -86,6 +86,7 @@ public class LoginSceneManager : MonoBehaviour
         UserData.pkey = (string)ht["pkey"];
         UserData.shortpkey = (string)ht["shortpkey"];
         UserData.configs = ht["configs"] as Hashtable;
+        HallInfo.instance.fourhour = ht["fourhour"] as Hashtable;
         Player player = new Player();
         ObjectUtils.copyValues(ht["user"], player, player.getMapList());
         HallInfo.instance.player = player;

@@ -28,7 +28,9 @@ public class Hall2Tests
 		PlayerPrefs.SetString("deviceid", device);
 		EngineHost.Click(GameObject.Find("/Canvas/GuestButton"));
 		Assert.True(EngineHost.RunUntil(() => EngineHost.SceneName == "Hall", 10));
-		EngineHost.Tick();
+		// the day's sign-in bonus, claimed on entering the hall, comes in on its own; wait for it
+		FPFreeBtDr sign = GameObject.Find("/Canvas/HallPanel/HallButtEvent/hallSignButt").GetComponent<FPFreeBtDr>();
+		Assert.True(EngineHost.RunUntil(() => sign.islogin == "1", 5));
 	}
 
 	// The welcome mail: its text comes with the read, then its chips are collected on both sides.

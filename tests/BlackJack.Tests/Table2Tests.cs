@@ -56,11 +56,11 @@ public class Table2Tests
 			tcp.GetStream().Write(Encoding.UTF8.GetBytes(command + "\0"));
 		}
 
-		// The body of the next message with this id (the others are passed over).
+		// The body of the next message with this id (the others are passed over); the client's frames run meanwhile.
 		public object Next(int id)
 		{
-			string msg;
-			while (inbox.TryTake(out msg, 10000))
+			string msg = null;
+			while (EngineHost.RunUntil(() => inbox.TryTake(out msg), 10))
 				if (msg.StartsWith(id.ToString("D9")))
 					return MiniJSON.jsonDecode(msg.Substring(9));
 			throw new TimeoutException("no message " + id.ToString("X"));

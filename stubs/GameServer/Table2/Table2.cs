@@ -19,7 +19,7 @@
 //   event room (01CONN<pkey>|<roomid>|<roomidx>, a special room of the hall): its own tables, numbered from 10 (nRoomIdx);
 //                          the bank holds bossGolds (bosschip) and the room closes (0x3075 {result 0,bosschip}, then
 //                          0x08003076 {res 0}) when the bank is broken or the hall's window ends (nCloseTime);
-//                          0x08003077 {res 0} when a round starts too late to count for the event's ranking.
+//                          0x08003077 {res 0} (once) when the rounds start too late to count for the event's ranking.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -30,14 +30,15 @@ namespace GameServer
 	// One table's extras.
 	public class TableSide
 	{
-		public GameConnection banker;		// the player at seat 0; null = the system banks
+		public Player banker;				// the player at seat 0 (whichever connection brings him); null = the system banks
 		public bool bankerLeaving;
-		public readonly List<GameConnection> bankerQueue = new List<GameConnection>();
+		public readonly List<Player> bankerQueue = new List<Player>();
 		public readonly Dictionary<Player, int> idle = new Dictionary<Player, int>();	// bet phases sat out
 		public readonly HashSet<Player> away = new HashSet<Player>();
 		public BastRoom bast;				// set for an event room's table
 		public bool lastRound;				// the round started too late to count for the event
 		public long closedWindow;			// the event window whose close this table was told
+		public long warnedWindow;			// the event window whose last rounds this table was warned of
 	}
 
 	// An event room's bank for one window of the event (closing at `window`), shared by the room's tables.
@@ -85,7 +86,7 @@ namespace GameServer
 		int Pos(TableGame t, GameConnection c)
 		{
 			Seat s = t.SeatOf(c);
-			return s != null ? s.pos : Side(t).banker == c ? 0 : -1;
+			return s != null ? s.pos : Side(t).banker == c.player ? 0 : -1;
 		}
 
 		// ---- commands ----
@@ -118,12 +119,12 @@ namespace GameServer
 				CancelBanker(side, c);
 				return true;
 			case "SDUP":
-				if (side.banker != c)
+				if (side.banker != c.player)
 					return false;
 				CancelBanker(side, c);
 				return true;
 			case "SITD":	// the banker sits at seat 0 until the round is over
-				if (side.banker != c)
+				if (side.banker != c.player)
 					return false;
 				c.Send(GLID_BLACKJACK_CHANGESIT, new Hashtable { {"result", 1}, {"username", c.player.username}, {"nPos", 0} });
 				return true;
@@ -191,9 +192,8 @@ namespace GameServer
 			if (rel != 0)
 				return;
 			state.hall2.MakeFriends(c.player.uid, to.uid);
-			foreach (GameConnection o in t.watchers.FindAll(o => o.player == to))
-				o.Send(GLID_BACCARAT_FRIEND, new Hashtable { {"fusername", c.player.username}, {"ntype", 0}, {"nrel", 0},
-					{"username", to.username}, {"fnickname", Uri.EscapeDataString(c.player.nickname)} });
+			Send(t, to, GLID_BACCARAT_FRIEND, new Hashtable { {"fusername", c.player.username}, {"ntype", 0}, {"nrel", 0},
+				{"username", to.username}, {"fnickname", Uri.EscapeDataString(c.player.nickname)} });
 		}
 
 		void Kick(TableGame t, GameConnection c, string[] a)
@@ -232,49 +232,60 @@ namespace GameServer
 		void ApplyBanker(TableGame t, TableSide side, GameConnection c)
 		{
 			Seat s = t.SeatOf(c);
-			int result = side.bast != null || s == null || side.banker == c || side.bankerQueue.Contains(c) ? 1
+			int result = side.bast != null || s == null || side.banker == c.player || side.bankerQueue.Contains(c.player) ? 1
 				: c.player.golds < t.room.minbosscoin ? 2 : 0;
 			if (result == 0)
-				side.bankerQueue.Add(c);
+				side.bankerQueue.Add(c.player);
 			c.Send(GLID_BACCARAT_BOSS_INFO, new Hashtable { {"result", result}, {"username", c.player.username}, {"nPos", s == null ? -1 : s.pos} });
 		}
 
 		void CancelBanker(TableSide side, GameConnection c)
 		{
-			if (side.banker == c)
+			if (side.banker == c.player)
 				side.bankerLeaving = true;
-			else if (side.bankerQueue.Remove(c))
+			else if (side.bankerQueue.Remove(c.player))
 				c.Send(GLID_BACCARAT_BOSS_INFO, new Hashtable { {"result", 3}, {"username", c.player.username}, {"nPos", -1} });
 		}
 
 		// Between rounds: the banker who asked to go, left or can't cover the bank steps down; the first in the queue who
-		// still can takes seat 0 from his seat.
+		// still sits at the table and can takes seat 0 from his seat.
 		void ChangeBanker(TableGame t, TableSide side)
 		{
-			GameConnection b = side.banker;
-			if (b != null && (side.bankerLeaving || !t.watchers.Contains(b) || b.player.golds < t.room.minbosscoin))
+			Player b = side.banker;
+			if (b != null && (side.bankerLeaving || !t.watchers.Exists(c => c.player == b) || b.golds < t.room.minbosscoin))
 			{
 				side.banker = null;
 				side.bankerLeaving = false;
-				b.Send(GLID_BACCARAT_BOSS_INFO, new Hashtable { {"result", 3}, {"username", b.player.username}, {"nPos", -1} });
-				Broadcast(t, GLID_BLACKJACK_CHANGESIT, new Hashtable { {"result", 0}, {"username", b.player.username}, {"nPos", -1} });
+				Send(t, b, GLID_BACCARAT_BOSS_INFO, new Hashtable { {"result", 3}, {"username", b.username}, {"nPos", -1} });
+				Broadcast(t, GLID_BLACKJACK_CHANGESIT, new Hashtable { {"result", 0}, {"username", b.username}, {"nPos", -1} });
 			}
-			side.bankerQueue.RemoveAll(q => !t.watchers.Contains(q) || t.SeatOf(q) == null);
+			side.bankerQueue.RemoveAll(q => SeatOf(t, q) == null);
 			if (side.banker == null && side.bankerQueue.Count > 0)
 			{
-				GameConnection next = side.bankerQueue[0];
+				Player next = side.bankerQueue[0];
 				side.bankerQueue.RemoveAt(0);
-				if (next.player.golds < t.room.minbosscoin)
+				if (next.golds < t.room.minbosscoin)
+					Send(t, next, GLID_BACCARAT_BOSS_INFO, new Hashtable { {"result", 2}, {"username", next.username}, {"nPos", -1} });
+				else
 				{
-					next.Send(GLID_BACCARAT_BOSS_INFO, new Hashtable { {"result", 2}, {"username", next.player.username}, {"nPos", -1} });
-					return;
+					t.seats[SeatOf(t, next).pos] = null;
+					side.banker = next;
+					Broadcast(t, GLID_BLACKJACK_CHANGESIT, new Hashtable { {"result", 0}, {"username", next.username}, {"nPos", 0} });
 				}
-				t.seats[t.SeatOf(next).pos] = null;
-				side.banker = next;
-				Broadcast(t, GLID_BLACKJACK_CHANGESIT, new Hashtable { {"result", 0}, {"username", next.player.username}, {"nPos", 0} });
 			}
 			if (b != side.banker)
 				Broadcast(t, OGID_GAME_USERLIST, t.Players());
+		}
+
+		static Seat SeatOf(TableGame t, Player p)
+		{
+			return Array.Find(t.seats, s => s != null && s.player == p && s.conn != null);
+		}
+
+		static void Send(TableGame t, Player p, int id, object body)
+		{
+			foreach (GameConnection c in t.watchers.FindAll(o => o.player == p))
+				c.Send(id, body);
 		}
 
 		// ---- the tables' hooks ----
@@ -287,7 +298,7 @@ namespace GameServer
 				foreach (Seat s in t.seats)
 					if (s != null && s.pos == Convert.ToInt32(e["nPos"]) && side.away.Contains(s.player))
 						e["leave"] = 1;
-			Player b = side.banker == null ? null : side.banker.player;
+			Player b = side.banker;
 			if (b != null)
 				list.Add(new Hashtable { {"nPos", 0}, {"uid", b.uid}, {"username", b.username}, {"nickname", b.nickname},
 					{"golds", b.golds}, {"vip", b.vip}, {"leave", 0} });
@@ -297,6 +308,12 @@ namespace GameServer
 		public bool Riff(TableGame t)
 		{
 			TableSide side = Side(t);
+			foreach (Player p in new List<Player>(side.idle.Keys))
+				if (SeatOf(t, p) == null)
+				{
+					side.idle.Remove(p);	// off the seat: counts again from its next seat
+					side.away.Remove(p);
+				}
 			if (t.state != TableGame.INVALID)
 			{
 				ArrayList gone = new ArrayList();
@@ -327,8 +344,11 @@ namespace GameServer
 				return false;
 			}
 			side.lastRound = bank.window - now < state.table2.bastLastRound;
-			if (side.lastRound)
+			if (side.lastRound && side.warnedWindow != bank.window)
+			{
+				side.warnedWindow = bank.window;
 				Broadcast(t, ACK | GLID_BLACKJACK_BUSTTABLE_NO_RECORD, new Hashtable { {"res", 0} });
+			}
 			return true;
 		}
 
@@ -371,7 +391,7 @@ namespace GameServer
 						{"username", p.username} });
 			}
 			if (side.banker != null)
-				side.banker.player.golds = Math.Max(0, side.banker.player.golds + bankerNet);
+				side.banker.golds = Math.Max(0, side.banker.golds + bankerNet);
 			if (side.bast != null)
 			{
 				BastBank bank = Bank(side.bast);
