@@ -148,7 +148,7 @@ namespace GameServer
 			foreach (Seat s in seats)
 				if (s != null)
 					list.Add(new Hashtable { {"nPos", s.pos}, {"uid", s.player.uid}, {"username", s.player.username},
-						{"nickname", s.player.nickname}, {"golds", s.player.golds}, {"vip", s.player.vip}, {"leave", 0} });
+						{"nickname", s.player.nickname}, {"golds", s.player.golds}, {"vip", s.player.vip}, {"leave", s.conn == null ? 1 : 0} });
 			if (tables.extras != null)
 				tables.extras.Players(this, list);
 			return list;
@@ -211,8 +211,16 @@ namespace GameServer
 		// The seat empties; a stake in play stays in the round (its hands stand) and is settled with the others.
 		void Free(Seat s)
 		{
-			seats[s.pos] = null;
 			s.conn = null;
+			if (round.Contains(s))
+			{
+				// the seat stays, shown as left, until its stake is settled (Riff empties it), so no newcomer takes its result
+				Broadcast(OGID_GAME_USERLIST, Players());
+				if (state == GIVECARD && turn < round.Count && round[turn] == s)
+					Stop();
+				return;
+			}
+			seats[s.pos] = null;
 			Broadcast(GLID_BLACKJACK_CHANGESIT, new Hashtable { {"result", 0}, {"username", s.player.username}, {"nPos", -1} });
 			Broadcast(OGID_GAME_USERLIST, Players());
 			if (state == GIVECARD && turn < round.Count && round[turn] == s)
@@ -269,6 +277,9 @@ namespace GameServer
 				return;
 			}
 			round.Clear();
+			foreach (Seat left in (Seat[])seats.Clone())
+				if (left != null && left.conn == null)
+					Free(left);
 			banker.cards.Clear();
 			revealed = false;
 			if (Seated == 0)
