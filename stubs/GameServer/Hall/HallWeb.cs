@@ -46,9 +46,10 @@ namespace GameServer
 			};
 		}
 
-		delegate object Handler(ServerState state, Player p, HttpRequest r);
+		internal delegate object Handler(ServerState state, Player p, HttpRequest r);
 
-		static HttpReply Answer(ServerState state, HttpRequest r, Handler handler)
+		// The signed-in player's reply as JSON: 403 for an unknown session key, 404 when the handler has none.
+		internal static HttpReply Answer(ServerState state, HttpRequest r, Handler handler)
 		{
 			lock (state.Lock)
 			{

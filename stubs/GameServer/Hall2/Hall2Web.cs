@@ -33,29 +33,15 @@ namespace GameServer
 		{
 			ServerState state = server.state;
 			Dictionary<string, HttpServer.Handler> routes = server.http.routes;
-			routes["/main/mail.php"] = r => Answer(state, r, Mail);
-			routes["/main/friend.php"] = r => Answer(state, r, (s, p, q) => q.Arg("ac") == "list" ? Friends(s, p) : null);
-			routes["/main/rank.php"] = r => Answer(state, r, (s, p, q) => q.Arg("ac") == "list" ? Ranks(s, p) : null);
-			routes["/main/rank_like.php"] = r => Answer(state, r, Likes);
-			routes["/activity/activity_common.php"] = r => Answer(state, r, (s, p, q) => Activities(s));
-			routes["/activity/redpack/mobile.php"] = r => Answer(state, r, (s, p, q) => RedPack(server, s, p, q));
+			routes["/main/mail.php"] = r => HallWeb.Answer(state, r, Mail);
+			routes["/main/friend.php"] = r => HallWeb.Answer(state, r, (s, p, q) => q.Arg("ac") == "list" ? Friends(s, p) : null);
+			routes["/main/rank.php"] = r => HallWeb.Answer(state, r, (s, p, q) => q.Arg("ac") == "list" ? Ranks(s, p) : null);
+			routes["/main/rank_like.php"] = r => HallWeb.Answer(state, r, Likes);
+			routes["/activity/activity_common.php"] = r => HallWeb.Answer(state, r, (s, p, q) => Activities(s));
+			routes["/activity/redpack/mobile.php"] = r => HallWeb.Answer(state, r, (s, p, q) => RedPack(server, s, p, q));
 			HttpServer.Handler purpose;
 			routes.TryGetValue("/main/purpose.php", out purpose);
-			routes["/main/purpose.php"] = r => r.Arg("ac") == "delinfriend" || purpose == null ? Answer(state, r, DelFriend) : purpose(r);
-		}
-
-		delegate object Handler(ServerState state, Player p, HttpRequest r);
-
-		static HttpReply Answer(ServerState state, HttpRequest r, Handler handler)
-		{
-			lock (state.Lock)
-			{
-				Player p = state.BySession(r.Arg("sk") ?? r.Arg("sessionKey"));
-				if (p == null)
-					return HttpReply.Status(403);
-				object reply = handler(state, p, r);
-				return reply == null ? HttpReply.Status(404) : HttpReply.Json(reply);
-			}
+			routes["/main/purpose.php"] = r => r.Arg("ac") == "delinfriend" || purpose == null ? HallWeb.Answer(state, r, DelFriend) : purpose(r);
 		}
 
 		// ---- mail ----
