@@ -342,6 +342,7 @@ public static class Scenes
 		self.recordLabel = Add<Text>("record", panel);
 		self.lotteryLabel = Add<Text>("jackpot", panel);
 		self.leveling = Listener("backButton", panel).gameObject;
+		Add<PlayerInfocontrol>("playerInfo", panel);
 		BJGameOperateButtonsManager operate = Add<BJGameOperateButtonsManager>("operateButtons", panel);
 		string[] names = { "doubleButton", "stopButton", "splitButton", "givePokerButton" };
 		BJGameOperateButton[] buttons = new BJGameOperateButton[4];

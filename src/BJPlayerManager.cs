@@ -565,7 +565,18 @@ public class BJPlayerManager : MonoBehaviour
             if (nPos == selfPlayer.pos)
             {
                 BJGameSelfManager.instance.record += total;
+                long levelgold = Convert.ToInt64(info["levelgold"]);
+                islevelUp = levelgold > 0;
                 gp.handleAddSelfChipAnim(total);
+                BJGameSelfManager.instance.UpgradeExp(Convert.ToInt32(info["exp"]));
+                if (islevelUp)
+                {
+                    BJGameSelfManager.instance.PlaylevelAnim(Convert.ToInt32(info["level"]), levelgold);
+                }
+                if (total > 0)
+                {
+                    BJGameFeedData.sendFirstWinFeed();
+                }
             }
             setGolds(gp, info["golds"]);
         }
@@ -642,6 +653,13 @@ public class BJPlayerManager : MonoBehaviour
             return;
         }
         SoundsManager.InteractivePropsSound(itemId % SoundsManager.instance.Interactive_Props.Length);
+        BJGamePlayer sender = getGamePlayer(getPos(from));
+        if (sender != null && itemId >= 1 && itemId <= UserData.itemsArrayList.Count)
+        {
+            // 送礼的人付道具价 (礼物按 pid 排在 UserData.itemsArrayList 里)
+            sender.player.golds -= ((GameItemInfo)UserData.itemsArrayList[itemId - 1]).chipPrice;
+            sender.updateGoldShow();
+        }
         gp.handlePropResult(chips);
         if (to == UserData.username)
         {

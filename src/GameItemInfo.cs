@@ -1,5 +1,5 @@
 /// <summary>
-/// 礼物道具 from the login data (UserData.analyzeItems). Prices are in stones or in chips.
+/// 礼物道具 from the server list's items (UserData.analyzeItems). Prices are in stones or in chips.
 /// </summary>
 public class GameItemInfo
 {

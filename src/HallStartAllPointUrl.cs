@@ -68,6 +68,16 @@ public class HallStartAllPointUrl : MonoBehaviour
             ArrayList list = ht["diamond"] as ArrayList;
             ArrayList list2 = ht["smile"] as ArrayList;
             ArrayList list3 = ht["amount"] as ArrayList;
+            // 购买的特殊表情 (GameEmoManager.checkBuyButton)
+            HallInfo.instance.smileArr.Clear();
+            for (int i = 0; list2 != null && i < list2.Count; i++)
+            {
+                Hashtable sm = (Hashtable)list2[i];
+                SmileObj smile = new SmileObj();
+                smile.pid = Convert.ToInt32(sm["pid"]);
+                smile.deadline = Convert.ToInt32(sm["deadline"]);
+                HallInfo.instance.smileArr.Add(smile);
+            }
 
             // Counts stacks of pid "31" with a positive amount toward the prop badge; the
             // FPPropInfo built here is not stored.

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Xml;
 using UnityEngine;
 using Cyrador.Game;
@@ -48,6 +49,8 @@ public class WebLoginManager : MonoBehaviour
         RoomData.analyzeturnPlateList(server["turnplate"].InnerText);
         RoomData.analyzeTuserData(server["tuser"].InnerText);
         UserData.analyzeUserInfo(server["user"].InnerText);
+        UserData.itemsArrayList = new ArrayList();
+        UserData.analyzeItems(MiniJSON.jsonDecode(server["items"].InnerText) as ArrayList);
         Player player = HallInfo.instance.player;
         ObjectUtils.copyValues(MiniJSON.jsonDecode(server["user"].InnerText), player, player.getMapList());
 

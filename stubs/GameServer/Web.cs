@@ -30,6 +30,7 @@
 //     <turnplate>{"turn_plate","stones","room_type","roomtype":[..],"task":0|1,"product":[8 wheel labels],"show_agent","ActiveNew","activity_time":[{start_time,end_time}] (Hall2Web.WheelWindows)}</turnplate> → RoomData.analyzeturnPlateList
 //     <tuser>n</tuser>                                                 → RoomData.analyzeTuserData
 //     <user>{same as the login's "user"}</user>                        → HallInfo.instance.player (Global.reloadUserInfo)
+//     <items>[{name,pid,pstones,pchips,purpose,bonuscharms,bonuschips}]</items> → UserData.analyzeItems (the table's gifts 1..6)
 //   </server>
 //   The client takes both the room and the task server from <roomservices> (BJTaskServerSocketHandler picks a random entry),
 //   so both ports take both logins (see Sockets.cs).
@@ -162,6 +163,11 @@ namespace GameServer
 						new Hashtable { {"host", "127.0.0.1"}, {"port", server.ports.task} }
 					};
 					ArrayList chatservices = new ArrayList { new Hashtable { {"host", "127.0.0.1"}, {"port", server.ports.chat.ToString()} } };
+					ArrayList items = new ArrayList();
+					foreach (TableGift g in state.table2.gifts)
+						items.Add(new Hashtable { {"name", "gift" + g.pid}, {"pid", g.pid}, {"pstones", 0}, {"pchips", g.pchips},
+							{"purpose", g.pchips + " chips: +" + g.bonuscharms + " charms, +" + g.bonuschips + " chips to the receiver"},
+							{"bonuscharms", g.bonuscharms}, {"bonuschips", g.bonuschips} });
 					XElement xml = new XElement("server",
 						new XElement("roomservices", MiniJSON.jsonEncode(roomservices)),
 						new XElement("chatservices", MiniJSON.jsonEncode(chatservices)),
@@ -169,7 +175,8 @@ namespace GameServer
 						new XElement("coins", MiniJSON.jsonEncode(coins)),
 						new XElement("turnplate", MiniJSON.jsonEncode(turnplate)),
 						new XElement("tuser", p.viptusers.ToString()),
-						new XElement("user", MiniJSON.jsonEncode(p.ToJson())));
+						new XElement("user", MiniJSON.jsonEncode(p.ToJson())),
+						new XElement("items", MiniJSON.jsonEncode(items)));
 					return HttpReply.Text(xml.ToString(), "text/xml; charset=utf-8");
 				}
 			};

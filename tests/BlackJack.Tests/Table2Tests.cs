@@ -75,10 +75,14 @@ public class Table2Tests
 	const string Panel = "/Canvas/GamePanel/";
 
 	// A new guest, logged in through the login screen, at a table of the first room as the hall's room button takes it there.
-	static void AtTable(string device)
+	static void AtTable(string device, Action<GameServer.Player> setup = null)
 	{
 		lock (State.Lock)
-			State.guests[device] = State.NewPlayer(null).uid;
+		{
+			GameServer.Player p = State.NewPlayer(null);
+			setup?.Invoke(p);
+			State.guests[device] = p.uid;
+		}
 		TestWorld.AtLogin();
 		PlayerPrefs.SetString("deviceid", device);
 		EngineHost.Click(GameObject.Find("/Canvas/GuestButton"));
@@ -156,6 +160,18 @@ public class Table2Tests
 		}
 	}
 
+	// A paid emote set that the player holds (the hall's list of owned items) is lit at the table, the other one stays dark.
+	[Fact]
+	public void OwnedPaidEmoteSetIsLit()
+	{
+		AtTable("table2-smile", p => State.hall.Of(p.uid).smiles["8"] = HallState.Now() + 86400);
+		GameEmoManager emo = GameObject.Find(Panel + "emoPanel").GetComponent<GameEmoManager>();
+		Assert.True(EngineHost.RunUntil(() => emo.EmoGrid2.childCount == 20, 10));
+
+		Assert.True(emo.EmoGrid2.GetChild(0).GetComponent<GameEmoButton>().isBuyEmo);
+		Assert.False(emo.EmoGrid3.GetChild(0).GetComponent<GameEmoButton>().isBuyEmo);
+	}
+
 	// With the lotto on, a confirmed stake buys a ticket two seconds later: the seat's gold drops by the ticket, as at the server.
 	[Fact]
 	public void LottoTicketAfterABetMovesGold()
@@ -175,5 +191,50 @@ public class Table2Tests
 		Assert.True(EngineHost.RunUntil(() => HallInfo.instance.player.golds == after, 10));
 		lock (State.Lock)
 			Assert.Equal(after, State.players[HallInfo.instance.player.uid].golds);
+	}
+	// The client, seated, opens the seated peer's panel, picks gift pid and sends it.
+	static void SendGift(int pos, int pid, Action chosen = null)
+	{
+		Assert.True(EngineHost.RunUntil(() => BJPlayerManager.instance.seatList[pos] != null, 10));
+		EngineHost.RunFor(0.2f);
+		EngineHost.Click((GameObject)BJPlayerManager.instance.seatList[pos]);
+		EngineHost.RunFor(0.5f);
+		EngineHost.Click(GameObject.Find("/Canvas/BJPlayerInfoPrefab(Clone)/openGiftButt"));
+		EngineHost.Click(GameObject.Find("/Canvas/BJPlayerInfoPrefab(Clone)/normGiftParent/gift" + pid));
+		EngineHost.RunFor(0.5f);
+		chosen?.Invoke();
+		EngineHost.Click(GameObject.Find("/Canvas/BJPlayerInfoPrefab(Clone)/sendGiftButt"));
+	}
+
+	// A gift chosen in another player's panel shows the server's description and, once sent, takes its price from the sender
+	// and gives its charms to the receiver, at the server and on the client.
+	[Fact]
+	public void GiftPaysItsPriceAndReachesTheReceiver()
+	{
+		AtTable("table2-gift");
+		SitDown();
+		using Peer peer = new Peer("bj1");
+		int pos = PeerSits(peer, ClientTable());
+		long golds = HallInfo.instance.player.golds;
+
+		SendGift(pos, 2, () => Assert.StartsWith("200 chips", BJGameUserInfoPanel.Instance.iteminfoText.text));
+		Assert.True(EngineHost.RunUntil(() => HallInfo.instance.player.golds == golds - 200, 10));
+		lock (State.Lock)
+		{
+			Assert.Equal(golds - 200, State.players[HallInfo.instance.player.uid].golds);
+			Assert.Equal(2, peer.player.charms);
+		}
+	}
+
+	// A player left with less than the room's minimum (here by a gift) is offered the first-charge packs when betting opens.
+	[Fact]
+	public void FirstChargeOfferWhenUnderTheRoomsMinimum()
+	{
+		AtTable("table2-broke", p => p.golds = State.rooms[0].minBringChip);
+		SitDown();
+		using Peer peer = new Peer("bj1");
+		SendGift(PeerSits(peer, ClientTable()), 1);
+
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(Panel + "PreferentialValuePanel(Clone)") != null, 60));
 	}
 }

@@ -87,4 +87,19 @@ public class TableTests
 		Assert.True(EngineHost.RunUntil(() => BJGameSelfManager.instance.record == -200, 15));
 		Assert.Equal(golds - 200, HallInfo.instance.player.golds);
 	}
+	// A won round that brings the exp to level 2 pays the level's gold, shows the new exp and starts the level-up animation.
+	[Fact]
+	public void RoundThatLevelsUpPaysTheLevelGold()
+	{
+		long golds = StakeAndDeal("sT,c8,s9,h9");
+		GameServer.ServerState state = TestWorld.server.state;
+		lock (state.Lock)
+			state.players[HallInfo.instance.player.uid].exp = (int)GameServer.Table2State.LevelExp(2) - state.table2.expWin;
+		Click("operateButtons/stopButton");
+
+		Assert.True(EngineHost.RunUntil(() => HallInfo.instance.player.level == 2, 15));
+		Assert.Equal(golds + 100 + state.table2.levelGolds * 2, HallInfo.instance.player.golds);
+		Assert.Equal(GameServer.Table2State.LevelExp(2).ToString(), PlayerInfocontrol.intances.expText.text);
+		Assert.NotNull(GameObject.Find(Panel + "LevelUpAnimPrefab(Clone)"));
+	}
 }
