@@ -1,5 +1,6 @@
 // The start: does the host's part. Loads "Login", runs frames continuously and takes typed commands:
-// click PATH, type PATH TEXT, show [PATH], wait SECONDS, quit. PATH is the object's path of names from its root.
+// click PATH, type PATH TEXT, show [PATH], wait SECONDS, quit. PATH is the object's path of names from its root; PATH#N
+// picks the N-th (from 0) of several objects of that name.
 using System;
 using System.Collections.Concurrent;
 using System.Globalization;
@@ -53,7 +54,18 @@ static class Program
 
 	static GameObject Find(string path)
 	{
-		GameObject go = GameObject.Find("/" + path.Trim('/'));
+		string[] parts = path.Trim('/').Split('#');	// PATH#N: the N-th (from 0) object of that name under its parent
+		GameObject go = GameObject.Find("/" + parts[0]);
+		if (go != null && parts.Length > 1)
+		{
+			int n = int.Parse(parts[1]);
+			string name = go.name;
+			Transform parent = go.transform.parent;
+			go = null;
+			foreach (Transform child in parent)
+				if (go == null && child.name == name && child.gameObject.activeInHierarchy && n-- == 0)
+					go = child.gameObject;
+		}
 		if (go == null)
 			throw new ArgumentException("no active object " + path);
 		return go;

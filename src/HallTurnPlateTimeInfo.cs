@@ -179,7 +179,7 @@ public class HallTurnPlateTimeInfo : MonoBehaviour
             Hashtable time = timelist[i] as Hashtable;
             open_time = Convert.ToInt32(time["start_time"]);
             close_time = Convert.ToInt32(time["end_time"]);
-            if (currenttime >= open_time && currenttime <= close_time)
+            if (currenttime >= open_time && currenttime < close_time)
             {
                 startValue();
                 break;

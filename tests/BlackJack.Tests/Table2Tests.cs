@@ -85,10 +85,20 @@ public class Table2Tests
 		}
 		TestWorld.AtLogin();
 		PlayerPrefs.SetString("deviceid", device);
+		FPanelData.ProplistStr = null;
 		EngineHost.Click(GameObject.Find("/Canvas/GuestButton"));
-		Assert.True(EngineHost.RunUntil(() => EngineHost.SceneName == "Hall", 10));
+		Assert.True(EngineHost.RunUntil(() => EngineHost.SceneName == "Hall" && FPanelData.ProplistStr != null, 10));	// the hall's owned items
 		new GameObject("roomPanel").AddComponent<HallRoomManger>().OnRoomClick(0);
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find(Panel + "seats/BJGameSitDownButt(Clone)") != null, 10));
+	}
+
+	// The alert dialog on the canvas (FPAlertDialog numbers them), or null.
+	static Transform Dialog()
+	{
+		foreach (Transform t in GameObject.Find("/Canvas").transform)
+			if (t.name.StartsWith("FP_AlertDialog_"))
+				return t;
+		return null;
 	}
 
 	// The client sits down at the first free seat.
@@ -236,5 +246,67 @@ public class Table2Tests
 		SendGift(PeerSits(peer, ClientTable()), 1);
 
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find(Panel + "PreferentialValuePanel(Clone)") != null, 60));
+	}
+	// A seated player with the room's banker gold asks for the bank: it takes seat 0 when the round is over, and quitting
+	// the bank with no round running frees it at once.
+	[Fact]
+	public void BeBankerThenQuit()
+	{
+		AtTable("table2-banker", p => p.golds = State.rooms[0].minbosscoin);
+		SitDown();
+		EngineHost.RunFor(0.2f);
+		BJGameBeBankerButton button = BJGameBeBankerButton.intance;
+		EngineHost.Click(button.gameObject);
+		Assert.True(EngineHost.RunUntil(() => BJPlayerManager.instance.getPos(UserData.username) == 0, 40));
+		Assert.Equal((int)BJGameBeBankerButton.BANKER_STATUS.BS_CANCEL, button.status);
+
+		EngineHost.Click(button.gameObject);
+		Assert.True(EngineHost.RunUntil(() => button.status == (int)BJGameBeBankerButton.BANKER_STATUS.BS_OK, 10));
+		Assert.True(EngineHost.RunUntil(() => BJPlayerManager.instance.getPos(UserData.username) < 0, 10));
+	}
+
+	// A special room entered from the hall's event panel shows the system bank and counts down to the window's end; then
+	// the room closes, and the result dialog's button takes the player back to the hall.
+	[Fact]
+	public void EventRoomCountsDownAndCloses()
+	{
+		lock (State.Lock)
+		{
+			State.hall.bastOffset = (int)HallState.Now() - 10;
+			State.hall.bastLength = 25;
+		}
+		try
+		{
+			lock (State.Lock)
+				State.guests["table2-event"] = State.NewPlayer(null).uid;
+			TestWorld.AtLogin();
+			PlayerPrefs.SetString("deviceid", "table2-event");
+			EngineHost.Click(GameObject.Find("/Canvas/GuestButton"));
+			Assert.True(EngineHost.RunUntil(() => EngineHost.SceneName == "Hall", 10));
+			EngineHost.RunFor(0.2f);
+			EngineHost.Click(GameObject.Find("/Canvas/HallPanel/HallButtEvent/ActiveButton"));
+			EngineHost.RunFor(2f);	// the panel's rooms and the event's window come from the server
+			EngineHost.Click(GameObject.Find("/Canvas/hallActivetypanel(Clone)/bastRoomScrip/bastFangButt"));
+			EngineHost.Click(GameObject.Find("/Canvas/hallActivetypanel(Clone)/bastRoomScrip/bastEnterButt"));
+			Assert.True(EngineHost.RunUntil(() => GameObject.Find(Panel + "seats/BJGameSitDownButt(Clone)") != null, 10));
+			Assert.True(BJGameSceneManager.intance.is_EnterBastRoom);
+			Assert.Equal(State.hall.bastRooms[0].bossGolds.ToString("N0"), BJGameSceneManager.intance.sysGold_lab.text);
+			Assert.Matches("00:[01][0-9]", GameObject.Find(Panel + "LottoPanel2/timeLabel").GetComponent<UnityEngine.UI.Text>().text);
+			SitDown();
+
+			Transform dialog = null;
+			Assert.True(EngineHost.RunUntil(() => (dialog = Dialog()) != null, 30));
+			EngineHost.RunFor(0.2f);
+			EngineHost.Click(dialog.Find("sureButton").gameObject);
+			Assert.True(EngineHost.RunUntil(() => EngineHost.SceneName == "Hall", 10));
+		}
+		finally
+		{
+			lock (State.Lock)
+			{
+				State.hall.bastOffset = 0;
+				State.hall.bastLength = 1800;
+			}
+		}
 	}
 }

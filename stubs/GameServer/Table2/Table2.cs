@@ -13,7 +13,7 @@
 //                          (viptusers, -1 unlimited), type 1 a kick card (the hall's pid 39) or kickStones gems
 //   05APBS / 05UNBS      → 0x3051 {result,username,nPos}: 0 queued for the bank, 1 not seated / banker or queued already,
 //                          2 gold under the room's minbosscoin; UNBS (or SDUP as banker) leaves the queue at once and the
-//                          bank when the round is over, each with result 3
+//                          bank when the round is over (at once when none runs), each with result 3
 //   05CMBK<pos>          → 0x3072 {nPos,leave 0}: back. A seat that lays no stake in awayRounds bet phases is away:
 //                          0x08003072 [{nPos,leave 1}]
 //   event room (01CONN<pkey>|<roomid>|<roomidx>, a special room of the hall): its own tables, numbered from 10 (nRoomIdx);
@@ -116,12 +116,12 @@ namespace GameServer
 				ApplyBanker(t, side, c);
 				return true;
 			case "UNBS":
-				CancelBanker(side, c);
+				CancelBanker(t, side, c);
 				return true;
 			case "SDUP":
 				if (side.banker != c.player)
 					return false;
-				CancelBanker(side, c);
+				CancelBanker(t, side, c);
 				return true;
 			case "SITD":	// the banker sits at seat 0 until the round is over
 				if (side.banker != c.player)
@@ -239,10 +239,14 @@ namespace GameServer
 			c.Send(GLID_BACCARAT_BOSS_INFO, new Hashtable { {"result", result}, {"username", c.player.username}, {"nPos", s == null ? -1 : s.pos} });
 		}
 
-		void CancelBanker(TableSide side, GameConnection c)
+		void CancelBanker(TableGame t, TableSide side, GameConnection c)
 		{
 			if (side.banker == c.player)
+			{
 				side.bankerLeaving = true;
+				if (t.state == TableGame.INVALID)	// no round to finish: the bank is left at once
+					ChangeBanker(t, side);
+			}
 			else if (side.bankerQueue.Remove(c.player))
 				c.Send(GLID_BACCARAT_BOSS_INFO, new Hashtable { {"result", 3}, {"username", c.player.username}, {"nPos", -1} });
 		}
