@@ -130,6 +130,8 @@ namespace GameServer
 			long award = Pool(t.room) / 10;
 			pools[t.room] = Pool(t.room) - award;
 			p.golds += award;
+			if (extras != null)
+				extras.state.hall.Of(p.uid).lottoChanges += award;	// the hall's lotto winners (HallWeb.Lotto)
 			foreach (GameConnection c in t.watchers)
 				c.Send(ACK | GLID_BLACKJACK_LOTTERYAWARD, new Hashtable { {"awardgolds", award}, {"lchip", Pool(t.room)},
 					{"username", p.username}, {"stones", 0}, {"allstones", 0}, {"blink", 0} });

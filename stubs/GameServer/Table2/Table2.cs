@@ -51,7 +51,7 @@ namespace GameServer
 
 	public class Table2
 	{
-		readonly ServerState state;
+		public readonly ServerState state;
 		readonly RoomTables tables;
 		readonly Dictionary<TableGame, TableSide> sides = new Dictionary<TableGame, TableSide>();
 		readonly Dictionary<BastRoom, RoomConfig> bastConfigs = new Dictionary<BastRoom, RoomConfig>();
