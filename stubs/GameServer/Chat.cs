@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using System.Threading.Tasks;
 using FluorineFx;
 
@@ -54,7 +53,7 @@ namespace GameServer
 		{
 			listener = new TcpListener(IPAddress.Loopback, port);
 			listener.Start();
-			Task.Run(Accept);
+			Task.Run(() => HttpServer.AcceptEach(listener, tcp => Serve(new ChatClient { tcp = tcp })));
 			return ((IPEndPoint)listener.LocalEndpoint).Port;
 		}
 
@@ -64,19 +63,6 @@ namespace GameServer
 			lock (server.state.Lock)
 				foreach (ChatClient c in clients.ToArray())
 					c.tcp.Close();
-		}
-
-		async Task Accept()
-		{
-			while (true)
-			{
-				TcpClient tcp;
-				try { tcp = await listener.AcceptTcpClientAsync(); }
-				catch (Exception) { return; }
-				ChatClient c = new ChatClient { tcp = tcp };
-				// a thread of its own: Serve's blocking reads, held for the connection's life, would starve the thread pool
-				new Thread(() => Serve(c)) { IsBackground = true }.Start();
-			}
 		}
 
 		void Serve(ChatClient c)

@@ -63,7 +63,7 @@ namespace GameServer
 			listener = new TcpListener(IPAddress.Loopback, port);
 			listener.Start();
 			this.port = ((IPEndPoint)listener.LocalEndpoint).Port;
-			Task.Run(Accept);
+			Task.Run(() => AcceptEach(listener, Serve));
 		}
 
 		public void Stop()
@@ -71,15 +71,16 @@ namespace GameServer
 			listener.Stop();
 		}
 
-		async Task Accept()
+		// Takes the listener's connections until it stops, each served on a thread of its own: blocking reads, held for a
+		// connection's life, would starve the thread pool.
+		internal static async Task AcceptEach(TcpListener listener, Action<TcpClient> serve)
 		{
 			while (true)
 			{
 				TcpClient client;
 				try { client = await listener.AcceptTcpClientAsync(); }
 				catch (Exception) { return; }
-				// a thread of its own: Serve's blocking reads, held for the connection's life, would starve the thread pool
-				new Thread(() => Serve(client)) { IsBackground = true }.Start();
+				new Thread(() => serve(client)) { IsBackground = true }.Start();
 			}
 		}
 

@@ -12,7 +12,6 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace GameServer
@@ -71,7 +70,7 @@ namespace GameServer
 			TcpListener listener = new TcpListener(IPAddress.Loopback, port);
 			listener.Start();
 			listeners.Add(listener);
-			Task.Run(() => Accept(listener));
+			Task.Run(() => HttpServer.AcceptEach(listener, tcp => Serve(new GameConnection { tcp = tcp })));
 			return ((IPEndPoint)listener.LocalEndpoint).Port;
 		}
 
@@ -82,19 +81,6 @@ namespace GameServer
 			lock (server.state.Lock)
 				foreach (GameConnection c in connections.ToArray())
 					c.Close();
-		}
-
-		async Task Accept(TcpListener listener)
-		{
-			while (true)
-			{
-				TcpClient tcp;
-				try { tcp = await listener.AcceptTcpClientAsync(); }
-				catch (Exception) { return; }
-				GameConnection c = new GameConnection { tcp = tcp };
-				// a thread of its own: Serve's blocking reads, held for the connection's life, would starve the thread pool
-				new Thread(() => Serve(c)) { IsBackground = true }.Start();
-			}
 		}
 
 		void Serve(GameConnection c)

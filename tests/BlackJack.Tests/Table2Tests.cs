@@ -77,6 +77,14 @@ public class Table2Tests
 	// A new guest, logged in through the login screen, at a table of the first room as the hall's room button takes it there.
 	static void AtTable(string device, Action<GameServer.Player> setup = null)
 	{
+		AtHall(device, setup);
+		new GameObject("roomPanel").AddComponent<HallRoomManger>().OnRoomClick(0);
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(Panel + "seats/BJGameSitDownButt(Clone)") != null, 10));
+	}
+
+	// A new guest (setup may change it first), logged in through the login screen, in the hall once its owned items are in.
+	static void AtHall(string device, Action<GameServer.Player> setup = null)
+	{
 		lock (State.Lock)
 		{
 			GameServer.Player p = State.NewPlayer(null);
@@ -87,9 +95,7 @@ public class Table2Tests
 		PlayerPrefs.SetString("deviceid", device);
 		FPanelData.ProplistStr = null;
 		EngineHost.Click(GameObject.Find("/Canvas/GuestButton"));
-		Assert.True(EngineHost.RunUntil(() => EngineHost.SceneName == "Hall" && FPanelData.ProplistStr != null, 10));	// the hall's owned items
-		new GameObject("roomPanel").AddComponent<HallRoomManger>().OnRoomClick(0);
-		Assert.True(EngineHost.RunUntil(() => GameObject.Find(Panel + "seats/BJGameSitDownButt(Clone)") != null, 10));
+		Assert.True(EngineHost.RunUntil(() => EngineHost.SceneName == "Hall" && FPanelData.ProplistStr != null, 10));
 	}
 
 	// The alert dialog on the canvas (FPAlertDialog numbers them), or null.
@@ -277,12 +283,7 @@ public class Table2Tests
 		}
 		try
 		{
-			lock (State.Lock)
-				State.guests["table2-event"] = State.NewPlayer(null).uid;
-			TestWorld.AtLogin();
-			PlayerPrefs.SetString("deviceid", "table2-event");
-			EngineHost.Click(GameObject.Find("/Canvas/GuestButton"));
-			Assert.True(EngineHost.RunUntil(() => EngineHost.SceneName == "Hall", 10));
+			AtHall("table2-event");
 			EngineHost.RunFor(0.2f);
 			EngineHost.Click(GameObject.Find("/Canvas/HallPanel/HallButtEvent/ActiveButton"));
 			EngineHost.RunFor(2f);	// the panel's rooms and the event's window come from the server

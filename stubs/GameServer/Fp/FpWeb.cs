@@ -32,9 +32,9 @@ namespace GameServer
 		}
 
 		// earlier() gives the decoded reply of the path's earlier handler (null if none).
-		delegate object Handler(ServerState state, Player p, HttpRequest r, Func<object> earlier);
+		internal delegate object Handler(ServerState state, Player p, HttpRequest r, Func<object> earlier);
 
-		static void Route(Server server, string path, Handler handler)
+		internal static void Route(Server server, string path, Handler handler)
 		{
 			ServerState state = server.state;
 			HttpServer.Handler earlier;

@@ -31,9 +31,9 @@ namespace GameServer
 				}
 				return earlierPersonal == null ? HttpReply.Status(404) : earlierPersonal(r);
 			};
-			Route(server, "/main/purpose.php", (s, p, r) => r.Arg("ac") == "fourhour" ? FourHour(s, p, true)
+			FpWeb.Route(server, "/main/purpose.php", (s, p, r, earlier) => r.Arg("ac") == "fourhour" ? FourHour(s, p, true)
 				: r.Arg("ac") == "drop" ? new Hashtable { {"state", 0} } : null);
-			Route(server, "/main/ajax.php", (s, p, r) => r.Arg("ac") == "bankrupt" ? Bankrupt(s, p) : null);
+			FpWeb.Route(server, "/main/ajax.php", (s, p, r, earlier) => r.Arg("ac") == "bankrupt" ? Bankrupt(s, p) : null);
 
 			HttpServer.Handler login;
 			server.http.routes.TryGetValue("/main/login.php", out login);
@@ -48,25 +48,6 @@ namespace GameServer
 					json["fourhour"] = FourHour(state, p, false)["fourhour"];
 				}
 				return HttpReply.Json(json);
-			};
-		}
-
-		delegate object Handler(ServerState state, Player p, HttpRequest r);
-
-		static void Route(Server server, string path, Handler handler)
-		{
-			ServerState state = server.state;
-			HttpServer.Handler earlier;
-			server.http.routes.TryGetValue(path, out earlier);
-			server.http.routes[path] = r => {
-				lock (state.Lock)
-				{
-					Player p = state.BySession(r.Arg("sk") ?? r.Arg("sessionKey"));
-					object reply = p == null ? null : handler(state, p, r);
-					if (reply != null)
-						return HttpReply.Json(reply);
-				}
-				return earlier == null ? HttpReply.Status(404) : earlier(r);
 			};
 		}
 
