@@ -29,6 +29,12 @@ public class TableTests
 		EngineHost.Click(GameObject.Find("/Canvas/HallPanel/roomPanel/room1"));
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find(Panel + "seats/BJGameSitDownButt(Clone)") != null, 10));
 		long golds = HallInfo.instance.player.golds;
+		GameServer.RoomTables tables = TestWorld.server.sockets.room.tables;
+		GameServer.TableGame table;
+		lock (tables.Lock)
+			table = tables.tables.Find(t => t.watchers.Exists(c => c.player.uid == HallInfo.instance.player.uid));
+		// a round that an earlier test's player began deals from its own deck: sit down once the table is idle
+		Assert.True(EngineHost.RunUntil(() => table.state == GameServer.TableGame.INVALID, 30));
 		Click("seats/BJGameSitDownButt(Clone)");
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find(Panel + "betButtons/BJGameChipButt_1(Clone)") != null, 10));
 		Click("betButtons/BJGameChipButt_1(Clone)");
