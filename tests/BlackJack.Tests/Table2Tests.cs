@@ -272,7 +272,7 @@ public class Table2Tests
 	}
 
 	// A special room entered from the hall's event panel shows the system bank and counts down to the window's end; then
-	// the room closes, and the result dialog's button takes the player back to the hall.
+	// the room closes, and the result dialog's button takes the player back to the hall's event panel.
 	[Fact]
 	public void EventRoomCountsDownAndCloses()
 	{
@@ -300,6 +300,7 @@ public class Table2Tests
 			EngineHost.RunFor(0.2f);
 			EngineHost.Click(dialog.Find("sureButton").gameObject);
 			Assert.True(EngineHost.RunUntil(() => EngineHost.SceneName == "Hall", 10));
+			Assert.True(EngineHost.RunUntil(() => GameObject.Find("/Canvas/hallActivetypanel(Clone)") != null, 10));
 		}
 		finally
 		{
