@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 应用推荐: checks for a new app of the maker to advertise. There is no app center to ask in this
+/// Checks for a new app of the maker to advertise. There is no app center to ask in this
 /// build, so none is shown.
 /// </summary>
 public static class AppCenter

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 筹码按钮: shows the chip's value; a click lays that chip (BJGameSelfManager.chipButtonClicked).
+/// Shows the chip's value; a click lays that chip (BJGameSelfManager.chipButtonClicked).
 /// </summary>
 public class BJGameChipButton : MonoBehaviour
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 操作按钮: index is what BJGameOperateButtonsManager.operateButtonClick takes (0 double, 1 stand, 2 split, 3 hit).
+/// An operate button: index is what BJGameOperateButtonsManager.operateButtonClick takes (0 double, 1 stand, 2 split, 3 hit).
 /// </summary>
 public class BJGameOperateButton : MonoBehaviour
 {

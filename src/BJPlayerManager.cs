@@ -4,7 +4,7 @@ using UnityEngine;
 using Cyrador.Game;
 
 /// <summary>
-/// 座位管理: the six seats of the table (0 is the banker, 1 to 5 the players), their sit-down buttons,
+/// The six seats of the table (0 is the banker, 1 to 5 the players), their sit-down buttons,
 /// and every seat, card, bet and result message of the room server, handed on to each seat's BJGamePlayer.
 /// Bodies (server naming): a seat is {nPos, uid, username, nickname, golds, vip, leave}; a card id is a suit
 /// letter and a rank (1..9, T, J, Q, K), "b" face down; type is the hand's type after the card (BJGamePoker.CardType).
@@ -118,7 +118,7 @@ public class BJPlayerManager : MonoBehaviour
     private void createSystemBanker()
     {
         BJGamePlayer banker = newSeat(0);
-        UUIEventListener.Get(banker.gameObject);
+        UUIEventListener.Get(banker.gameObject); // the seat's listener, which isSystemBanker turns off
         banker.isSystemBanker = true;
         Player bankerInfo = new Player();
         bankerInfo.pos = 0;

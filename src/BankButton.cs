@@ -1,7 +1,7 @@
 using Cyrador.Game;
 
 /// <summary>
-/// 保险箱: the bank is open to VIP and senior VIP players.
+/// The bank is open to VIP and senior VIP players.
 /// </summary>
 public static class BankButton
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 银行记录: one row of the bank log (the bankRecord prefab), filled by FpBase_bankInfo.
+/// One row of the bank log (the bankRecord prefab), filled by FpBase_bankInfo.
 /// </summary>
 public class BankRecordInfo : MonoBehaviour
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 设备类型: iPhone, iPad (the 4:3 screens of iOS) or a desktop; Android counts as none of them.
+/// The device type: iPhone, iPad (the 4:3 screens of iOS) or a desktop; Android counts as none of them.
 /// </summary>
 public static class Base
 {

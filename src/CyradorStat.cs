@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 统计打点: records that the player reached a point of the game (event, label, category).
+/// Records that the player reached a point of the game (event, label, category).
 /// </summary>
 public static class CyradorStat
 {

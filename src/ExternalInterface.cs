@@ -5,7 +5,7 @@ using UnityEngine;
 using Native;
 
 /// <summary>
-/// 原生接口: calls into the phone app by call id (2 facebook invite, 4 facebook feed, 7 pay,
+/// Calls into the phone app by call id (2 facebook invite, 4 facebook feed, 7 pay,
 /// 11 QQ share, 14 locale, 47 push registration, 48 purchase report, 150 pay choice). The app
 /// answers on a later frame through this component's object; the answer goes to the callback
 /// given with the same id.
@@ -47,7 +47,7 @@ public class ExternalInterface : MonoBehaviour
 	/// </summary>
 	public static string encryptSHA(string text)
 	{
-		byte[] hash = SHA1.HashData(Encoding.UTF8.GetBytes(text));
+		byte[] hash = SHA1.Create().ComputeHash(Encoding.UTF8.GetBytes(text));
 		StringBuilder sb = new StringBuilder();
 		foreach (byte b in hash) {
 			sb.Append(b.ToString("x2"));

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 基本信息面板: asks the server for the player's values again each time its tab is checked
+/// Asks the server for the player's values again each time its tab is checked
 /// (FPBaeInfoTab); the panel's bindings show them when the reply is in.
 /// </summary>
 public class FPBaseInfoDriver : MonoBehaviour

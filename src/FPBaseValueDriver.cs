@@ -2,7 +2,7 @@ using Cyrador.Game;
 using UnityEngine;
 
 /// <summary>
-/// 基本信息: the player whose values the base info tabs show; the VIP tab reads the rebate
+/// The player whose values the base info tabs show; the VIP tab reads the rebate
 /// (player.vipbonus) from here.
 /// </summary>
 public class FPBaseValueDriver : MonoBehaviour

@@ -1,5 +1,5 @@
 /// <summary>
-/// 商城商品: one product of the shop lists. Filled by ObjectUtils.copyValues from the shop JSON, so
+/// One product of the shop lists. Filled by ObjectUtils.copyValues from the shop JSON, so
 /// every member is named as its JSON key; ID is the 1-based place in its list.
 /// </summary>
 public class FPPayItem

@@ -1,7 +1,7 @@
 using obtarix.framework.utils;
 
 /// <summary>
-/// 道具卡 (time-limited cards and emotes): every member is a string named as its JSON key.
+/// Time-limited cards and emotes: every member is a string named as its JSON key.
 /// </summary>
 public class FPWorkCardItem
 {

@@ -5,7 +5,7 @@ using Cyrador.Game;
 using obtarix.framework.utils;
 
 /// <summary>
-/// 面板数据: what the panels share — mail, props, shop lists, chat lines, friends and ranks.
+/// What the panels share — mail, props, shop lists, chat lines, friends and ranks.
 /// The friend list and the six rank lists are fetched from the game server the first time they
 /// are asked for in a session and read null until the reply is in (the panels poll until then);
 /// a failed fetch is tried again at the next ask.

@@ -16,10 +16,7 @@ public class GameIPHONEMessageShowBoard : MonoBehaviour
 	{
 		if (currentBoard != null)
 			Destroy(currentBoard);
-		currentBoard = (GameObject)Instantiate(Resources.Load("GameIPHONEMessageShowBoard", typeof(GameObject)));
-		currentBoard.transform.parent = GameObject.Find("Canvas").transform;
-		currentBoard.transform.localPosition = Vector3.zero;
-		currentBoard.transform.localScale = Vector3.one;
+		currentBoard = FPanelHelper.CloneObj(GameObject.Find("Canvas").transform, "GameIPHONEMessageShowBoard");
 		currentBoard.GetComponent<GameIPHONEMessageShowBoard>().textLabel.text = messageStr;
 	}
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using GardeVio.Lang;
 
 /// <summary>
-/// 语言包: texts looked up by key. zh_TW reads LangTwPackage; any other language, or a key the
+/// Texts looked up by key. zh_TW reads LangTwPackage; any other language, or a key the
 /// pack lacks, gives the caller's default (the key itself when none is given).
 /// </summary>
 public static class LangPack

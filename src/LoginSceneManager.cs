@@ -5,7 +5,7 @@ using Cyrador.Game;
 using obtarix.framework.utils;
 
 /// <summary>
-/// 登录场景: logs in to the game server over HTTP, as a guest (one player per device) or with the
+/// Logs in to the game server over HTTP, as a guest (one player per device) or with the
 /// account's access token; the reply fills UserData and HallInfo.instance.player, then
 /// WebLoginManager fetches the server list and goes on to the hall.
 /// </summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 using Cyrador.Game;
 
 /// <summary>
-/// 退出: Quit leaves the table for the hall; QuitHall tears the sockets down and goes back to
+/// Quit leaves the table for the hall; QuitHall tears the sockets down and goes back to
 /// the login scene; OnClick is the log-out button of the hall settings.
 /// </summary>
 public class QuitButtonScript : MonoBehaviour

@@ -1,5 +1,5 @@
 /// <summary>
-/// 购买的特殊表情: the emote's pid and the server time (seconds) until which it may be used.
+/// The emote's pid and the server time (seconds) until which it may be used.
 /// </summary>
 public class SmileObj
 {

@@ -50,7 +50,10 @@ public static class StringTools
     /// </summary>
     public static string md5(string str)
     {
-        byte[] hash = MD5.HashData(Encoding.UTF8.GetBytes(str));
-        return Convert.ToHexString(hash).ToLowerInvariant();
+        byte[] hash = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(str));
+        StringBuilder sb = new StringBuilder();
+        foreach (byte b in hash)
+            sb.Append(b.ToString("x2"));
+        return sb.ToString();
     }
 }

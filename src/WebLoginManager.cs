@@ -5,7 +5,7 @@ using Cyrador.Game;
 using obtarix.framework.utils;
 
 /// <summary>
-/// 服务器列表: getServerXML fetches the session's server list (XML; each element holds the JSON
+/// The server list: getServerXML fetches the session's server list (XML; each element holds the JSON
 /// that its RoomData / UserData parser takes) and refreshes the player. From the login scene it
 /// then goes on to the hall; in the hall or at a table it only refreshes (Global.reloadUserInfo).
 /// Kept across scenes.

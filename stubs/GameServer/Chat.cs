@@ -1,4 +1,4 @@
-// The chat server (core.md §1.3): NDataPack frames both ways, cut by the project's NDataProtocol, bodies read and
+// The chat server: NDataPack frames both ways, cut by the project's NDataProtocol, bodies read and
 // written by its ChatNet classes. CHAT_LOGIN (pkey from the login's shortpkey) → CHAT_LOGIN reply; the first
 // UPID_CHANGE_INFO → CHAT_ONLINE_LIST to the player and UPID_CHANGE_INFO to the others, later ones → UPID_CHANGE_INFO
 // to all; CHAT_MSG → relayed by type; a drop → UPID_CHANGE_INFO online=false to the others; IDEL is taken and not answered.

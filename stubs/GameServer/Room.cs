@@ -1,5 +1,5 @@
 // The room (table) server: players that logged in with 01CONN<pkey>|<roomid>[|<roomidx>[|<tableid>|<gameid>]].
-// The tables themselves (seats, bets, deal, settling; table.md §1.3-1.5) are in Table/ (RoomTables, TableGame).
+// The tables themselves (seats, bets, deal, settling) are in Table/ (RoomTables, TableGame).
 using System;
 
 namespace GameServer

@@ -165,7 +165,7 @@ namespace GameServer
 		}
 	}
 
-	// The task server (core.md §1.2): login, online list, joins and leaves, world chat.
+	// The task server: login, online list, joins and leaves, world chat.
 	public class TaskService
 	{
 		public const int TASKSERVER_LOGIN = 0x08002800;

@@ -6,7 +6,7 @@
 //   GET /api/user/reset_password?<vars email>             → {"status":1} known e-mail | {"status":2} unknown e-mail
 //   A wrong sign → 403.
 //
-// Game login (the missing LoginSceneManager calls it; UserData.analyzeLoginInfo reads the reply):
+// Game login (LoginSceneManager.guestHttpLogin calls it; UserData.analyzeLoginInfo reads the reply):
 //   GET <HttpServerUrl>/main/login.php?type=guest&device=<device id>    (one guest player per device id)
 //   GET <HttpServerUrl>/main/login.php?type=account&token=<access_token> (the token of /api/user/login or register)
 //   → {"ret":0, "name":nickname, "sessionKey":SK, "param":"", "sex":"0", "golds":n, "newplayer":1|0,

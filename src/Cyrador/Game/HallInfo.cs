@@ -5,7 +5,7 @@ using System.Diagnostics;
 
 namespace Cyrador.Game {
     /// <summary>
-    /// 大厅数据: the session's shared state — the player, the room list and the current room, the
+    /// The session's shared state — the player, the room list and the current room, the
     /// online list from the chat server, the red-dot counts and the server clock.
     /// </summary>
     public class HallInfo

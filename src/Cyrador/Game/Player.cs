@@ -4,7 +4,7 @@ using obtarix.framework.data;
 
 namespace Cyrador.Game {
     /// <summary>
-    /// 玩家信息: the signed-in player (HallInfo.instance.player) or a player seated at the table.
+    /// The signed-in player (HallInfo.instance.player) or a player seated at the table.
     /// Every value lives in the DependencyObject key store, so bindings on golds, stones, jjtimes,
     /// vip, seniorVip and MainTexture see each change.
     /// </summary>

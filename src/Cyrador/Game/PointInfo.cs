@@ -2,7 +2,7 @@ using obtarix.framework.data;
 
 namespace Cyrador.Game {
     /// <summary>
-    /// 红点数量: the counts behind the hall's red dots (mail, props, activities). Bound by the
+    /// The counts behind the hall's red dots (mail, props, activities). Bound by the
     /// panels that show them.
     /// </summary>
     public class PointInfo : DependencyObject

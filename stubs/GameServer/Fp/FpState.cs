@@ -1,4 +1,4 @@
-// The older screens' part of the server stand-in's memory (gaps/fp.md §2b): each player's bank log and VIP rebate day
+// The older screens' part of the server stand-in's memory: each player's bank log and VIP rebate day
 // (FpPlayer, by uid). Their cards and packs are the hall's (HallState). All access goes through ServerState.Lock.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// The older screens' HTTP answers (gaps/fp.md §2b), from ServerState, its HallState and FpState. The session key comes as
+// The older screens' HTTP answers, from ServerState, its HallState and FpState. The session key comes as
 // sk or sessionKey; an unknown one gets 403. An ac this file does not answer goes on to the path's earlier handler (404 if none).
 //
 //   /main/bank.php         ac=init                → {ret:0,bank,golds,log:[{bank_type 1 save|2 get,golds,created}]} (newest first)

@@ -1,4 +1,4 @@
-// The hall's part of the server stand-in's memory (gaps/hall.md §1.4, §2): what the shop, the exchange, the mall, the wheel,
+// The hall's part of the server stand-in's memory: what the shop, the exchange, the mall, the wheel,
 // the daily sign-in, the relief fund and the special rooms offer, and what each player has of them (HallPlayer, by uid).
 // All access goes through ServerState.Lock, as for the rest of the state.
 using System;

@@ -1,4 +1,4 @@
-// The hall's HTTP answers (gaps/hall.md §1.4, §2; fp.md §2a), from ServerState and its HallState. The session key comes
+// The hall's HTTP answers, from ServerState and its HallState. The session key comes
 // as sk or sessionKey; an unknown one gets 403. An `ac` this file does not know gets 404 (other areas may add theirs).
 //
 //   /main/special_rooms.php ac=list        → {ret:0,data:{openingRooms:[{min_golds,boss_golds,room_ridx,room_type,require(escaped),bonus:[{type,value}]}]}}

@@ -1,4 +1,4 @@
-// The hall's social part of the server stand-in's memory (gaps/fp.md §2a, hall.md §2): each player's mail, friends,
+// The hall's social part of the server stand-in's memory: each player's mail, friends,
 // table results for the win board, likes and red packs (Hall2Player, by uid), and what the activities offer.
 // All access goes through ServerState.Lock, as for the rest of the state.
 using System;

@@ -1,4 +1,4 @@
-// The hall's social HTTP answers (gaps/fp.md §2a, hall.md §2), from ServerState and its Hall2State. The session key comes
+// The hall's social HTTP answers, from ServerState and its Hall2State. The session key comes
 // as sk or sessionKey; an unknown one gets 403, an unknown ac 404.
 //
 //   /main/mail.php          (no ac)      → {maillist:[{toid,pid,username,nickname,fromid,gender,golds,sendtime,readtime,dateline,state,title,ps}]}

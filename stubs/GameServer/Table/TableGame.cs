@@ -1,4 +1,4 @@
-// One blackjack table of the room server (table.md §1.3-1.5): seats 1..5 (0 is the system banker), the round on one
+// One blackjack table of the room server: seats 1..5 (0 is the system banker), the round on one
 // timeline (riff, bet with its timer, deal, insurance, each hand's turn, the banker, the result) and the answers to the
 // table's commands. Bodies are the ones BJPlayerManager reads: a seat {nPos, uid, username, nickname, golds, vip, leave},
 // a card a suit letter and a rank (1..9, T, J, Q, K), "b" face down, a type the hand's after the card (0 normal,

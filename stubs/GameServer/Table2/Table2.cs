@@ -1,4 +1,4 @@
-// The table's extras on the room port (gaps/table.md §1.3-1.4, §2), beside the round in Table/: emotes, gifts, friends,
+// The table's extras on the room port, beside the round in Table/: emotes, gifts, friends,
 // kicks, the player banker, away seats and the event ("bast") rooms. RoomService hands these commands here first; the
 // tables call Riff, Settled, Players and RoomInfo at those points of the round.
 //   05SMIL<id:00><type>  → 0x0800305B {nState 0,username,nSeat,nSmillieType,nSmillieID} to the table; nState 1 to the sender

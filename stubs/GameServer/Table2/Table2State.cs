@@ -1,4 +1,4 @@
-// The table's extras in the server stand-in's memory (gaps/table.md §2): each player's timed chest and first-charge offer
+// The table's extras in the server stand-in's memory: each player's timed chest and first-charge offer
 // (Table2Player, by uid), the gifts one can send at a table, the chest's steps, the banker's and the event rooms' rules.
 // The tables' own extras (banker queue, away seats, event-room clock) are in Table2. All access goes through ServerState.Lock.
 using System;
@@ -50,9 +50,9 @@ namespace GameServer
 		public int kickStones = 5;		// 05KICK type 1 without a kick card
 		public string kickCard = "39";	// the hall's counted card that kicks
 		public int maxFriends = 100;
-		public int awayRounds = 2;
+		public int awayRounds = 2;		// bet phases a seated player may sit out before being marked away
 		public int expWin = 20, expPlay = 10;	// exp for a settled stake that won, or any other
-		public long levelGolds = 1000;			// chips for reaching a level, times the level		// bet phases a seated player may sit out before being marked away
+		public long levelGolds = 1000;			// chips for reaching a level, times the level
 
 		// Event rooms (the hall's special rooms): a round played there counts for the event's ranking; the system bank
 		// holds bossGolds and the room closes when it is broken or the event's window ends.

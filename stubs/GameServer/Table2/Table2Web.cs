@@ -1,4 +1,4 @@
-// The table's HTTP answers (gaps/table.md §2, §4.2), from ServerState and its Table2State. An answer this file does not
+// The table's HTTP answers, from ServerState and its Table2State. An answer this file does not
 // give goes on to the path's earlier handler (404 if none).
 //
 //   /main/personal.php  type=username&username=U → {level,uid,nickname,username,exps,rounds,wins,golds,vip,seniorVip} (no session:
