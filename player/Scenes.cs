@@ -127,6 +127,7 @@ public static class Scenes
 		Node("NewAccountButton", Node("Panel", null).transform, typeof(CyradorHallNewAccountBtn));
 		Hall2(hallPanel);
 		Hall1(hallPanel, manager);
+		HallFp(hallPanel);
 	}
 
 	static UUIEventListener Tab(string name, Transform parent, string label)
@@ -270,6 +271,165 @@ public static class Scenes
 		Wire<OnLinePlayerScript>(Prefab("OnlinePlayerButton")).tmpObject = Wire<FriendInfoitem>(Prefab("onlineRow")).gameObject;
 		Prefab("OnlinePlayerButton").Find("bg").GetComponent<UISlicedSprite>();
 		Instance(Prefab("OnlinePlayerButton"), "OnlinePlayerButton", Node("FriendSelectPlane", hallPanel, typeof(UIPanel), typeof(UIStopWhereOnChild)).transform);
+	}
+
+	// The older screens. Under the NGUI root "Panel": the props screen, parked below until its button slides it
+	// in; the shop, opened from a props row (FPDiamondItemDr.MoveShop), its pages switched by the title buttons (FP_ShopItemTitle
+	// on each), its rows sharing the pay-method box; the buy screen, its tabs a radio group, a row five levels under it
+	// (FPBuyItemDr.onPayFinish); the account settings. Under HallPanel the bank, VIP rebate (with FPBaseValueDriver for the
+	// rebate amount) and rename dialogs. Screens the code never opens start hidden, each with a button whose FPStart activates
+	// its UIButtonMessage's target; a row's buttons send to their row.
+	static void HallFp(Transform hallPanel)
+	{
+		Transform panel = GameObject.Find("/Panel").transform;
+		Func<string, Transform, GameObject, string, GameObject> send = (name, parent, target, function) => {
+			GameObject go = parent.Find(name) != null ? parent.Find(name).gameObject : Node(name, parent);
+			UIButtonMessage m = go.GetComponent<UIButtonMessage>() ?? go.AddComponent<UIButtonMessage>();
+			m.target = target;
+			m.functionName = function;
+			return go;
+		};
+		Action<string, GameObject> opener = (name, screen) => {
+			GameObject go = send(name, panel, screen, null);
+			go.AddComponent<FPStart>();
+			Add<UILabel>("Label", go.transform).text = screen.name;
+			screen.SetActive(false);
+		};
+
+		GameObject shop = Node("ShopPrefab", panel, typeof(PositionTween), typeof(FP_ShopManger));
+		shop.transform.localPosition = new Vector3(0, -1000, 0);
+		FP_ShopManger shopManger = shop.GetComponent<FP_ShopManger>();
+		shopManger.gemCounts = Add<UILabel>("gemCounts", shop.transform);
+		shopManger.Diamonds = Add<UILabel>("Diamonds", shop.transform);
+		GameObject payMethod = Node("payMethod", shop.transform);
+		foreach (string b in new[] { "googlePayBtn", "OtherPayBtn", "PayPalPayBtn" })
+			Add<UILabel>("Label", send(b, payMethod.transform, null, null).transform).text = b;
+		payMethod.SetActive(false);
+		string[] titles = { "GetChips", "GetGems", "GemGetChips" };
+		GameObject[] titleButts = new GameObject[3], pages = new GameObject[3];
+		FP_ShopItem[][] rows = { new FP_ShopItem[6], new FP_ShopItem[6], new FP_ShopItem[4] };
+		for (int t = 0; t < 3; t++)
+		{
+			titleButts[t] = Node(titles[t], shop.transform, typeof(FP_ShopItemTitle));
+			Node("bg", titleButts[t].transform, typeof(UISprite));
+			Node("selected", titleButts[t].transform, typeof(UISprite));
+			Add<UILabel>("Label", titleButts[t].transform).text = titles[t];
+			pages[t] = Node(titles[t] + "List", shop.transform);
+			for (int i = 0; i < rows[t].Length; i++)
+			{
+				FP_ShopItem row = rows[t][i] = Node("Item_" + i, pages[t].transform, typeof(FP_ShopItem)).GetComponent<FP_ShopItem>();
+				row.shopTable = t + 1;
+				row.shopindex = i;
+				row.chips = Add<UILabel>("chips", row.transform);
+				row.money = Add<UILabel>("money", row.transform);
+				row.desc = Add<UILabel>("desc", row.transform);
+				row.hot = Add<UISprite>("hot", row.transform);
+				row.alertpanel = payMethod;
+			}
+			pages[t].SetActive(t == 0);
+		}
+		foreach (GameObject title in titleButts)
+		{
+			title.GetComponent<FP_ShopItemTitle>().GemTitleButt = titleButts;
+			title.GetComponent<FP_ShopItemTitle>().GemButt = pages;
+		}
+		shopManger.items = rows[0];
+		shopManger.Gemitems = rows[1];
+		shopManger.ChipGemitems = rows[2];
+		shop.SetActive(false);
+
+		Prefab("FP_DiamondItemPrefab").GetComponent<FPDiamondItemDr>().ShopPrefab = Prefab("FP_MyDiamondItemPrefab").GetComponent<FPDiamondItemDr>().ShopPrefab = shop;
+		Transform item = Wire<FPDiamondItemDr>(Prefab("FP_DiamondItemPrefab")).transform;
+		send("receiveBtn", item, item.gameObject, "BuyDiamondReq");
+		send("DiamondCardButton", item, item.gameObject, "ChangeList");
+		send("getGems", item, item.gameObject, "MoveShop");
+		Transform myItem = Wire<FPDiamondItemDr>(Prefab("FP_MyDiamondItemPrefab")).transform;
+		send("receiveBtn", myItem, myItem.gameObject, "OnReceiveDiamondHandler");
+		send("DiamondCardButton", myItem, myItem.gameObject, "myChangList");
+		FPPropManager props = Node("PropsPrefab", panel, typeof(PositionTween), typeof(FPPropManager)).GetComponent<FPPropManager>();
+		props.transform.localPosition = new Vector3(0, -1000, 0);
+		props.diamondItemParent = Node("diamondList", props.transform);
+		props.diamondItemPrefab = item.gameObject;
+		props.mydiamondItemParent = Node("myDiamondList", props.transform, typeof(UIGrid));
+		props.myDiamondItemPrefab = myItem.gameObject;
+		props.Diamonds = Add<UILabel>("Diamonds", props.transform);
+		props.gemProp = Add<UILabel>("gemProp", props.transform);
+		send("backButton", props.transform, props.gameObject, "ReturnPosition");
+		Add<UILabel>("Label", send("propsButton", panel, props.gameObject, "SetPositon").transform).text = "PropsPrefab";
+
+		Transform buyItem = Wire<FPBuyItemDr>(Prefab("FPanelBuyItemPrefab")).transform;
+		send("ButtonBuy", buyItem, buyItem.gameObject, "buyButtonOnClick");
+		Transform toolItem = Wire<FPMyToolItemDr>(Prefab("FPanelToolsItemPrefab")).transform;
+		send("ButtonBuy", toolItem, toolItem.gameObject, "buyButtonOnClick");
+		FPBuyManager buy = Node("BuyPanel", panel, typeof(FPBuyManager)).GetComponent<FPBuyManager>();
+		buy.checkTabs = Node("checkTabs", buy.transform);
+		string[] tabs = { "BuyGolds", "PropsShop", "MyTools" };
+		Type[] lists = { typeof(FPBuyGodsRefresh), typeof(FPBuyWorkCardRe), typeof(FPMyToolsRe) };
+		UIGrid[] grids = new UIGrid[3];
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject go = Node(tabs[i], buy.checkTabs.transform, typeof(UICheckbox), lists[i]);
+			go.GetComponent<UICheckbox>().radioButtonRoot = buy.checkTabs.transform;
+			Add<UILabel>("Label", go.transform).text = tabs[i];
+			grids[i] = Node("grid", Node("list", go.transform).transform, typeof(UIGrid)).GetComponent<UIGrid>();
+		}
+		FPBuyGodsRefresh goldsTab = buy.checkTabs.GetComponentInChildren<FPBuyGodsRefresh>();
+		goldsTab.FPanelBuyItemPrefab = buyItem.gameObject;
+		goldsTab.FPanelListViewGrid = grids[0];
+		FPBuyWorkCardRe cardsTab = buy.checkTabs.GetComponentInChildren<FPBuyWorkCardRe>();
+		cardsTab.FPanelBuyItemPrefab = buyItem.gameObject;
+		cardsTab.FPanelListViewGrid = grids[1];
+		FPMyToolsRe toolsTab = buy.checkTabs.GetComponentInChildren<FPMyToolsRe>();
+		toolsTab.FPanelToolsItemPrefab = toolItem.gameObject;
+		toolsTab.FPanelListViewGrid = grids[2];
+		opener("buyButton", buy.gameObject);
+
+		FP_Set_AccountS settings = Node("AccountSettings", panel, typeof(FP_Set_AccountS)).GetComponent<FP_Set_AccountS>();
+		settings.soundSlider = Node("soundSlider", settings.transform, typeof(UISlider)).GetComponent<UISlider>();
+		settings.soundSlider.eventReceiver = settings.gameObject;
+		settings.musicSlider = Node("musicSlider", settings.transform, typeof(UISlider)).GetComponent<UISlider>();
+		settings.musicSlider.eventReceiver = settings.gameObject;
+		settings.musicSlider.functionName = "OnSliderChangeMusic";
+		settings.autologin = Node("autoLogin", settings.transform, typeof(UICheckbox)).GetComponent<UICheckbox>();
+		settings.autologin.eventReceiver = settings.gameObject;
+		settings.autologin.functionName = "OnAutoLogin";
+		settings.button_Bg = Node("button_Bg", settings.autologin.transform);
+		settings.button_Amation = Node("button_Amation", settings.autologin.transform);
+		opener("settingsButton", settings.gameObject);
+
+		FpBase_bankInfo bank = Node("bankPanel", hallPanel, typeof(RectTransform), typeof(FpBase_bankInfo)).GetComponent<FpBase_bankInfo>();
+		bank.Panel = Node("content", bank.transform, typeof(RectTransform));
+		bank.bankerChip = Add<Text>("bankerChip", bank.Panel.transform);
+		bank.recordParent = Add<UpdateGrid_WidthOrHight>("records", bank.Panel.transform).transform;
+		bank.inputChip = Add<InputField>("inputChip", bank.Panel.transform);
+		bank.InButt = Button("InButt", bank.Panel.transform, "Deposit");
+		bank.OutButt = Button("OutButt", bank.Panel.transform, "Withdraw");
+		bank.tipTxt = Add<Text>("tipTxt", bank.transform);
+		opener("bankButton", bank.gameObject);
+
+		FpBase_vipInfo vip = Node("vipPanel", hallPanel, typeof(RectTransform), typeof(FPBaseValueDriver), typeof(FpBase_vipInfo)).GetComponent<FpBase_vipInfo>();
+		vip.vipButt = Button("vipButt", vip.transform, "VIP");
+		vip.SeniorButt = Button("seniorVipButt", vip.transform, "Senior VIP");
+		// a tab's page is its tip text's parent.parent
+		Func<string, Text> tip = page => {
+			Text text = Add<Text>("tip", Node("view", Node(page, vip.transform, typeof(RectTransform)).transform, typeof(RectTransform)).transform);
+			text.gameObject.AddComponent<TextWidth>();
+			return text;
+		};
+		vip.vipTipText = tip("vipPage");
+		vip.SeniorVipTipText = tip("seniorVipPage");
+		vip.rebitChipNum = Add<Text>("rebitChipNum", vip.transform);
+		vip.receiveButt = Button("receiveButt", vip.transform, "Claim the rebate");
+		vip.OpenVipTypeButt = Button("OpenVipTypeButt", vip.transform, "VIP types");
+		opener("vipButton", vip.gameObject);
+
+		FPChangeNameDr rename = Node("changeNamePanel", hallPanel, typeof(RectTransform), typeof(FPChangeNameDr)).GetComponent<FPChangeNameDr>();
+		rename.InputName = Add<InputField>("InputName", rename.transform);
+		rename.okButt = Button("okButt", rename.transform, "OK");
+		rename.cancleButt = Button("cancleButt", rename.transform, "Cancel");
+		rename.titleText = Add<Text>("titleText", rename.transform);
+		rename.Progress = Node("Progress", rename.transform, typeof(RectTransform));
+		opener("renameButton", rename.gameObject);
 	}
 
 	static T Add<T>(string name, Transform parent) where T : Component

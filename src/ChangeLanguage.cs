@@ -4,7 +4,12 @@ using System.Collections.Generic;
 
 public class ChangeLanguage : MonoBehaviour
 {
-	public static int language_index = -1;
+	// TW 0, CN 1, EN 2: the language chosen, or while none was chosen the language in force
+	private static int chosenIndex = -1;
+	public static int language_index {
+		get { return chosenIndex >= 0 ? chosenIndex : Array.IndexOf (new string[] { Locale.zh_TW, Locale.zh_CN, Locale.en_US }, Localization.instance.currentLanguage); }
+		set { chosenIndex = value; }
+	}
 	private static Language firstLanguage;
 	// <summary>
 	// TW CN EN

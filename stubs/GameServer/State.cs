@@ -80,7 +80,7 @@ namespace GameServer
 		public string restKey = "YOUR_REST_KEY";	// the account API's key, as the client has it (CyradorRegLoginManager.CyradorRestKey)
 		public bool taskServer = Environment.GetEnvironmentVariable("GAMESERVER_TASK") == "1";
 		public long startGolds = 20000;
-		public int startStones = 10;
+		public int startStones = 50;	// a card and a polish card in the mall
 		public int spinStones = 5;		// gems a spin of the wheel costs (TurnTable takes 5 off locally)
 		public readonly HallState hall = new HallState();	// shop, mall, wheel, sign-in, relief, special rooms (Hall/)
 		public readonly Hall2State hall2 = new Hall2State();	// mail, friends, ranks, likes, red packs, activities (Hall2/)

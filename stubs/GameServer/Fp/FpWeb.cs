@@ -176,12 +176,15 @@ namespace GameServer
 			return null;
 		}
 
-		// A card or pack as the work card rows read it; icons 10.. are the cards, 20.. the expression packs (FPBuyItemDr.getTypeName).
+		// A card or pack as the work card rows read it; icons 11-16 are the cards by colour (10, white, has no time limit),
+		// 20.. the expression packs (FPBuyItemDr.getTypeName, FPMyToolItemDr).
+		static readonly Dictionary<string, int> cardIcons = new Dictionary<string, int> { {"18", 11}, {"19", 12}, {"20", 15}, {"21", 16}, {"30", 14} };
+
 		static Hashtable Card(HallState hall, string pid)
 		{
 			MallItem m = hall.Item(pid);
 			List<MallItem> group = hall.mall.FindAll(x => x.group == m.group);
-			int icon = (m.group == "card" ? 10 : 20) + group.IndexOf(m);
+			int icon = m.group == "card" ? cardIcons[m.pid] : 20 + group.IndexOf(m);
 			return new Hashtable { {"pid", m.pid}, {"name", m.name}, {"purpose", m.name}, {"icon", icon.ToString()}, {"upid", string.Empty},
 				{"today", string.Empty} };
 		}

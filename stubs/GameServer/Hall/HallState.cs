@@ -19,8 +19,8 @@ namespace GameServer
 		public bool hot;
 	}
 
-	// A mall item (FPPropInfo keys). group: "card" (daily chips for timelen days: pids 18-21), "package" (expressions
-	// for timelen days: 7, 8), "count_card" (counted cards: 31 polish, 39 dismiss).
+	// A mall item (FPPropInfo keys). group: "card" (daily chips for timelen days: pids 18-21; 30 the colored card, which a
+	// polish card polishes), "package" (expressions for timelen days: 7, 8), "count_card" (counted cards: 31 polish, 39 dismiss).
 	public class MallItem
 	{
 		public string pid;
@@ -62,7 +62,7 @@ namespace GameServer
 		public long createdate;
 		public long deadline;
 		public long usetime;		// last claim, 0 = never
-		public string status = "0";
+		public string status = "0";	// pid 30: "1" once polished
 	}
 
 	public class HallPlayer
@@ -99,6 +99,9 @@ namespace GameServer
 			new ShopPack { name = "10 gems", money = "0.99", stones = 10, productId = "gems_1", paykey = "g1" },
 			new ShopPack { name = "55 gems", money = "4.99", stones = 55, productId = "gems_2", paykey = "g2", hot = true },
 			new ShopPack { name = "120 gems", money = "9.99", stones = 120, productId = "gems_3", paykey = "g3" },
+			new ShopPack { name = "250 gems", money = "19.99", stones = 250, productId = "gems_4", paykey = "g4" },
+			new ShopPack { name = "650 gems", money = "49.99", stones = 650, productId = "gems_5", paykey = "g5" },
+			new ShopPack { name = "1,400 gems", money = "99.99", stones = 1400, productId = "gems_6", paykey = "g6" },
 		};
 		public readonly List<ShopPack> exchange = new List<ShopPack> {
 			new ShopPack { name = "10,000 chips", stones = 5, golds = 10000, paykey = "e1" },
@@ -116,6 +119,7 @@ namespace GameServer
 			new MallItem { pid = "19", group = "card", name = "Green diamond", pstones = 60, poristones = 70, bonuschips = 12000, bonuscharms = 20, timelen = 30, firstBonus = 120000 },
 			new MallItem { pid = "20", group = "card", name = "Orange diamond", pstones = 120, poristones = 140, bonuschips = 30000, bonuscharms = 40, timelen = 30, firstBonus = 300000 },
 			new MallItem { pid = "21", group = "card", name = "Purple diamond", pstones = 240, poristones = 280, bonuschips = 70000, bonuscharms = 80, timelen = 30, firstBonus = 700000 },
+			new MallItem { pid = "30", group = "card", name = "Colored diamond", pstones = 20, poristones = 25, timelen = 30 },
 		};
 
 		// The wheel's prizes by the server's num 0-7, and the slot the client shows num in (TurnTable.numToGiftIndex).

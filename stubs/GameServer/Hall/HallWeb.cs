@@ -9,13 +9,15 @@
 //                           ac=getbonus    → {ret:"0"} today's reward credited, else {ret:"1"}
 //                           ac=bankruptConfig → {bankrupt:{state 1,time,bonus}} while broke, else {bankrupt:{state:0}}
 //                           ac=bankruptBonus  → {ret:0} relief credited, else {ret:1}
-//   /mobile/shop.php        ac=list        → {pay:[6 chip packs, then gem packs]} (real money: paid outside, never credited here)
-//   /product.php                           → {pt_alipay,pt_paypal,pt_iapppay} the same packs for the other channels
+//   /mobile/shop.php        ac=list        → {pay:[6 chip packs, then 6 gem packs]} (real money: paid outside, never credited here);
+//                                            the first-charge offer's packs (Table2Web) carry bankrupt 1 and 2
+//   /product.php                           → {pt_alipay,pt_paypal,pt_iapppay} the same packs for the other channels, largest first
+//   /mobile/iapppay.php     payid&extra_params → {status:"0",result:{orderId}} an order for a channel pack and a player | {status:"1"}
 //   /main/stones_golds.php  ac=list        → [exchange packs]; ac=get&key&s → {ret:0,golds} | 1 too few gems | 3 bad key or sign;
 //                           ac=diamond&pid → {ret:"0"} bought with gems | "1" too few gems or no such item
 //   /main/purpose.php       (no ac)        → {props_new:{card,package,count_card,all_card},diamond,smile,amount}
 //                           ac=diamond&upid&pid → {state:"0",bonuschips} the day's chips of a card | {state:"1"}
-//                           ac=activeCard  → {state:1} one polish card used | {state:0}
+//                           ac=activeCard  → {state:1} one polish card used (on a colored card, status "1") | {state:0}
 //   /main/ajax.php          r=turnPlate    → {state:1,num,golds,stones,turn_plate}: a free spin, else one for ServerState.spinStones gems; {state:0}
 //   /main/caijing.php       cmd=today      → {state,todaylist:[{changes,nickname,uid,vip,seniorVip,username}],todaysum[,my_lottery]}
 using System;
@@ -39,6 +41,10 @@ namespace GameServer
 			routes["/product.php"] = r => {
 				lock (state.Lock)
 					return HttpReply.Json(Channels(state, "http://" + r.host));
+			};
+			routes["/mobile/iapppay.php"] = r => {
+				lock (state.Lock)
+					return HttpReply.Json(Order(state, r));
 			};
 			routes["/main/caijing.php"] = r => {
 				lock (state.Lock)
@@ -211,7 +217,11 @@ namespace GameServer
 
 		static Hashtable ShopList(ServerState state)
 		{
-			return new Hashtable { {"pay", Packs(state.hall.chipPacks, state.hall.gemPacks)} };
+			ArrayList pay = Packs(state.hall.chipPacks, state.hall.gemPacks);
+			// the first-charge offer quotes the first two chip packs (Table2Web.Bankrupt): its first and second
+			for (int i = 0; i < 2 && i < state.hall.chipPacks.Count; i++)
+				((Hashtable)pay[i])["bankrupt"] = i + 1;
+			return new Hashtable { {"pay", pay} };
 		}
 
 		static ArrayList Packs(params List<ShopPack>[] lists)
@@ -227,12 +237,31 @@ namespace GameServer
 		{
 			HallState hall = state.hall;
 			Hashtable alipay = new Hashtable { {"channel", "alipay"}, {"request_url", host + "/mobile/alipay.php"}, {"callback_url", host + "/mobile/alipaycallback.php"},
-				{"confirm_url", host + "/mobile/validateaction.php"}, {"pays", Packs(hall.chipPacks)}, {"star", Packs(hall.gemPacks)} };
+				{"confirm_url", host + "/mobile/validateaction.php"}, {"pays", Largest(hall.chipPacks)}, {"star", Largest(hall.gemPacks)} };
 			Hashtable paypal = new Hashtable { {"channel", "paypal"}, {"return_url", host + "/mobile/paypal.php"}, {"cancel_url", host + "/mobile/paypalcancel.php"},
-				{"confirm_url", host + "/mobile/validateaction.php"}, {"pays", Packs(hall.chipPacks)}, {"star", Packs(hall.gemPacks)} };
+				{"confirm_url", host + "/mobile/validateaction.php"}, {"pays", Largest(hall.chipPacks)}, {"star", Largest(hall.gemPacks)} };
 			Hashtable iapppay = new Hashtable { {"channel", "iapppay"}, {"request_url", host + "/mobile/iapppay.php"}, {"callback_url", host + "/mobile/iapppaycallback.php"},
-				{"confirm_url", host + "/mobile/validateaction.php"}, {"pays", Packs(hall.chipPacks)}, {"star", Packs(hall.gemPacks)} };
+				{"confirm_url", host + "/mobile/validateaction.php"}, {"pays", Largest(hall.chipPacks)}, {"star", Largest(hall.gemPacks)} };
 			return new Hashtable { {"pt_alipay", alipay}, {"pt_paypal", paypal}, {"pt_iapppay", iapppay} };
+		}
+
+		// A channel's packs come largest first: both shops take a row's pack as the list's length less the row's place
+		// (HallShopItem, FP_ShopItem).
+		static ArrayList Largest(List<ShopPack> list)
+		{
+			ArrayList pay = Packs(list);
+			pay.Reverse();
+			return pay;
+		}
+
+		// An iPay order for a pack of the channel and a known player; the phone's payment takes it from there.
+		static Hashtable Order(ServerState state, HttpRequest r)
+		{
+			int uid;
+			bool known = state.hall.chipPacks.Exists(s => s.productId == r.Arg("payid")) || state.hall.gemPacks.Exists(s => s.productId == r.Arg("payid"));
+			if (!known || !int.TryParse(r.Arg("extra_params"), out uid) || !state.players.ContainsKey(uid))
+				return new Hashtable { {"status", "1"} };
+			return new Hashtable { {"status", "0"}, {"result", new Hashtable { {"orderId", state.Token()} }} };
 		}
 
 		static object StonesGolds(ServerState state, Player p, HttpRequest r)
@@ -314,6 +343,9 @@ namespace GameServer
 					if (!h.amounts.TryGetValue("31", out n) || n <= 0)
 						return new Hashtable { {"state", 0} };
 					h.amounts["31"] = n - 1;
+					OwnedCard colored = h.cards.Find(c => c.pid == "30" && c.deadline > now && c.status == "0");
+					if (colored != null)
+						colored.status = "1";
 					return new Hashtable { {"state", 1} };
 			}
 			return null;
