@@ -92,6 +92,8 @@ public class BlackJackSocketHandler : MonoBehaviour, BGISocket
 
     void BGISocket.socketConnectFail()
     {
+        // A connect that fails takes the same way as a dropped link: its log and the next try.
+        ((BGISocket)this).scoketDiconnected();
     }
 
     void BGISocket.socketConnected()

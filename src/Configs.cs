@@ -3,7 +3,8 @@ using System.Collections;
 
 public static class Configs {
 	/// <summary>
-	/// Null until assigned at runtime, as are devicetype, bundleid and downloadURL.
+	/// Assigned at the start (LocaleManager.Awake) from the app's values, as are devicetype,
+	/// bundleid and downloadURL.
 	/// </summary>
 	public static string version;
 	public static string HttpServerUrl = "http://bj.game-server.example";

@@ -7,8 +7,9 @@ using obtarix.framework.utils;
 /// <summary>
 /// 面板数据: what the panels share — mail, props, shop lists, chat lines, friends and ranks.
 /// The friend list and the six rank lists are fetched from the game server the first time they
-/// are asked for in a session and read null until the reply is in (the panels poll until then);
-/// a failed fetch is tried again at the next ask.
+/// are asked for in a hall visit (they are fetched anew when the Hall scene loads again) and read
+/// null until the reply is in (the panels poll until then); a failed fetch is tried again at the
+/// next ask.
 /// </summary>
 public static class FPanelData
 {
@@ -50,6 +51,7 @@ public static class FPanelData
 	public static long SelfFriWinGold;
 
 	private static string session;          // the login the data above belongs to
+	private static HallSceneManager hall;   // and the hall visit
 	private static bool friendsLoading, ranksLoading;
 
 	// FPCardFrInfo
@@ -103,13 +105,14 @@ public static class FPanelData
 
 	/// <summary>
 	/// Asks the game server for path + session key; done gets the reply when its "ret" is 0 and
-	/// null otherwise. A reply that comes after another login is dropped.
+	/// null otherwise. A reply that comes after another login or hall load is dropped.
 	/// </summary>
 	private static void load(string path, Action<Hashtable> done)
 	{
 		string forSession = session;
+		HallSceneManager forHall = hall;
 		BGHttpRequest.simpleRequest(delegate (object data) {
-			if (forSession != session) {
+			if (forSession != session || !ReferenceEquals(forHall, hall)) {
 				return;
 			}
 			Hashtable ht = data == null ? null : MiniJSON.jsonDecode(data.ToString()) as Hashtable;
@@ -127,6 +130,13 @@ public static class FPanelData
 			friendsLoading = ranksLoading = false;
 			myFriendNames.Clear();
 			myFriendUids.Clear();
+		}
+		// 大厅重新加载: the friends and ranks are fetched anew (the friend names and uids stay until then)
+		if (!ReferenceEquals(hall, HallSceneManager.intance)) {
+			hall = HallSceneManager.intance;
+			myCardFriends = null;
+			ranks = null;
+			friendsLoading = ranksLoading = false;
 		}
 	}
 

@@ -318,6 +318,7 @@ public class HallMallManger : MonoBehaviour {
         ArrayList mysimle = table["smile"] as ArrayList;
         ArrayList mypaoguan = table["amount"] as ArrayList;
 		ProcessMyDiamondListData (myDiamondData, mysimle, mypaoguan,all_cardList);
+		HallStartAllPointUrl.SetOwnedItems(mysimle, mypaoguan);
 
 		// The selection only moves to the first owned item when the player is on the my-items tab,
 		// so a refresh after a shop purchase leaves the shop selection alone.

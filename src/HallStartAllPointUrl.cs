@@ -68,16 +68,7 @@ public class HallStartAllPointUrl : MonoBehaviour
             ArrayList list = ht["diamond"] as ArrayList;
             ArrayList list2 = ht["smile"] as ArrayList;
             ArrayList list3 = ht["amount"] as ArrayList;
-            // 购买的特殊表情 (GameEmoManager.checkBuyButton)
-            HallInfo.instance.smileArr.Clear();
-            for (int i = 0; list2 != null && i < list2.Count; i++)
-            {
-                Hashtable sm = (Hashtable)list2[i];
-                SmileObj smile = new SmileObj();
-                smile.pid = Convert.ToInt32(sm["pid"]);
-                smile.deadline = Convert.ToInt32(sm["deadline"]);
-                HallInfo.instance.smileArr.Add(smile);
-            }
+            SetOwnedItems(list2, list3);
 
             // Counts stacks of pid "31" with a positive amount toward the prop badge; the
             // FPPropInfo built here is not stored.
@@ -161,6 +152,32 @@ public class HallStartAllPointUrl : MonoBehaviour
                 }
             }
         }, BGHttpRequest.RequestType.TEXT, url, false, false);
+    }
+    /// <summary>
+    /// The owned items that the table reads: the bought emote sets (GameEmoManager.checkBuyButton)
+    /// and the number of dismiss cards, pid 39 (BJGameUserInfoPanel). The mall calls this again
+    /// after a purchase.
+    /// </summary>
+    public static void SetOwnedItems(ArrayList smiles, ArrayList amounts)
+    {
+        HallInfo.instance.smileArr.Clear();
+        for (int i = 0; smiles != null && i < smiles.Count; i++)
+        {
+            Hashtable sm = (Hashtable)smiles[i];
+            SmileObj smile = new SmileObj();
+            smile.pid = Convert.ToInt32(sm["pid"]);
+            smile.deadline = Convert.ToInt32(sm["deadline"]);
+            HallInfo.instance.smileArr.Add(smile);
+        }
+        HallInfo.instance.player.TcardNum = 0;
+        for (int i = 0; amounts != null && i < amounts.Count; i++)
+        {
+            Hashtable am = amounts[i] as Hashtable;
+            if (am != null && Convert.ToString(am["pid"]) == "39")
+            {
+                HallInfo.instance.player.TcardNum = Convert.ToInt32(am["amount"]);
+            }
+        }
     }
     public static void DianZanUrl()
     {

@@ -2,8 +2,9 @@ using UnityEngine;
 using GardeVio.Lang;
 
 /// <summary>
-/// 语言包: texts looked up by key. zh_TW reads LangTwPackage; any other language, or a key the
-/// pack lacks, gives the caller's default (the key itself when none is given).
+/// 语言包: texts looked up by key. zh_TW reads LangTwPackage; any other language gives the caller's
+/// default, and where the caller gives none the TW pack's text, the only pack there is (a key the
+/// pack lacks gives the default, or the key itself when none is given).
 /// </summary>
 public static class LangPack
 {
@@ -29,13 +30,13 @@ public static class LangPack
 
 	public static string getLang(string key)
 	{
-		return getLang(key, key);
+		return getLang(key, null) ?? key;
 	}
 
 	public static string getLang(string key, string def)
 	{
 		string text;
-		if (defaultLang == Locale.zh_TW && LangTwPackage.lang_TW.TryGetValue(key, out text)) {
+		if ((defaultLang == Locale.zh_TW || string.IsNullOrEmpty(def)) && LangTwPackage.lang_TW.TryGetValue(key, out text)) {
 			return text;
 		}
 		return def;

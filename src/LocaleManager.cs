@@ -14,6 +14,11 @@ public class LocaleManager : MonoBehaviour
     public static Country currentCountry = Country.NONE;
     void Awake()
     {
+        // 版本与设备: taken from the app as the game starts (the settings page, the shop's bundleid)
+        Configs.version = Application.version;
+        Configs.bundleid = Application.bundleIdentifier;
+        Configs.devicetype = BGTools.GetDeviceLoginModel();
+        Configs.downloadURL = Configs.HttpServerUrl + "/mobile/download/" + Configs.devicetype + ".php";
         if(currentCountry == Country.NONE)
             ExternalInterface.callExtern(14, handleLocale);
         else if (currentCountry == Country.CHINA)

@@ -48,6 +48,7 @@ public class LoginTests
 		Assert.Equal(kept.nickname, GameObject.Find("/Canvas/HallPanel/topPanel/nickname").GetComponent<Text>().text);
 		Assert.Equal(UserData.LoginType.GUEST, UserData.loginType);
 		Assert.Equal(4, HallInfo.instance.roomlist.Count);
+		Assert.Equal(Application.version, Configs.version);	// taken at the start, for the settings page
 	}
 
 	// Account login with a wrong password: the refusal is shown and the player stays at the login screen.

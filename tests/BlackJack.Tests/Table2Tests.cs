@@ -15,7 +15,7 @@ public class Table2Tests
 
 	// Another player at the client's table, on a room connection of its own: commands as the client sends them ("05SITD1"),
 	// replies by message id.
-	class Peer : IDisposable
+	internal class Peer : IDisposable
 	{
 		readonly TcpClient tcp = new TcpClient();
 		readonly BlockingCollection<string> inbox = new BlockingCollection<string>();
@@ -83,7 +83,7 @@ public class Table2Tests
 	}
 
 	// A new guest (setup may change it first), logged in through the login screen, in the hall once its owned items are in.
-	static void AtHall(string device, Action<GameServer.Player> setup = null)
+	internal static void AtHall(string device, Action<GameServer.Player> setup = null)
 	{
 		lock (State.Lock)
 		{
@@ -180,12 +180,13 @@ public class Table2Tests
 	[Fact]
 	public void OwnedPaidEmoteSetIsLit()
 	{
-		AtTable("table2-smile", p => State.hall.Of(p.uid).smiles["8"] = HallState.Now() + 86400);
+		AtTable("table2-smile", p => { State.hall.Of(p.uid).smiles["8"] = HallState.Now() + 86400; State.hall.Of(p.uid).amounts["39"] = 1; });
 		GameEmoManager emo = GameObject.Find(Panel + "emoPanel").GetComponent<GameEmoManager>();
 		Assert.True(EngineHost.RunUntil(() => emo.EmoGrid2.childCount == 20, 10));
 
 		Assert.True(emo.EmoGrid2.GetChild(0).GetComponent<GameEmoButton>().isBuyEmo);
 		Assert.False(emo.EmoGrid3.GetChild(0).GetComponent<GameEmoButton>().isBuyEmo);
+		Assert.Equal(1, HallInfo.instance.player.TcardNum);	// the dismiss card held, for the player panel's "pcs:1"
 	}
 
 	// With the lotto on, a confirmed stake buys a ticket two seconds later: the seat's gold drops by the ticket, as at the server.

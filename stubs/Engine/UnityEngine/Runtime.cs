@@ -72,6 +72,7 @@ namespace UnityEngine
         public static bool isPlaying => true;
         public static bool runInBackground { get; set; }
         public static string version => "1.0";
+        public static string bundleIdentifier => "com.example.blackjack";
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
         public static void LoadLevel(string name) => EngineHost.RequestLoad(name);
     }

@@ -91,7 +91,7 @@ namespace obtarix.framework.utils
 
         /// <summary>
         /// Sets a property or field by name, converting the value to its type. A member that is
-        /// missing or a value that cannot be converted is logged and skipped.
+        /// missing is logged and skipped; one whose value cannot be converted is left as it is.
         /// </summary>
         internal static void setMember(object target, string name, object value)
         {
@@ -114,7 +114,10 @@ namespace obtarix.framework.utils
             }
             catch (Exception e)
             {
-                UnityEngine.Debug.LogError("ObjectUtils: setting " + name + " failed: " + e);
+                if (!(e is InvalidCastException || e is FormatException || e is OverflowException))
+                {
+                    UnityEngine.Debug.LogError("ObjectUtils: setting " + name + " failed: " + e);
+                }
             }
         }
 
