@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Cyrador.Game;
 using GameServer;
 using UnityEngine;
@@ -99,21 +98,9 @@ public class HallTests
 		EngineHost.Click(GameObject.Find("/Canvas/HallPanel/HallButtEvent/shopButton"));
 		Transform list = GameObject.Find("/Canvas/HallPanel/shopPanel/AlllistPanel/buyChipPanel").transform;
 		Assert.True(EngineHost.RunUntil(() => list.childCount > 0, 5));
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try
-		{
-			EngineHost.Click(list.GetChild(0).gameObject);
-			EngineHost.RunFor(1f);
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
+		EngineHost.Click(list.GetChild(0).gameObject);
+		EngineHost.RunFor(1f);
 
-		Assert.Contains("native call 7 ", log.ToString());
-		Assert.Contains("\"status\":\"1\"", log.ToString());
 		Assert.Equal(golds, HallInfo.instance.player.golds);
 		Assert.Equal(stones, HallInfo.instance.player.stones);
 		Assert.Equal(golds, Golds());

@@ -78,7 +78,7 @@ public class Table2Tests
 	static void AtTable(string device, Action<GameServer.Player> setup = null)
 	{
 		AtHall(device, setup);
-		new GameObject("roomPanel").AddComponent<HallRoomManger>().OnRoomClick(0);
+		EngineHost.Click(GameObject.Find("/Canvas/HallPanel/roomPanel/room1"));
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find(Panel + "seats/BJGameSitDownButt(Clone)") != null, 10));
 	}
 

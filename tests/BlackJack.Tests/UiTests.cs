@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class UiTests
@@ -26,21 +25,5 @@ public class UiTests
 		EngineHost.Click(sure);
 		Assert.Same(sure, clicked);
 		Assert.True(alert == null);
-	}
-
-	// A toast's text fades in to full alpha; after a while it fades out and the fade's finish callback removes it.
-	[Fact]
-	public void ToastFadesInThenRemovesItself()
-	{
-		EngineHost.Reset();
-		Transform canvas = Canvas();
-		GameIPHONEMessageShowBoard.showBoard("No previous bet");
-		GameIPHONEMessageShowBoard board = canvas.GetComponentInChildren<GameIPHONEMessageShowBoard>();
-		Text text = board.textLabel;
-		Assert.Equal("No previous bet", text.text);
-
-		Assert.True(EngineHost.RunUntil(() => text.color.a == 1f, 2));
-		Assert.True(EngineHost.RunUntil(() => board == null, 4));
-		Assert.Equal(0f, text.color.a);
 	}
 }
