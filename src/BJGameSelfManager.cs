@@ -368,7 +368,7 @@ public class BJGameSelfManager : MonoBehaviour ,BGIRequestResult {
 
             // Indexes past five have no button in chipButtonsList.
             if (i >= 5) continue;
-            if (highBet > RoomData.currentChannelInfo.coinsList[i])
+            if (highBet >= RoomData.currentChannelInfo.coinsList[i])
             {
                 (this.chipButtonsList[i] as GameObject).GetComponent<BJGameChipButton>().active();
             }

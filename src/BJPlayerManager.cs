@@ -283,6 +283,10 @@ public class BJPlayerManager : MonoBehaviour
         isDealing = false;
         CancelInvoke("dealNext");
         lightController.switchLight(0);
+        // 上一局没送出的预选操作和保险框不带到这一局
+        BJGameSelfManager.instance.operateButtonsManager.perOptID = -1;
+        BJGameSelfManager.instance.operateButtonsManager.uncheckAllButtons();
+        BJBuyInsuranceMessageBox.hideBox();
     }
 
     /** 下注 {result, nPos, username, bet, golds}: bet is the seat's stake, golds what it has left */

@@ -18,8 +18,9 @@ public class TableTests
 
 	static BJGameOperateButtonsManager Operate { get { return BJGameSelfManager.instance.operateButtonsManager; } }
 
-	// Up to the player's turn, the operate buttons live; the gold before the stake is returned.
-	static long StakeAndDeal(string deck)
+	// Up to the player's turn (or, ahead, the actions to pick before it), the operate buttons live; the gold before the
+	// stake is returned.
+	static long StakeAndDeal(string deck, int chip = 1, bool ahead = false)
 	{
 		TestWorld.server.sockets.room.tables.NewDeck = () => new List<string>(deck.Split(','));
 		TestWorld.AtLogin();
@@ -36,27 +37,34 @@ public class TableTests
 		// a round that an earlier test's player began deals from its own deck: sit down once the table is idle
 		Assert.True(EngineHost.RunUntil(() => table.state == GameServer.TableGame.INVALID, 30));
 		Click("seats/BJGameSitDownButt(Clone)");
-		Assert.True(EngineHost.RunUntil(() => GameObject.Find(Panel + "betButtons/BJGameChipButt_1(Clone)") != null, 10));
-		Click("betButtons/BJGameChipButt_1(Clone)");
-		Click("betButtons/BJGameSureBetButt(Clone)");
-		Assert.True(EngineHost.RunUntil(() => Operate.stopButton.gameObject.activeInHierarchy && Operate.stopButton.isActive
-			&& !Operate.isPerDone, 15));
+		Stake(chip, ahead);
 		return golds;
 	}
 
-	// 19 stands against the banker's 17: the stake of 100 is won, on the seat, in the hall's player and at the server.
+	static void Stake(int chip, bool ahead)
+	{
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(Panel + "betButtons/BJGameChipButt_1(Clone)") != null, 10));
+		Click("betButtons/BJGameChipButt_" + chip + "(Clone)");
+		Click("betButtons/BJGameSureBetButt(Clone)");
+		Assert.True(EngineHost.RunUntil(() => Operate.stopButton.gameObject.activeInHierarchy && Operate.stopButton.isActive
+			&& Operate.isPerDone == ahead, 15));
+	}
+
+	// 19 stands against the banker's 17: the stake of 2,000 (room 1's top chip) is won, on the seat, in the hall's player
+	// and at the server.
 	[Fact]
 	public void RoundPaysTheSettledAmount()
 	{
-		long golds = StakeAndDeal("sT,c8,s9,h9");
+		long golds = StakeAndDeal("sT,c8,s9,h9", 4);
+		Assert.Equal(2000, BJPlayerManager.instance.getSelfGamePlayer().head.betGold);
 		Click("operateButtons/stopButton");
 
-		Assert.True(EngineHost.RunUntil(() => HallInfo.instance.player.golds != golds - 100, 15));
-		Assert.Equal(golds + 100, HallInfo.instance.player.golds);
-		Assert.Equal(100, BJGameSelfManager.instance.record);
+		Assert.True(EngineHost.RunUntil(() => HallInfo.instance.player.golds != golds - 2000, 15));
+		Assert.Equal(golds + 2000, HallInfo.instance.player.golds);
+		Assert.Equal(2000, BJGameSelfManager.instance.record);
 		lock (TestWorld.server.state.Lock)
-			Assert.Equal(golds + 100, TestWorld.server.state.players[HallInfo.instance.player.uid].golds);
-		Assert.Equal(NumberUtil.formatLongNumber((golds + 100).ToString(), 0),
+			Assert.Equal(golds + 2000, TestWorld.server.state.players[HallInfo.instance.player.uid].golds);
+		Assert.Equal(NumberUtil.formatLongNumber((golds + 2000).ToString(), 0),
 			BJPlayerManager.instance.getSelfGamePlayer().head.goldLabel.text);
 	}
 
@@ -93,6 +101,26 @@ public class TableTests
 		Assert.True(EngineHost.RunUntil(() => BJGameSelfManager.instance.record == -200, 15));
 		Assert.Equal(golds - 200, HallInfo.instance.player.golds);
 	}
+	// Under the banker's ace a double is picked ahead and the insurance box left open; the banker's blackjack ends the
+	// round before any turn. The next round starts with no box and nothing picked, and its turn waits for a click.
+	[Fact]
+	public void BankersBlackjackLeavesNothingForTheNextRound()
+	{
+		StakeAndDeal("s9,h1,s7,hK", 1, true);
+		Assert.NotNull(GameObject.Find("/Canvas/BJGameBuyInsurPrefab(Clone)"));
+		Click("operateButtons/doubleButton");
+		TestWorld.server.sockets.room.tables.NewDeck = () => new List<string>("sT,c8,s9,h9".Split(','));
+		Assert.True(EngineHost.RunUntil(() => BJGameSelfManager.instance.record == -100, 20));
+
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(Panel + "betButtons/BJGameChipButt_1(Clone)") != null, 15));
+		Assert.Null(GameObject.Find("/Canvas/BJGameBuyInsurPrefab(Clone)"));
+		Assert.False(Operate.doubleButton.perDoneMark.activeSelf);
+		Stake(1, false);
+		EngineHost.RunFor(1);
+		Assert.True(Operate.doubleButton.gameObject.activeInHierarchy);
+		Assert.Equal(100, BJPlayerManager.instance.getSelfGamePlayer().head.betGold);
+	}
+
 	// A won round that brings the exp to level 2 pays the level's gold, shows the new exp and starts the level-up animation.
 	[Fact]
 	public void RoundThatLevelsUpPaysTheLevelGold()
