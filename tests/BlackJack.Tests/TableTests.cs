@@ -51,21 +51,27 @@ public class TableTests
 	}
 
 	// 19 stands against the banker's 17: the stake of 2,000 (room 1's top chip) is won, on the seat, in the hall's player
-	// and at the server.
+	// and at the server. The win brings the exp to level 2: the level's gold is paid, the new exp shows and the level-up
+	// animation starts.
 	[Fact]
 	public void RoundPaysTheSettledAmount()
 	{
 		long golds = StakeAndDeal("sT,c8,s9,h9", 4);
 		Assert.Equal(2000, BJPlayerManager.instance.getSelfGamePlayer().head.betGold);
+		GameServer.ServerState state = TestWorld.server.state;
+		lock (state.Lock)
+			state.players[HallInfo.instance.player.uid].exp = (int)GameServer.Table2State.LevelExp(2) - state.table2.expWin;
 		Click("operateButtons/stopButton");
 
-		Assert.True(EngineHost.RunUntil(() => HallInfo.instance.player.golds != golds - 2000, 15));
-		Assert.Equal(golds + 2000, HallInfo.instance.player.golds);
+		Assert.True(EngineHost.RunUntil(() => HallInfo.instance.player.level == 2, 15));
+		long won = golds + 2000 + state.table2.levelGolds * 2;
+		Assert.Equal(won, HallInfo.instance.player.golds);
 		Assert.Equal(2000, BJGameSelfManager.instance.record);
-		lock (TestWorld.server.state.Lock)
-			Assert.Equal(golds + 2000, TestWorld.server.state.players[HallInfo.instance.player.uid].golds);
-		Assert.Equal(NumberUtil.formatLongNumber((golds + 2000).ToString(), 0),
-			BJPlayerManager.instance.getSelfGamePlayer().head.goldLabel.text);
+		lock (state.Lock)
+			Assert.Equal(won, state.players[HallInfo.instance.player.uid].golds);
+		Assert.Equal(NumberUtil.formatLongNumber(won.ToString(), 0), BJPlayerManager.instance.getSelfGamePlayer().head.goldLabel.text);
+		Assert.Equal(GameServer.Table2State.LevelExp(2).ToString(), PlayerInfocontrol.intances.expText.text);
+		Assert.NotNull(GameObject.Find(Panel + "LevelUpAnimPrefab(Clone)"));
 	}
 
 	// 16 takes a king: the hand is bust and over (the buttons go, the bust flag shows) and the stake is lost.
@@ -101,6 +107,7 @@ public class TableTests
 		Assert.True(EngineHost.RunUntil(() => BJGameSelfManager.instance.record == -200, 15));
 		Assert.Equal(golds - 200, HallInfo.instance.player.golds);
 	}
+
 	// Under the banker's ace a double is picked ahead and the insurance box left open; the banker's blackjack ends the
 	// round before any turn. The next round starts with no box and nothing picked, and its turn waits for a click.
 	[Fact]
@@ -119,21 +126,5 @@ public class TableTests
 		EngineHost.RunFor(1);
 		Assert.True(Operate.doubleButton.gameObject.activeInHierarchy);
 		Assert.Equal(100, BJPlayerManager.instance.getSelfGamePlayer().head.betGold);
-	}
-
-	// A won round that brings the exp to level 2 pays the level's gold, shows the new exp and starts the level-up animation.
-	[Fact]
-	public void RoundThatLevelsUpPaysTheLevelGold()
-	{
-		long golds = StakeAndDeal("sT,c8,s9,h9");
-		GameServer.ServerState state = TestWorld.server.state;
-		lock (state.Lock)
-			state.players[HallInfo.instance.player.uid].exp = (int)GameServer.Table2State.LevelExp(2) - state.table2.expWin;
-		Click("operateButtons/stopButton");
-
-		Assert.True(EngineHost.RunUntil(() => HallInfo.instance.player.level == 2, 15));
-		Assert.Equal(golds + 100 + state.table2.levelGolds * 2, HallInfo.instance.player.golds);
-		Assert.Equal(GameServer.Table2State.LevelExp(2).ToString(), PlayerInfocontrol.intances.expText.text);
-		Assert.NotNull(GameObject.Find(Panel + "LevelUpAnimPrefab(Clone)"));
 	}
 }
