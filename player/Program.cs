@@ -1,8 +1,9 @@
 // The start: does the host's part. Loads "Login", runs frames continuously and takes typed commands:
-// click PATH, type PATH TEXT, show [PATH], wait SECONDS, quit. PATH is the object's path of names from its root; PATH#N
-// picks the N-th (from 0) of several objects of that name.
+// click PATH, type PATH TEXT, drag PATH DX, show [PATH], wait SECONDS, quit. PATH is the object's path of names from its root;
+// NAME#N in any part of it picks the N-th (from 0) of several objects of that name.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Threading;
 using UnityEngine;
@@ -30,19 +31,24 @@ static class Program
 			string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0)
 				continue;
+			string rest = line.Trim().Substring(words[0].Length).Trim();	// a PATH with spaces (click, drag, show)
 			try
 			{
 				switch (words[0])
 				{
-					case "click": EngineHost.Click(Find(words[1])); break;
+					case "click": EngineHost.Click(Find(rest)); break;
 					case "type": EngineHost.Type(Find(words[1]), words.Length > 2 ? words[2] : ""); break;
+					case "drag":
+						int at = rest.LastIndexOf(' ');
+						Drag(Find(rest.Substring(0, at)), float.Parse(rest.Substring(at + 1), CultureInfo.InvariantCulture));
+						break;
 					case "show":
-						foreach (GameObject go in words.Length > 1 ? new[] { Find(words[1]) } : EngineHost.GetRootObjects())
+						foreach (GameObject go in rest.Length > 0 ? new[] { Find(rest) } : EngineHost.GetRootObjects())
 							Show(go, "");
 						break;
 					case "wait": EngineHost.RunFor(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
 					case "quit": return;
-					default: Console.WriteLine("commands: click PATH | type PATH TEXT | show [PATH] | wait SECONDS | quit"); break;
+					default: Console.WriteLine("commands: click PATH | type PATH TEXT | drag PATH DX | show [PATH] | wait SECONDS | quit"); break;
 				}
 			}
 			catch (Exception e)
@@ -52,23 +58,36 @@ static class Program
 		}
 	}
 
+	// Each part of the path is NAME or NAME#N, the N-th (from 0) active object of that name under the one before.
 	static GameObject Find(string path)
 	{
-		string[] parts = path.Trim('/').Split('#');	// PATH#N: the N-th (from 0) object of that name under its parent
-		GameObject go = GameObject.Find("/" + parts[0]);
-		if (go != null && parts.Length > 1)
+		GameObject go = null;
+		foreach (string part in path.Trim('/').Split('/'))
 		{
-			int n = int.Parse(parts[1]);
-			string name = go.name;
-			Transform parent = go.transform.parent;
-			go = null;
-			foreach (Transform child in parent)
-				if (go == null && child.name == name && child.gameObject.activeInHierarchy && n-- == 0)
-					go = child.gameObject;
+			string[] name = part.Split('#');
+			int n = name.Length > 1 ? int.Parse(name[1]) : 0;
+			GameObject next = null;
+			foreach (GameObject child in go == null ? EngineHost.GetRootObjects() : Children(go))
+				if (next == null && child.name == name[0] && child.activeInHierarchy && n-- == 0)
+					next = child;
+			if ((go = next) == null)
+				throw new ArgumentException("no active object " + path);
 		}
-		if (go == null)
-			throw new ArgumentException("no active object " + path);
 		return go;
+	}
+
+	static IEnumerable<GameObject> Children(GameObject go)
+	{
+		foreach (Transform child in go.transform)
+			yield return child.gameObject;
+	}
+
+	// A drag as NGUI sends it: the press, one move of DX across, the release.
+	static void Drag(GameObject go, float dx)
+	{
+		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnDrag", new Vector2(dx, 0), SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 	}
 
 	// One line per active object: its name, then each Text, UILabel, InputField and Image on it.

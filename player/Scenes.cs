@@ -118,10 +118,16 @@ public static class Scenes
 		LoginPrefabs();
 		Transform hallPanel = Node("HallPanel", Canvas(), typeof(RectTransform)).transform;
 		GameObject top = Node("topPanel", hallPanel, typeof(RectTransform), typeof(HallPlayerInfoManger));
-		// The settings panel tells its buttons apart by their objects' names.
-		Wire<HallSettingPanel>(Prefab("setPanel"), "closePanel", "closeButt", "backButt", "backButton", "logout", "logOutButt",
-			"taqButt", "TaqTitleBg", "editButt", "editTitleBg", "loginButt", "QQOrfacebookButt");
-		Instance(Prefab("setPanel"), "setPanel", hallPanel);
+		// The settings panel tells its buttons apart by their objects' names. Its pages under maskPanel (0 main, 1 account,
+		// 2 rules) slide in from the right; it is hidden until SetButton opens it.
+		Transform pages = Prefab("setPanel").Find("maskPanel");
+		foreach (string page in new[] { "main", "account", "rules" })
+			pages.Find(page).localPosition = new Vector3(page == "main" ? 0 : 822, 0, 0);
+		Wire<HallSettingPanel>(Prefab("setPanel"), "closePanel", "closeButt", "backButt", "backButton", "logout", "maskPanel/main/logOutButt",
+			"soundButt", "maskPanel/main/soundButt", "volumeButt", "maskPanel/main/volumeButt", "taqButt", "maskPanel/main/TaqTitleBg",
+			"editButt", "maskPanel/main/editTitleBg", "virText", "maskPanel/main/virText", "loginTip", "maskPanel/account/loginTip",
+			"emailText", "maskPanel/account/emailText", "loginButt", "maskPanel/account/QQOrfacebookButt", "taqText", "maskPanel/rules/taqText");
+		Instance(Prefab("setPanel"), "setPanel", hallPanel).SetActive(false);
 		HallSceneManager manager = Node("HallSceneManager", null, typeof(HallSceneManager), typeof(HallStartBastData)).GetComponent<HallSceneManager>();
 		manager.topPanel = (RectTransform)top.transform;
 		Node("NewAccountButton", Node("Panel", null).transform, typeof(CyradorHallNewAccountBtn));
@@ -162,7 +168,7 @@ public static class Scenes
 		Hall_ReliefFund relief = Node("AlmsButton", info.transform, typeof(RectTransform), typeof(Image), typeof(Hall_ReliefFund)).GetComponent<Hall_ReliefFund>();
 		manager.AlmsButton = relief.AlmsButton = relief.gameObject;
 		relief.timeLabel = Add<Text>("timeLabel", relief.transform);
-		Hall_openTopLotto lotto = Button("topLottoButton", info.transform, "Top lotto").gameObject.AddComponent<Hall_openTopLotto>();
+		Hall_openTopLotto lotto = SendsOnClick<Hall_openTopLotto>(Button("topLottoButton", info.transform, "Top lotto").gameObject);
 		lotto.Hall = Node("lottoPanel", hallPanel, typeof(RectTransform), typeof(BJGameOptionsController), typeof(BoxCollider), typeof(Hall_TopLottoValue));
 		lotto.Hall_TopLottoPrefab = Node("topLotto", lotto.Hall.transform, typeof(RectTransform));
 		lotto.Hall_FreeGemsPrefab = Node("freeGems", lotto.Hall.transform, typeof(RectTransform), typeof(BJGameOptionsController));
@@ -228,8 +234,8 @@ public static class Scenes
 		manager.bottomPanel = (RectTransform)bar.transform;
 		bar.shopPanel = shop.gameObject;
 		bar.PropPanel = mall.gameObject;
-		bar.signButt.gameObject.AddComponent<FPFreeBtDr>();
-		bar.helpButt.gameObject.AddComponent<HelpButton>().pan = hallPanel.gameObject;
+		SendsOnClick<FPFreeBtDr>(bar.signButt.gameObject);
+		SendsOnClick<HelpButton>(bar.helpButt.gameObject).pan = hallPanel.gameObject;
 		HallMenu menu = Node("menu", hallPanel, typeof(RectTransform), typeof(HallMenu)).GetComponent<HallMenu>();
 		menu.menuButt = Button("menuButton", menu.transform, "Menu");
 		menu.menuPanel = bar.gameObject;
@@ -243,15 +249,24 @@ public static class Scenes
 	// parent.parent; a rank grid's parent is its board. The menu opens the mail, activity and friend panels by button name.
 	static void Hall2(Transform hallPanel)
 	{
-		Wire<HallWriteEmailToFriend>(Wire<FPEmailManager>(Prefab("HallEmailPanel"), "writeEmailbutt", "writeButt",
-			"friendGrid", "friendList/view/friendGrid", "sysGrid", "sysList/view/sysGrid").writeEmailPanel.transform);
+		// The write page is hidden until its tab opens it, so it builds its friend list after it has the chosen friend.
+		GameObject write = Wire<FPEmailManager>(Prefab("HallEmailPanel"), "writeEmailbutt", "writeButt",
+			"friendGrid", "friendList/view/friendGrid", "sysGrid", "sysList/view/sysGrid").writeEmailPanel;
+		Wire<HallWriteEmailToFriend>(write.transform);
+		write.SetActive(false);
+		// An activity's info panel and a row's selection mark show only once its row is chosen.
 		HallActiveManger active = Wire<HallActiveManger>(Prefab("hallActivetypanel"));
-		Wire<HallRedPackInfo>(active.redPackScrip.transform);
-		Wire<HallTurnPlateTimeInfo>(active.turnPlateScrip.transform);
-		Wire<HallDianZanInfoPanel>(active.dianZanScrip.transform);
-		Wire<NormalActiveInfoPanel>(active.normScrip.transform);
+		Wire<HallRedPackInfo>(active.redPackScrip.transform).gameObject.SetActive(false);
+		Wire<HallTurnPlateTimeInfo>(active.turnPlateScrip.transform).gameObject.SetActive(false);
+		Wire<HallDianZanInfoPanel>(active.dianZanScrip.transform).gameObject.SetActive(false);
+		Wire<NormalActiveInfoPanel>(active.normScrip.transform).gameObject.SetActive(false);
+		active.bastRoomScrip.gameObject.SetActive(false);
+		Wire<HallActiveButtPanel>(Prefab("activeButtPanel")).selectItem.SetActive(false);
 		Wire<RebateDialog>(Prefab("RebateDialogPrefab"));
 		Wire<HallFriendManger>(Prefab("friendPanel")).GetComponent<PositionTween>();
+		// A friend card: info hides the card's front (its buttons) and shows back, which turns it over again.
+		Wire<FriendItemPrefab>(Prefab("friendlistPrefab"), "infoButt", "front/infoButt", "emailButt", "front/emailButt",
+			"deletButt", "front/deletButt").backButt.gameObject.SetActive(false);
 		HallGradeRankManger rank = Wire<HallGradeRankManger>(Prefab("rankPanel"), "allRankButt", "scope/allRankButt", "fbRankButt", "scope/fbRankButt");
 		rank.grid = new Transform[8];
 		for (int i = 0; i < 8; i++)
@@ -269,7 +284,46 @@ public static class Scenes
 		// The online list of the older NGUI hall: a row a player the chat server lists.
 		Wire<OnLinePlayerScript>(Prefab("OnlinePlayerButton")).tmpObject = Wire<FriendInfoitem>(Prefab("onlineRow")).gameObject;
 		Prefab("OnlinePlayerButton").Find("bg").GetComponent<UISlicedSprite>();
-		Instance(Prefab("OnlinePlayerButton"), "OnlinePlayerButton", Node("FriendSelectPlane", hallPanel, typeof(UIPanel), typeof(UIStopWhereOnChild)).transform);
+		Transform plane = Node("FriendSelectPlane", hallPanel, typeof(UIPanel), typeof(UIStopWhereOnChild)).transform;
+		Instance(Prefab("OnlinePlayerButton"), "OnlinePlayerButton", plane);
+		Node("bg", Node("OnlineFriendsButton", plane, typeof(OnLineFriendsScript)).transform, typeof(UISlicedSprite));
+		HallChat(hallPanel);
+	}
+
+	// The rest of the older NGUI hall: the root "UI Root (3D)/Camera/Panel" where a player's card (UserInfoPanel) opens from
+	// the online list or a chat line, and the chat: its lines, its channel buttons, and the private input, whose send button
+	// speaks to the player on the card (a click on the input shows to whom).
+	static void HallChat(Transform hallPanel)
+	{
+		Node("Panel", Node("Camera", Node("UI Root (3D)", null, typeof(UIRoot)).transform, typeof(Camera), typeof(UICamera)).transform, typeof(UIPanel));
+		HallGameChatManager chat = Node("ChatBGameObject", hallPanel, typeof(HallGameChatManager)).GetComponent<HallGameChatManager>();
+		chat.chatTextLinePerfab = Prefab("hallChatTextLine").gameObject;
+		chat.chatTextPanelGridObject = Node("ChatBPanel", chat.transform, typeof(UIPanel), typeof(UIDraggablePanel));
+		Func<string, int, GameObject> channel = (name, index) => {
+			HallChatChannelButton button = Node(name, chat.transform, typeof(HallChatChannelButton)).GetComponent<HallChatChannelButton>();
+			button.channelIndex = index;
+			button.background = Node("bg", button.transform, typeof(UISlicedSprite));
+			return button.gameObject;
+		};
+		chat.personChannelButton = channel("personChannelButton", (int)HallChatChannelButton.ChannelType.PERSON);
+		chat.publicChannelButton = channel("publicChannelButton", (int)HallChatChannelButton.ChannelType.PUBLIC);
+		chat.worldChannelButton = channel("worldChannelButton", (int)HallChatChannelButton.ChannelType.WORLD);
+		InputPrivate input = Node("privateInput", chat.transform, typeof(UIInput), typeof(InputPrivate), typeof(UIButtonMessage)).GetComponent<InputPrivate>();
+		input.GetComponent<UIButtonMessage>().functionName = "PrivateChat";
+		input.ChatFont = Node("chatText", input.transform, typeof(UILabel));
+		input.GetComponent<UIInput>().label = input.ChatFont.GetComponent<UILabel>();
+		input.NameFont = Node("nameText", input.transform, typeof(UILabel));
+		SendButtonScript send = Node("sendButton", input.transform, typeof(SendButtonScript)).GetComponent<SendButtonScript>();
+		send.IsPrivateChat = true;
+		send.chatInput = input.GetComponent<UIInput>();
+		input.SendButton = send.gameObject;
+	}
+
+	// A button whose click entry calls its own object's SendMessage("OnClick"), for the component T that waits for NGUI's OnClick.
+	static T SendsOnClick<T>(GameObject button) where T : Component
+	{
+		button.AddComponent<Button>().onClick.AddListener(() => button.SendMessage("OnClick"));
+		return button.AddComponent<T>();
 	}
 
 	static T Add<T>(string name, Transform parent) where T : Component
@@ -382,7 +436,7 @@ public static class Scenes
 
 	// The prefabs of the table's extras (gaps/table.md §2), wired before the scene has listeners of its own: the player panel
 	// (a gift's click calls the panel's itemButtonClick(1..6), as the prefab's entry does), the paid emote buttons (an image
-	// to darken), the menu's settings, the settings panel, the chat panel.
+	// to darken), the menu's settings, the settings panel, the chat panel, the first-charge offer.
 	static void Table2Prefabs()
 	{
 		Transform info = Wire<BJGameUserInfoPanel>(Prefab("GamePrefab/BJPlayerInfoPrefab")).transform;
@@ -404,6 +458,10 @@ public static class Scenes
 		Wire<HallSettingPanel>(Prefab("hallSettingPanel"), "closePanel", "closeButt", "backButt", "backButton", "logout", "logOutButt",
 			"taqButt", "TaqTitleBg", "editButt", "editTitleBg", "loginButt", "QQOrfacebookButt");
 		Wire<FloatChatManager>(Prefab("FloatChatPanel"));
+		// The first-charge offer's buy buttons are shop items: the gem price sits in its own row, as in the shop's items.
+		BJPreferentialValuePanel offer = Wire<BJPreferentialValuePanel>(Prefab("PreferentialValuePanel"));
+		foreach (GameObject buy in new[] { offer.buyButt_1, offer.buyButt_2 })
+			Wire<HallShopItem>(buy.transform, "stonePriceTxt", "stonePrice/stonePriceTxt");
 	}
 
 	// The table's extras: the emote picker parked above the table (its tabs are told apart by name), the chest on the

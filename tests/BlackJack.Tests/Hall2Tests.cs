@@ -117,4 +117,65 @@ public class Hall2Tests
 		Assert.Equal(new[] { "1", "2" }, friends.friendItemlist.ConvertAll(f => f.rank.text));
 		Assert.Equal("900,000", friends.friendItemlist[0].chipText.text);
 	}
+
+	// The older hall's online list: Bob's row opens his card, and the private input's line goes to Bob's chat connection.
+	[Fact]
+	public void PrivateLineFromTheOnlineList()
+	{
+		string device;
+		GameServer.Player me = Guest(out device), bob;
+		lock (State.Lock)
+		{
+			bob = State.NewPlayer("Bob");
+			State.NewSession(bob);
+		}
+		ChatLogin login = new ChatLogin();
+		login.uid = bob.uid;
+		login.username = bob.username;
+		login.nickname = bob.nickname;
+		login.pkey = bob.pkey;
+		NChatInfo info = new NChatInfo();
+		info.uid = bob.uid;
+		using (TcpClient tcp = new TcpClient("127.0.0.1", TestWorld.server.ports.chat))
+		{
+			// Bob is online before the hall's chat login lists the players
+			foreach (NDataPack pack in new[] { new NDataPack((short)NET_PROTO.CHAT_LOGIN, 0, login), new NDataPack((short)NET_PROTO.UPID_CHANGE_INFO, 0, info) })
+			{
+				byte[] frame = pack.generate();
+				tcp.GetStream().Write(frame, 0, frame.Length);
+			}
+			InHall(device);
+			FriendInfoitem row = null;
+			Assert.True(EngineHost.RunUntil(() => (row = Array.Find(GameObject.Find("/Canvas/HallPanel/FriendSelectPlane/OnlinePlayerButton/grid")
+				.GetComponentsInChildren<FriendInfoitem>(), r => r.name.text == "Bob")) != null, 10));
+			EngineHost.Click(row.gameObject);
+			Assert.True(EngineHost.RunUntil(() => UserInfoPanel.insance != null && UserInfoPanel.insance.nameLabel.text == "Bob", 10));
+
+			GameObject input = GameObject.Find("/Canvas/HallPanel/ChatBGameObject/privateInput");
+			EngineHost.Click(input);
+			EngineHost.Type(input, "hello Bob");
+			EngineHost.Click(input.transform.Find("sendButton").gameObject);
+			NChatMsg got = null;
+			ByteStream stream = new ByteStream();
+			NDataProtocol protocol = new NDataProtocol();
+			byte[] buffer = new byte[4096];
+			tcp.ReceiveTimeout = 10000;
+			while (got == null)
+			{
+				int n = tcp.GetStream().Read(buffer, 0, buffer.Length);
+				Assert.True(n > 0);
+				stream.write(buffer, 0, n);
+				while (got == null && protocol.exists(stream))
+				{
+					NDataPack pack = (NDataPack)protocol.next(stream);
+					if (pack.type() == NET_PROTO.CHAT_MSG)
+						(got = new NChatMsg()).readExternal(pack.body());
+				}
+			}
+			Assert.Equal(NChatMsg.TYPE_PRIVATE, got.type);
+			Assert.Equal(me.uid, got.fromid);
+			Assert.Equal(bob.uid, got.toid);
+			Assert.Equal("hello Bob", got.msg);
+		}
+	}
 }
