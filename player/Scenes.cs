@@ -144,7 +144,7 @@ public static class Scenes
 		return tab;
 	}
 
-	// Rooms, special rooms, shop, mall, lucky wheel, relief fund, daily sign-in, help, rate-us, top lotto (gaps/hall.md §2).
+	// Rooms, special rooms, shop, mall, lucky wheel, relief fund, daily sign-in, help, rate-us, top lotto.
 	// The top bar: the player, the wheel, the relief fund (hidden until the server offers it), the top lotto. The shop and
 	// the mall are active at load (their intance is used before they open), parked below the screen; the menu bar
 	// (HallButtEvent) is the menu that "menuButton" opens and closes.
@@ -246,7 +246,7 @@ public static class Scenes
 		menu.activePoint = Add<Image>("point", bar.activeButt.transform);
 	}
 
-	// Mail, friends, ranks, activities and chat (gaps/hall.md §2, fp.md §2a). The mail panel shows a list as its grid's
+	// Mail, friends, ranks, activities and chat. The mail panel shows a list as its grid's
 	// parent.parent; a rank grid's parent is its board. The menu opens the mail, activity and friend panels by button name.
 	static void Hall2(Transform hallPanel)
 	{
@@ -521,7 +521,7 @@ public static class Scenes
 		menu.Find("NormRoompanel/returnButt").GetComponent<BJReturnButton>();
 	}
 
-	// The table (gaps/table.md §1.1): the managers on "GameSceneManager", the seats, cards, chips and buttons under
+	// The table: the managers on "GameSceneManager", the seats, cards, chips and buttons under
 	// Canvas/GamePanel, the operate buttons (0 double, 1 stand, 2 split, 3 hit), the quick bet, the toolbar with its menu.
 	static void Game()
 	{
@@ -594,7 +594,7 @@ public static class Scenes
 		Table2(panel, scene, self, bar);
 	}
 
-	// The prefabs of the table's extras (gaps/table.md §2), wired before the scene has listeners of its own: the player panel
+	// The prefabs of the table's extras, wired before the scene has listeners of its own: the player panel
 	// (a gift's click calls the panel's itemButtonClick(1..6), as the prefab's entry does), the paid emote buttons (an image
 	// to darken), the menu's settings, the settings panel, the chat panel, the first-charge offer.
 	static void Table2Prefabs()
