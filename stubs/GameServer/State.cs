@@ -143,4 +143,25 @@ namespace GameServer
 			return Convert.ToHexString(b).ToLowerInvariant();
 		}
 	}
+
+	// A part of the server's memory kept per player: Of(uid) gives a player's, made at the first ask (Added runs then).
+	public class PerPlayer<T> where T : new()
+	{
+		public readonly Dictionary<int, T> players = new Dictionary<int, T>();
+
+		public T Of(int uid)
+		{
+			T t;
+			if (!players.TryGetValue(uid, out t))
+			{
+				players.Add(uid, t = new T());
+				Added(uid);
+			}
+			return t;
+		}
+
+		protected virtual void Added(int uid)
+		{
+		}
+	}
 }

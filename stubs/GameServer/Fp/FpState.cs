@@ -18,19 +18,10 @@ namespace GameServer
 		public DateTime rebateDate;		// the day the VIP rebate was last taken
 	}
 
-	public class FpState
+	public class FpState : PerPlayer<FpPlayer>
 	{
-		public readonly Dictionary<int, FpPlayer> players = new Dictionary<int, FpPlayer>();
 		public int bankLogSize = 20;
 		public long vipBonus = 5000;	// the day's rebate per VIP level
 		public int nicknameMax = 16;
-
-		public FpPlayer Of(int uid)
-		{
-			FpPlayer f;
-			if (!players.TryGetValue(uid, out f))
-				players.Add(uid, f = new FpPlayer());
-			return f;
-		}
 	}
 }

@@ -40,16 +40,8 @@ namespace GameServer
 			HttpServer.Handler earlier;
 			server.http.routes.TryGetValue(path, out earlier);
 			server.http.routes[path] = r => {
-				lock (state.Lock)
-				{
-					Player p = state.BySession(r.Arg("sk") ?? r.Arg("sessionKey"));
-					if (p == null)
-						return HttpReply.Status(403);
-					object reply = handler(state, p, r, () => earlier == null ? null : Decode(earlier(r)));
-					if (reply != null)
-						return HttpReply.Json(reply);
-					return earlier == null ? HttpReply.Status(404) : earlier(r);
-				}
+				HttpReply reply = HallWeb.Answer(state, r, (s, p, q) => handler(s, p, q, () => earlier == null ? null : Decode(earlier(q))));
+				return reply.status == 404 && earlier != null ? earlier(r) : reply;
 			};
 		}
 

@@ -82,9 +82,8 @@ namespace GameServer
 		public long lottoChanges;
 	}
 
-	public class HallState
+	public class HallState : PerPlayer<HallPlayer>
 	{
-		public readonly Dictionary<int, HallPlayer> players = new Dictionary<int, HallPlayer>();
 		int nextUpid = 1;
 
 		public readonly List<ShopPack> chipPacks = new List<ShopPack> {
@@ -149,14 +148,6 @@ namespace GameServer
 			return new BastBonus[] {
 				new BastBonus { type = t1, value = v1, pid = "21" }, new BastBonus { type = t2, value = v2, pid = "20" }, new BastBonus { type = t3, value = v3, pid = "18" }
 			};
-		}
-
-		public HallPlayer Of(int uid)
-		{
-			HallPlayer h;
-			if (!players.TryGetValue(uid, out h))
-				players.Add(uid, h = new HallPlayer());
-			return h;
 		}
 
 		public MallItem Item(string pid)

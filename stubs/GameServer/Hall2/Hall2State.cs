@@ -35,9 +35,8 @@ namespace GameServer
 		public long redPackRound = -1;	// the last red-pack round this player took one from
 	}
 
-	public class Hall2State
+	public class Hall2State : PerPlayer<Hall2Player>
 	{
-		public readonly Dictionary<int, Hall2Player> players = new Dictionary<int, Hall2Player>();
 		int nextPid = 1;
 
 		// Every new mailbox starts with this system mail.
@@ -60,15 +59,10 @@ namespace GameServer
 		// The wheel room (the fourth room) opens for the first wheelOpen seconds of every hour.
 		public int wheelOpen = 1800;
 
-		public Hall2Player Of(int uid)
+		// A new player's welcome mail.
+		protected override void Added(int uid)
 		{
-			Hall2Player h;
-			if (!players.TryGetValue(uid, out h))
-			{
-				players.Add(uid, h = new Hall2Player());
-				Send(0, uid, welcomeTitle, welcomeText, welcomeGolds);
-			}
-			return h;
+			Send(0, uid, welcomeTitle, welcomeText, welcomeGolds);
 		}
 
 		// The player with the day's like counts (a new day starts them again).

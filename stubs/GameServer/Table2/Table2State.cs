@@ -26,10 +26,8 @@ namespace GameServer
 		public long offerUntil;
 	}
 
-	public class Table2State
+	public class Table2State : PerPlayer<Table2Player>
 	{
-		public readonly Dictionary<int, Table2Player> players = new Dictionary<int, Table2Player>();
-
 		public readonly List<TableGift> gifts = new List<TableGift> {
 			new TableGift { pid = 1, pchips = 100, bonuscharms = 1 },
 			new TableGift { pid = 2, pchips = 200, bonuscharms = 2 },
@@ -63,14 +61,6 @@ namespace GameServer
 		{
 			long n = level - 1;
 			return n > 0 ? 200 * n * (n + 1) * (2 * n + 4) / 6 : 0;
-		}
-
-		public Table2Player Of(int uid)
-		{
-			Table2Player t;
-			if (!players.TryGetValue(uid, out t))
-				players.Add(uid, t = new Table2Player());
-			return t;
 		}
 
 		// The chest of the day (a new day starts from the first step).
