@@ -29,6 +29,7 @@ namespace GameServer
 		public int turnPlate = 1;	// free spins of the wheel
 		public int viptusers;
 		public bool newplayer = true;
+		public int firstSpin = -1;	// the wheel's num drawn at the first login, until its spin is told (HallWeb.Wheel)
 		public string sessionKey;
 		public string pkey;
 
@@ -76,7 +77,7 @@ namespace GameServer
 		public readonly Dictionary<int, Player> players = new Dictionary<int, Player>();
 		public readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();	// by e-mail
 		public readonly Dictionary<string, int> guests = new Dictionary<string, int>();			// device id → uid
-		public readonly Hashtable configs = new Hashtable { {"mobile_notice", string.Empty} };
+		public readonly Hashtable configs = new Hashtable { {"mobile_notice", Environment.GetEnvironmentVariable("GAMESERVER_MOBILE_NOTICE") ?? string.Empty} };
 		public string restKey = "YOUR_REST_KEY";	// the account API's key, as the client has it (CyradorRegLoginManager.CyradorRestKey)
 		public bool taskServer = Environment.GetEnvironmentVariable("GAMESERVER_TASK") == "1";
 		public long startGolds = 20000;

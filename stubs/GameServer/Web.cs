@@ -11,10 +11,11 @@
 //   GET <HttpServerUrl>/main/login.php?type=account&token=<access_token> (the token of /api/user/login or register)
 //   → {"ret":0, "name":nickname, "sessionKey":SK, "param":"", "sex":"0", "golds":n, "newplayer":1|0,
 //      "cdnserver":"http://<host>/cdn", "appserver":"http://<host>" (the host the request was sent to),
-//      "new_user_login":0, "turn_plate":null,
+//      "new_user_login":1|0, "turn_plate":{num,golds,stones} | null (the first login's spin: TurnTable shows it, then
+//      tells it with ajax.php r=turnPlate&new_user_login=1, which credits it),
 //      "pkey":PK,                                          → UserData.pkey (01CONN / 01TONN)
 //      "shortpkey":"{\"nn\":nickname,\"uid\":n,\"un\":username,\"key\":PK}" (a JSON string) → UserData.shortpkey (CHAT_LOGIN)
-//      "configs":{"mobile_notice":""},                      → UserData.configs
+//      "configs":{"mobile_notice":$GAMESERVER_MOBILE_NOTICE or ""}, → UserData.configs ("RateStar": the rate-us panel)
 //      "user":{uid,username,nickname,sex,golds,stones,vip,level,exp,bank,charms}} → HallInfo.instance.player
 //   → {"ret":1} unknown token, missing device or type.
 //   Each login makes a new SK and PK; the old ones stop working.
@@ -117,12 +118,18 @@ namespace GameServer
 					if (p == null)
 						return HttpReply.Json(new Hashtable { {"ret", 1} });
 					state.NewSession(p);
+					Hashtable spin = null;	// the first login's free spin, drawn as the wheel draws one (credited when it has run)
+					if (p.newplayer)
+					{
+						p.firstSpin = state.random.Next(state.hall.wheelGolds.Length);
+						spin = new Hashtable { {"num", p.firstSpin}, {"golds", state.hall.wheelGolds[p.firstSpin]}, {"stones", state.hall.wheelStones[p.firstSpin]} };
+					}
 					string appserver = "http://" + r.host;
 					Hashtable shortpkey = new Hashtable { {"nn", p.nickname}, {"uid", p.uid}, {"un", p.username}, {"key", p.pkey} };
 					Hashtable reply = new Hashtable {
 						{"ret", 0}, {"name", p.nickname}, {"sessionKey", p.sessionKey}, {"param", string.Empty}, {"sex", p.sex},
 						{"golds", p.golds}, {"newplayer", p.newplayer ? 1 : 0}, {"cdnserver", appserver + "/cdn"}, {"appserver", appserver},
-						{"new_user_login", 0}, {"turn_plate", null}, {"pkey", p.pkey}, {"shortpkey", MiniJSON.jsonEncode(shortpkey)},
+						{"new_user_login", p.newplayer ? 1 : 0}, {"turn_plate", spin}, {"pkey", p.pkey}, {"shortpkey", MiniJSON.jsonEncode(shortpkey)},
 						{"configs", state.configs.Clone()}, {"user", p.ToJson()}
 					};
 					p.newplayer = false;

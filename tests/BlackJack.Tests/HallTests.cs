@@ -72,16 +72,19 @@ public class HallTests
 		Assert.Equal(Stones(), HallInfo.instance.player.stones);
 	}
 
-	// The free spin: the wheel stops on the slot of the prize the server drew, and the prize is credited.
+	// The free spin of a new guest's first login: the wheel stops on the slot of the prize the server drew at the login, and
+	// once it has run the prize is credited.
 	[Fact]
 	public void WheelSpinCreditsTheServersPrize()
 	{
 		long golds = Golds(), stones = Stones();
+		Assert.Equal(1, Cyrador.UserData.new_user_login);
 		EngineHost.Click(GameObject.Find("/Canvas/HallPanel/topPanel/turnTableButt"));
 		EngineHost.Tick();
 		Assert.True(HallInfo.instance.player.turn_plate > 0);
 		EngineHost.Click(GameObject.Find("/Canvas/TurnTablePrefab(Clone)/panel/spinButt"));
-		Assert.True(EngineHost.RunUntil(() => Golds() != golds || Stones() != stones, 5));
+		Assert.True(EngineHost.RunUntil(() => Golds() != golds || Stones() != stones, 25));
+		Assert.Equal(0, Cyrador.UserData.new_user_login);
 		HallState hall = TestWorld.server.state.hall;
 		int num = Array.FindIndex(hall.wheelGolds, g => g == Golds() - golds);
 		if (Golds() == golds)

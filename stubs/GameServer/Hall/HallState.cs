@@ -75,7 +75,9 @@ namespace GameServer
 		public readonly List<OwnedCard> cards = new List<OwnedCard>();
 		public readonly Dictionary<string, long> smiles = new Dictionary<string, long>();	// pid → deadline
 		public readonly Dictionary<string, int> amounts = new Dictionary<string, int>();	// pid → count
-		// Special-room result of the current event and today's lottery win; the room server adds to them.
+		// Special-room result of the event window closing at bastWindow (HallState.Bast) and today's lottery win; the room
+		// server adds to them.
+		public long bastWindow;
 		public int bastRoomType;
 		public long bastChanges;
 		public bool bastAwarded;
@@ -145,6 +147,26 @@ namespace GameServer
 			return new BastBonus[] {
 				new BastBonus { type = t1, value = v1, pid = "21" }, new BastBonus { type = t2, value = v2, pid = "20" }, new BastBonus { type = t3, value = v3, pid = "18" }
 			};
+		}
+
+		// The close of the latest event window that has opened (running or over): its results are the ones that count.
+		public long BastClose(long now)
+		{
+			return now - ((now - bastOffset) % bastPeriod + bastPeriod) % bastPeriod + bastLength;
+		}
+
+		// The player's special-room result of the window closing at `close`; one of an earlier window is dropped.
+		public HallPlayer Bast(int uid, long close)
+		{
+			HallPlayer h = Of(uid);
+			if (h.bastWindow != close)
+			{
+				h.bastWindow = close;
+				h.bastRoomType = 0;
+				h.bastChanges = 0;
+				h.bastAwarded = false;
+			}
+			return h;
 		}
 
 		public HallPlayer Of(int uid)

@@ -5,6 +5,7 @@
 //                           ac=freshenTime → {ret:0,open_time,close_time,systime}: the running window, else the next one
 //                           ac=me          → {ret:0,data:{me_prize:{room_type,rank,changes,award},rooms_prize:[[{bonus_golds,nickname,bonus}]]}}
 //                           ac=get         → {ret:0,golds,stones,bonus:{type,value}} the prize of a top-3 place, once; else {ret:1}
+//                                            (me and get: the results of the latest window that has opened; a new one starts empty)
 //   /main/daily.php         ac=config      → {DailyLoginReward:[5],DailyLogin:{islogin,day},DailyRewardStones}
 //                           ac=getbonus    → {ret:"0"} today's reward credited, else {ret:"1"}
 //                           ac=bankruptConfig → {bankrupt:{state 1,time,bonus}} while broke, else {bankrupt:{state:0}}
@@ -17,6 +18,7 @@
 //                           ac=diamond&upid&pid → {state:"0",bonuschips} the day's chips of a card | {state:"1"}
 //                           ac=activeCard  → {state:1} one polish card used | {state:0}
 //   /main/ajax.php          r=turnPlate    → {state:1,num,golds,stones,turn_plate}: a free spin, else one for ServerState.spinStones gems; {state:0}
+//                           &new_user_login=1 → the same for the prize drawn at the first login (Player.firstSpin), once; {state:0}
 //   /main/caijing.php       cmd=today      → {state,todaylist:[{changes,nickname,uid,vip,seniorVip,username}],todaysum[,my_lottery]}
 using System;
 using System.Collections;
@@ -35,7 +37,7 @@ namespace GameServer
 			routes["/mobile/shop.php"] = r => Answer(state, r, (s, p, q) => q.Arg("ac") == "list" ? ShopList(s) : null);
 			routes["/main/stones_golds.php"] = r => Answer(state, r, StonesGolds);
 			routes["/main/purpose.php"] = r => Answer(state, r, Purpose);
-			routes["/main/ajax.php"] = r => Answer(state, r, (s, p, q) => q.Arg("r") == "turnPlate" ? Wheel(s, p) : null);
+			routes["/main/ajax.php"] = r => Answer(state, r, (s, p, q) => q.Arg("r") == "turnPlate" ? Wheel(s, p, q) : null);
 			routes["/product.php"] = r => {
 				lock (state.Lock)
 					return HttpReply.Json(Channels(state, "http://" + r.host));
@@ -71,7 +73,7 @@ namespace GameServer
 		static object SpecialRooms(ServerState state, Player p, HttpRequest r)
 		{
 			HallState hall = state.hall;
-			HallPlayer h = hall.Of(p.uid);
+			HallPlayer h = hall.Bast(p.uid, hall.BastClose(HallState.Now()));
 			switch (r.Arg("ac"))
 			{
 				case "list":
@@ -132,13 +134,14 @@ namespace GameServer
 			return new Hashtable { {"type", b.type}, {"value", value} };
 		}
 
-		// The players of a special room with winnings, best first.
+		// The players of a special room with winnings in the latest window, best first.
 		static List<Player> BastRanking(ServerState state, int roomType)
 		{
 			List<Player> list = new List<Player>();
+			long close = state.hall.BastClose(HallState.Now());
 			foreach (Player o in state.players.Values)
 			{
-				HallPlayer h = state.hall.Of(o.uid);
+				HallPlayer h = state.hall.Bast(o.uid, close);
 				if (h.bastRoomType == roomType && h.bastChanges > 0)
 					list.Add(o);
 			}
@@ -321,16 +324,19 @@ namespace GameServer
 
 		// ---- lucky wheel ----
 
-		static object Wheel(ServerState state, Player p)
+		static object Wheel(ServerState state, Player p, HttpRequest r)
 		{
 			HallState hall = state.hall;
+			bool first = r.Arg("new_user_login") == "1";	// the first login's spin, drawn at the login, told once it has run
+			if (first ? p.firstSpin < 0 : p.turnPlate == 0 && p.stones < state.spinStones)
+				return new Hashtable { {"state", 0} };
+			int num = first ? p.firstSpin : state.random.Next(hall.wheelGolds.Length);
+			if (first)
+				p.firstSpin = -1;
 			if (p.turnPlate > 0)
 				p.turnPlate--;
-			else if (p.stones >= state.spinStones)
+			else if (!first)
 				p.stones -= state.spinStones;
-			else
-				return new Hashtable { {"state", 0} };
-			int num = state.random.Next(hall.wheelGolds.Length);
 			p.golds += hall.wheelGolds[num];
 			p.stones += hall.wheelStones[num];
 			return new Hashtable { {"state", 1}, {"num", num}, {"golds", hall.wheelGolds[num]}, {"stones", hall.wheelStones[num]}, {"turn_plate", p.turnPlate} };

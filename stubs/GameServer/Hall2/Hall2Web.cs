@@ -12,7 +12,7 @@
 //   /main/friend.php        ac=list      → {ret:0,friends:[FPCardFrInfo keys]}                        (FPanelData.MyCardFriends)
 //   /main/purpose.php       ac=delinfriend&fuid → {ret:0}; other ac go on to the hall's purpose.php
 //   /main/rank.php          ac=list      → {ret:0,worldRankWins,friendRankWins,worldRanksGolds,friendRanksGolds,worldRankLevel,friendRankLevel:
-//                                          [top 10 {uid,username,name,nickname,golds,level,vip,seniorVip,changes,liked}],SelfWorldWinGold,SelfFriWinGold}
+//                                          [top 10 {uid,username,name,nickname,golds,level,vip,seniorVip,changes,rounds,wins,liked}],SelfWorldWinGold,SelfFriWinGold}
 //   /main/rank_like.php     ac=like&like_uid → {ret:0,golds} | {ret:1} no such player or yourself | {ret:2} liked today already
 //                           ac=getTopRank → {ret:0,data:{rank:[{nickname,total,bonus}],myRank:{uid,total,can_get}}}
 //                           ac=getRankBonus → {ret:0,data:{type:1,num,name}} the day's like bonus | {ret:1,data:{type:0,num:0,name:""}}
@@ -190,7 +190,7 @@ namespace GameServer
 				list.Add(new Hashtable {
 					{"uid", x.uid}, {"username", x.username}, {"name", x.nickname}, {"nickname", x.nickname}, {"golds", x.golds + x.bank},
 					{"level", x.level.ToString()}, {"vip", x.vip.ToString()}, {"seniorVip", "0"}, {"changes", state.hall2.Of(x.uid).winChanges},
-					{"liked", me.liked.Contains(x.uid) ? 1 : 0}
+					{"rounds", state.hall2.Of(x.uid).rounds.ToString()}, {"wins", state.hall2.Of(x.uid).wins.ToString()}, {"liked", me.liked.Contains(x.uid) ? 1 : 0}
 				});
 			}
 			return list;

@@ -52,6 +52,7 @@ namespace GameServer
 		public Player player;
 		public int pos;
 		public long safe;				// insurance stake
+		public bool standing;			// stood up with a stake in play: the seat empties once it is settled
 		public bool lotto;				// holds a jackpot ticket this round
 		public readonly List<Hand> hands = new List<Hand>();
 
@@ -230,15 +231,15 @@ namespace GameServer
 		void SitDown(GameConnection c, int pos)
 		{
 			Seat s = SeatOf(c);
-			int result = 0;
+			int result = 0;	// as the client words them: 1 too few chips, 3 the seat is taken, 4 the player has bet
 			if (pos < 1 || pos > 5)
 				result = 3;
 			else if (seats[pos] != null)
-				result = 2;
+				result = 3;
 			else if (s != null && round.Contains(s))
-				result = 1;
-			else if (c.player.golds < room.lessBet)
 				result = 4;
+			else if (c.player.golds < room.lessBet)
+				result = 1;
 			if (result != 0)
 			{
 				c.Send(GLID_BLACKJACK_CHANGESIT, new Hashtable { {"result", result}, {"username", c.player.username}, {"nPos", pos} });
@@ -253,16 +254,18 @@ namespace GameServer
 				Riff();
 		}
 
+		// With a stake in play the player stands up when the round is over (6, "next round"); else at once (Free tells it).
 		void StandUp(GameConnection c)
 		{
 			Seat s = SeatOf(c);
-			if (s == null || round.Contains(s))
+			if (s != null && !round.Contains(s))
 			{
-				c.Send(GLID_BLACKJACK_CHANGESIT, new Hashtable { {"result", s == null ? 3 : 1}, {"username", c.player.username}, {"nPos", -1} });
+				Free(s);
 				return;
 			}
-			Free(s);
-			c.Send(GLID_BLACKJACK_CHANGESIT, new Hashtable { {"result", 6}, {"username", c.player.username}, {"nPos", -1} });
+			if (s != null)
+				s.standing = true;
+			c.Send(GLID_BLACKJACK_CHANGESIT, new Hashtable { {"result", s == null ? 3 : 6}, {"username", c.player.username}, {"nPos", -1} });
 		}
 
 		// ---- the round ----
@@ -270,19 +273,14 @@ namespace GameServer
 		// The rounds run while someone is seated; the first to sit down starts them again.
 		void Riff()
 		{
-			if (tables.extras != null && !tables.extras.Riff(this))
-			{
-				state = INVALID;
-				timeline++;
-				return;
-			}
-			round.Clear();
+			bool open = tables.extras == null || tables.extras.Riff(this);
+			round.Clear();		// also when the table stays closed, so no seat left from its last round waits for the next one
 			foreach (Seat left in (Seat[])seats.Clone())
-				if (left != null && left.conn == null)
+				if (left != null && (left.conn == null || left.standing))
 					Free(left);
 			banker.cards.Clear();
 			revealed = false;
-			if (Seated == 0)
+			if (!open || Seated == 0)
 			{
 				state = INVALID;
 				timeline++;

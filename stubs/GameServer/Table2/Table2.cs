@@ -14,7 +14,7 @@
 //   05APBS / 05UNBS      → 0x3051 {result,username,nPos}: 0 queued for the bank, 1 not seated / banker or queued already,
 //                          2 gold under the room's minbosscoin; UNBS (or SDUP as banker) leaves the queue at once and the
 //                          bank when the round is over (at once when none runs), each with result 3
-//   05CMBK<pos>          → 0x3072 {nPos,leave 0}: back. A seat that lays no stake in awayRounds bet phases is away:
+//   05CMBK<pos>          → 0x3072 {nPos,leave 0}: back, for any seated player. A seat that lays no stake in awayRounds bet phases is away:
 //                          0x08003072 [{nPos,leave 1}]
 //   event room (01CONN<pkey>|<roomid>|<roomidx>, a special room of the hall): its own tables, numbered from 10 (nRoomIdx);
 //                          the bank holds bossGolds (bosschip) and the room closes (0x3075 {result 0,bosschip}, then
@@ -126,12 +126,13 @@ namespace GameServer
 			case "SITD":	// the banker sits at seat 0 until the round is over
 				if (side.banker != c.player)
 					return false;
-				c.Send(GLID_BLACKJACK_CHANGESIT, new Hashtable { {"result", 1}, {"username", c.player.username}, {"nPos", 0} });
+				c.Send(GLID_BLACKJACK_CHANGESIT, new Hashtable { {"result", 2}, {"username", c.player.username}, {"nPos", 0} });
 				return true;
 			case "CMBK":
 				Seat s = t.SeatOf(c);
-				if (s != null && side.away.Remove(c.player))
+				if (s != null)	// also after an away mark dropped off the seat: the client still shows it
 				{
+					side.away.Remove(c.player);
 					side.idle[c.player] = 0;
 					Broadcast(t, GLID_BLACKJACK_LEAVE, new Hashtable { {"nPos", s.pos}, {"leave", 0} });
 				}
@@ -374,7 +375,7 @@ namespace GameServer
 				h.winChanges += total;
 				if (side.bast != null && !side.lastRound)
 				{
-					HallPlayer hall = state.hall.Of(p.uid);
+					HallPlayer hall = state.hall.Bast(p.uid, Bank(side.bast).window);
 					hall.bastRoomType = side.bast.roomType;
 					hall.bastChanges += total;
 				}
@@ -432,9 +433,7 @@ namespace GameServer
 		// fills it again.
 		BastBank Bank(BastRoom b)
 		{
-			HallState hall = state.hall;
-			long now = HallState.Now();
-			long close = now - ((now - hall.bastOffset) % hall.bastPeriod + hall.bastPeriod) % hall.bastPeriod + hall.bastLength;
+			long close = state.hall.BastClose(HallState.Now());
 			BastBank bank;
 			if (!banks.TryGetValue(b, out bank))
 				banks.Add(b, bank = new BastBank());
