@@ -65,15 +65,6 @@ public class FpTests
 		return GameObject.Find(path).GetComponent<UILabel>().text;
 	}
 
-	// The alert dialog on the canvas, or null.
-	static Transform Alert()
-	{
-		foreach (Transform t in GameObject.Find("/Canvas").transform)
-			if (t.name.StartsWith("FP_AlertDialog_"))
-				return t;
-		return null;
-	}
-
 	// The NGUI shop, opened from a props row: two exchanges trade gems for chips, a third with too few gems asks nothing; a gem
 	// row's iPay gets an order and hands the pack clicked to the phone's payment, which answers unpaid.
 	[Fact]
@@ -187,8 +178,8 @@ public class FpTests
 
 		EngineHost.Type(GameObject.Find(content + "inputChip"), "999999");
 		Click(content + "OutButt");
-		Assert.True(EngineHost.RunUntil(() => Alert() != null, 5));
-		Assert.Equal("The bank doesn't hold that many chips.", Alert().Find("title").GetComponent<Text>().text);
+		Assert.True(EngineHost.RunUntil(() => TestWorld.Alert() != null, 5));
+		Assert.Equal("The bank doesn't hold that many chips.", TestWorld.Alert().Find("title").GetComponent<Text>().text);
 		lock (State.Lock)
 			Assert.Equal(3500, me.bank);
 	}
@@ -202,7 +193,7 @@ public class FpTests
 		Assert.Equal(NumberUtil.formatAddDou(HallInfo.instance.player.vipbonus), GameObject.Find("/Canvas/HallPanel/vipPanel/rebitChipNum").GetComponent<Text>().text);
 		long golds = Golds();
 		Click("/Canvas/HallPanel/vipPanel/receiveButt");
-		Assert.Equal("vipRebate", Alert().Find("title").GetComponent<Text>().text);
+		Assert.Equal("vipRebate", TestWorld.Alert().Find("title").GetComponent<Text>().text);
 		EngineHost.RunFor(0.5f);
 		Assert.Equal(golds, Golds());
 	}
@@ -215,13 +206,13 @@ public class FpTests
 		FPChangeNameDr dialog = GameObject.Find("/Canvas/HallPanel/changeNamePanel").GetComponent<FPChangeNameDr>();
 		string nickname = me.nickname;
 		Click("/Canvas/HallPanel/changeNamePanel/okButt");
-		Assert.NotNull(Alert());
-		Click(Alert().name + "/sureButton");
+		Assert.NotNull(TestWorld.Alert());
+		Click(TestWorld.Alert().name + "/sureButton");
 
 		EngineHost.Type(dialog.InputName.gameObject, new string('x', State.fp.nicknameMax + 1));
 		Click("/Canvas/HallPanel/changeNamePanel/okButt");
-		Assert.True(EngineHost.RunUntil(() => Alert() != null && dialog.okButt.gameObject.activeSelf, 5));
-		Click(Alert().name + "/sureButton");
+		Assert.True(EngineHost.RunUntil(() => TestWorld.Alert() != null && dialog.okButt.gameObject.activeSelf, 5));
+		Click(TestWorld.Alert().name + "/sureButton");
 		Assert.Equal(nickname, me.nickname);
 
 		EngineHost.Type(dialog.InputName.gameObject, "Lucky Seven");

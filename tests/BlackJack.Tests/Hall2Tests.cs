@@ -59,15 +59,9 @@ public class Hall2Tests
 		}
 	}
 
-	// Another player's world line, sent on a chat connection of its own, shows in the hall's float chat.
-	[Fact]
-	public void WorldChatReachesTheHall()
+	// Another player, Bob, with a session, and the chat login his own connection sends.
+	static ChatLogin Bob(out GameServer.Player bob)
 	{
-		string device;
-		Guest(out device);
-		InHall(device);
-		Assert.True(EngineHost.RunUntil(() => HallInfo.instance.onlineListSort.ContainsKey(HallInfo.instance.player.uid), 10));
-		GameServer.Player bob;
 		lock (State.Lock)
 		{
 			bob = State.NewPlayer("Bob");
@@ -78,6 +72,19 @@ public class Hall2Tests
 		login.username = bob.username;
 		login.nickname = bob.nickname;
 		login.pkey = bob.pkey;
+		return login;
+	}
+
+	// Another player's world line, sent on a chat connection of its own, shows in the hall's float chat.
+	[Fact]
+	public void WorldChatReachesTheHall()
+	{
+		string device;
+		Guest(out device);
+		InHall(device);
+		Assert.True(EngineHost.RunUntil(() => HallInfo.instance.onlineListSort.ContainsKey(HallInfo.instance.player.uid), 10));
+		GameServer.Player bob;
+		ChatLogin login = Bob(out bob);
 		NChatMsg msg = new NChatMsg();
 		msg.msg = "hello hall";
 		using (TcpClient tcp = new TcpClient("127.0.0.1", TestWorld.server.ports.chat))
@@ -124,16 +131,7 @@ public class Hall2Tests
 	{
 		string device;
 		GameServer.Player me = Guest(out device), bob;
-		lock (State.Lock)
-		{
-			bob = State.NewPlayer("Bob");
-			State.NewSession(bob);
-		}
-		ChatLogin login = new ChatLogin();
-		login.uid = bob.uid;
-		login.username = bob.username;
-		login.nickname = bob.nickname;
-		login.pkey = bob.pkey;
+		ChatLogin login = Bob(out bob);
 		NChatInfo info = new NChatInfo();
 		info.uid = bob.uid;
 		using (TcpClient tcp = new TcpClient("127.0.0.1", TestWorld.server.ports.chat))

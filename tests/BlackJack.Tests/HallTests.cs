@@ -62,7 +62,7 @@ public class HallTests
 		EngineHost.Tick();
 		HallShopItem pack = list.GetChild(0).GetComponent<HallShopItem>();
 		EngineHost.Click(pack.gameObject);
-		EngineHost.Click(Alert().transform.Find("sureButton").gameObject);
+		EngineHost.Click(TestWorld.Alert().Find("sureButton").gameObject);
 
 		Assert.True(EngineHost.RunUntil(() => HallInfo.instance.player.golds != golds, 5));
 		Assert.Equal(golds + Convert.ToInt64(pack.fpPayItem.golds), Golds());
@@ -107,14 +107,5 @@ public class HallTests
 		Assert.Equal(golds, HallInfo.instance.player.golds);
 		Assert.Equal(stones, HallInfo.instance.player.stones);
 		Assert.Equal(golds, Golds());
-	}
-
-	// The alert dialog on the canvas.
-	static GameObject Alert()
-	{
-		foreach (Transform t in GameObject.Find("/Canvas").transform)
-			if (t.name.StartsWith("FP_AlertDialog_"))
-				return t.gameObject;
-		return null;
 	}
 }

@@ -28,6 +28,15 @@ public static class TestWorld
 		EngineHost.LoadScene("Login");
 		EngineHost.Tick();
 	}
+
+	// The alert dialog on the canvas (FPAlertDialog numbers them), or null.
+	public static Transform Alert()
+	{
+		foreach (Transform t in GameObject.Find("/Canvas").transform)
+			if (t.name.StartsWith("FP_AlertDialog_"))
+				return t;
+		return null;
+	}
 }
 
 public class LoginTests
@@ -64,18 +73,10 @@ public class LoginTests
 		EngineHost.Type(GameObject.Find("/Canvas/RegLogin/Login/passRow/loginPass"), "wrong");
 		EngineHost.Click(GameObject.Find("/Canvas/RegLogin/Login/ButtonLogin"));
 
-		Assert.True(EngineHost.RunUntil(() => Alert() != null, 10));
-		Assert.Equal("loginfail", Alert());
+		Assert.True(EngineHost.RunUntil(() => TestWorld.Alert() != null, 10));
+		Assert.Equal("loginfail", TestWorld.Alert().Find("title").GetComponent<Text>().text);
 		EngineHost.RunFor(0.5f);
 		Assert.Equal("Login", EngineHost.SceneName);
 	}
 
-	// The title of the alert dialog on the canvas, or null when none is up.
-	static string Alert()
-	{
-		foreach (Transform t in GameObject.Find("/Canvas").transform)
-			if (t.name.StartsWith("FP_AlertDialog_"))
-				return t.Find("title").GetComponent<Text>().text;
-		return null;
-	}
 }

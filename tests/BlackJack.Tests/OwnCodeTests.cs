@@ -19,15 +19,6 @@ public class OwnCodeTests
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find(Panel + "seats/BJGameSitDownButt(Clone)") != null, 10));
 	}
 
-	// The alert dialog on the canvas (FPAlertDialog numbers them), or null.
-	static Transform Dialog()
-	{
-		foreach (Transform t in GameObject.Find("/Canvas").transform)
-			if (t.name.StartsWith("FP_AlertDialog_"))
-				return t;
-		return null;
-	}
-
 	// With the room server gone while seated, every connect fails: the table link tries ten times, then the hall loads.
 	[Fact]
 	public void FailedReconnectsEndInTheHall()
@@ -72,7 +63,7 @@ public class OwnCodeTests
 		EngineHost.RunFor(0.5f);
 		EngineHost.Click(GameObject.Find("/Canvas/menuContrals(Clone)/NormRoompanel/returnButt"));
 		Transform dialog = null;
-		Assert.True(EngineHost.RunUntil(() => (dialog = Dialog()) != null, 10));
+		Assert.True(EngineHost.RunUntil(() => (dialog = TestWorld.Alert()) != null, 10));
 		EngineHost.RunFor(0.2f);
 		EngineHost.Click(dialog.Find("sureButton").gameObject);
 		Assert.True(EngineHost.RunUntil(() => EngineHost.SceneName == "Hall", 10));

@@ -98,15 +98,6 @@ public class Table2Tests
 		Assert.True(EngineHost.RunUntil(() => EngineHost.SceneName == "Hall" && FPanelData.ProplistStr != null, 10));
 	}
 
-	// The alert dialog on the canvas (FPAlertDialog numbers them), or null.
-	static Transform Dialog()
-	{
-		foreach (Transform t in GameObject.Find("/Canvas").transform)
-			if (t.name.StartsWith("FP_AlertDialog_"))
-				return t;
-		return null;
-	}
-
 	// The client sits down at the first free seat.
 	static int SitDown()
 	{
@@ -297,7 +288,7 @@ public class Table2Tests
 			SitDown();
 
 			Transform dialog = null;
-			Assert.True(EngineHost.RunUntil(() => (dialog = Dialog()) != null, 30));
+			Assert.True(EngineHost.RunUntil(() => (dialog = TestWorld.Alert()) != null, 30));
 			EngineHost.RunFor(0.2f);
 			EngineHost.Click(dialog.Find("sureButton").gameObject);
 			Assert.True(EngineHost.RunUntil(() => EngineHost.SceneName == "Hall", 10));
