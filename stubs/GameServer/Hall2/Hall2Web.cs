@@ -187,10 +187,11 @@ namespace GameServer
 			for (int i = 0; i < players.Count && i < 10; i++)
 			{
 				Player x = players[i];
+				Hall2Player h = state.hall2.Of(x.uid);
 				list.Add(new Hashtable {
 					{"uid", x.uid}, {"username", x.username}, {"name", x.nickname}, {"nickname", x.nickname}, {"golds", x.golds + x.bank},
-					{"level", x.level.ToString()}, {"vip", x.vip.ToString()}, {"seniorVip", "0"}, {"changes", state.hall2.Of(x.uid).winChanges},
-					{"rounds", state.hall2.Of(x.uid).rounds.ToString()}, {"wins", state.hall2.Of(x.uid).wins.ToString()}, {"liked", me.liked.Contains(x.uid) ? 1 : 0}
+					{"level", x.level.ToString()}, {"vip", x.vip.ToString()}, {"seniorVip", "0"}, {"changes", h.winChanges},
+					{"rounds", h.rounds.ToString()}, {"wins", h.wins.ToString()}, {"liked", me.liked.Contains(x.uid) ? 1 : 0}
 				});
 			}
 			return list;
