@@ -113,21 +113,26 @@ public static class Scenes
 		locale.QQ = qq;
 	}
 
+	// A settings panel (the hall's, the table's): it tells its buttons apart by their objects' names. Its pages under maskPanel
+	// (0 main, 1 account, 2 rules) slide in from the right.
+	static Transform SettingsPrefab(string path)
+	{
+		Transform pages = Prefab(path).Find("maskPanel");
+		foreach (string page in new[] { "main", "account", "rules" })
+			pages.Find(page).localPosition = new Vector3(page == "main" ? 0 : 822, 0, 0);
+		return Wire<HallSettingPanel>(Prefab(path), "closePanel", "closeButt", "backButt", "backButton", "logout", "maskPanel/main/logOutButt",
+			"soundButt", "maskPanel/main/soundButt", "volumeButt", "maskPanel/main/volumeButt", "taqButt", "maskPanel/main/TaqTitleBg",
+			"editButt", "maskPanel/main/editTitleBg", "virText", "maskPanel/main/virText", "loginTip", "maskPanel/account/loginTip",
+			"emailText", "maskPanel/account/emailText", "loginButt", "maskPanel/account/QQOrfacebookButt", "taqText", "maskPanel/rules/taqText").transform;
+	}
+
 	static void Hall()
 	{
 		LoginPrefabs();
 		Transform hallPanel = Node("HallPanel", Canvas(), typeof(RectTransform)).transform;
 		GameObject top = Node("topPanel", hallPanel, typeof(RectTransform), typeof(HallPlayerInfoManger));
-		// The settings panel tells its buttons apart by their objects' names. Its pages under maskPanel (0 main, 1 account,
-		// 2 rules) slide in from the right; it is hidden until SetButton opens it.
-		Transform pages = Prefab("setPanel").Find("maskPanel");
-		foreach (string page in new[] { "main", "account", "rules" })
-			pages.Find(page).localPosition = new Vector3(page == "main" ? 0 : 822, 0, 0);
-		Wire<HallSettingPanel>(Prefab("setPanel"), "closePanel", "closeButt", "backButt", "backButton", "logout", "maskPanel/main/logOutButt",
-			"soundButt", "maskPanel/main/soundButt", "volumeButt", "maskPanel/main/volumeButt", "taqButt", "maskPanel/main/TaqTitleBg",
-			"editButt", "maskPanel/main/editTitleBg", "virText", "maskPanel/main/virText", "loginTip", "maskPanel/account/loginTip",
-			"emailText", "maskPanel/account/emailText", "loginButt", "maskPanel/account/QQOrfacebookButt", "taqText", "maskPanel/rules/taqText");
-		Instance(Prefab("setPanel"), "setPanel", hallPanel).SetActive(false);
+		// The settings panel is hidden until SetButton opens it.
+		Instance(SettingsPrefab("setPanel"), "setPanel", hallPanel).SetActive(false);
 		HallSceneManager manager = Node("HallSceneManager", null, typeof(HallSceneManager), typeof(HallStartBastData)).GetComponent<HallSceneManager>();
 		manager.topPanel = (RectTransform)top.transform;
 		Node("NewAccountButton", Node("Panel", null).transform, typeof(CyradorHallNewAccountBtn));
@@ -145,9 +150,9 @@ public static class Scenes
 	}
 
 	// Rooms, special rooms, shop, mall, lucky wheel, relief fund, daily sign-in, help, rate-us, top lotto.
-	// The top bar: the player, the wheel, the relief fund (hidden until the server offers it), the top lotto. The shop and
-	// the mall are active at load (their intance is used before they open), parked below the screen; the menu bar
-	// (HallButtEvent) is the menu that "menuButton" opens and closes.
+	// The top bar: the player, the wheel, the relief fund (hidden until the server offers it), the top lotto (its list has
+	// a return button). The shop and the mall are active at load (their intance is used before they open), parked below the
+	// screen; the menu bar (HallButtEvent) is the menu that "menuButton" opens and closes.
 	static void Hall1(Transform hallPanel, HallSceneManager manager)
 	{
 		GameObject.Find("SoundsManager").GetComponent<SoundsManager>().TurnTableSound = Resources.Load<AudioClip>("TurnTableSound");
@@ -183,6 +188,11 @@ public static class Scenes
 			lottoList.names[i] = Add<UILabel>("name", row);
 			lottoList.values[i] = Add<UILabel>("value", row);
 		}
+		Hall_openTopLotto back = SendsOnClick<Hall_openTopLotto>(Button("returnButton", lotto.Hall_TopLottoPrefab.transform, "Back").gameObject);
+		back.buttons = Hall_openTopLotto.ButtonController.retunTopLotto;
+		back.Hall = lotto.Hall;
+		back.Hall_TopLottoPrefab = lotto.Hall_TopLottoPrefab;
+		back.Hall_FreeGemsPrefab = lotto.Hall_FreeGemsPrefab;
 		lotto.Hall_TopLottoPrefab.SetActive(false);
 		lotto.Hall_FreeGemsPrefab.SetActive(false);
 
@@ -255,8 +265,9 @@ public static class Scenes
 			"friendGrid", "friendList/view/friendGrid", "sysGrid", "sysList/view/sysGrid").writeEmailPanel;
 		Wire<HallWriteEmailToFriend>(write.transform);
 		write.SetActive(false);
-		// An activity's info panel and a row's selection mark show only once its row is chosen.
-		HallActiveManger active = Wire<HallActiveManger>(Prefab("hallActivetypanel"));
+		// An activity's info panel and a row's selection mark show only once its row is chosen. The panel's content (its field
+		// Panel) has a name of its own: the older screens find the root "Panel" by name.
+		HallActiveManger active = Wire<HallActiveManger>(Prefab("hallActivetypanel"), "Panel", "content");
 		Wire<HallRedPackInfo>(active.redPackScrip.transform).gameObject.SetActive(false);
 		Wire<HallTurnPlateTimeInfo>(active.turnPlateScrip.transform).gameObject.SetActive(false);
 		Wire<HallDianZanInfoPanel>(active.dianZanScrip.transform).gameObject.SetActive(false);
@@ -329,10 +340,12 @@ public static class Scenes
 
 	// The older screens. Under the NGUI root "Panel": the props screen, parked below until its button slides it
 	// in; the shop, opened from a props row (FPDiamondItemDr.MoveShop), its pages switched by the title buttons (FP_ShopItemTitle
-	// on each), its rows sharing the pay-method box; the buy screen, its tabs a radio group, a row five levels under it
-	// (FPBuyItemDr.onPayFinish); the account settings. Under HallPanel the bank, VIP rebate (with FPBaseValueDriver for the
-	// rebate amount) and rename dialogs. Screens the code never opens start hidden, each with a button whose FPStart activates
-	// its UIButtonMessage's target; a row's buttons send to their row.
+	// on each), its rows sharing the pay-method box; the buy screen, its tabs a radio group each showing its own list, a row
+	// five levels under it (FPBuyItemDr.onPayFinish); the account settings. Under HallPanel the bank and VIP rebate (with
+	// FPBaseValueDriver for the rebate amount) dialogs. Screens the code never opens start hidden, each with a button whose
+	// FPStart activates its UIButtonMessage's target; a row's buttons send to their row. Each screen closes with its
+	// SetActiveHide button. The rename dialog destroys itself when done, so its button makes a new one from its prefab at
+	// each click; its close (FPCHNameClose) destroys its grandparent.
 	static void HallFp(Transform hallPanel)
 	{
 		Transform panel = GameObject.Find("/Panel").transform;
@@ -347,6 +360,7 @@ public static class Scenes
 			GameObject go = send(name, panel, screen, null);
 			go.AddComponent<FPStart>();
 			Add<UILabel>("Label", go.transform).text = screen.name;
+			Node("closeButton", screen.transform, typeof(SetActiveHide));
 			screen.SetActive(false);
 		};
 
@@ -390,6 +404,7 @@ public static class Scenes
 		shopManger.items = rows[0];
 		shopManger.Gemitems = rows[1];
 		shopManger.ChipGemitems = rows[2];
+		Node("closeButton", shop.transform, typeof(SetActiveHide));
 		shop.SetActive(false);
 
 		Prefab("FP_DiamondItemPrefab").GetComponent<FPDiamondItemDr>().ShopPrefab = Prefab("FP_MyDiamondItemPrefab").GetComponent<FPDiamondItemDr>().ShopPrefab = shop;
@@ -422,10 +437,11 @@ public static class Scenes
 		UIGrid[] grids = new UIGrid[3];
 		for (int i = 0; i < 3; i++)
 		{
-			GameObject go = Node(tabs[i], buy.checkTabs.transform, typeof(UICheckbox), lists[i]);
+			GameObject go = Node(tabs[i], buy.checkTabs.transform, typeof(UICheckbox), lists[i], typeof(UICheckboxControlledObject));
 			go.GetComponent<UICheckbox>().radioButtonRoot = buy.checkTabs.transform;
 			Add<UILabel>("Label", go.transform).text = tabs[i];
-			grids[i] = Node("grid", Node("list", go.transform).transform, typeof(UIGrid)).GetComponent<UIGrid>();
+			GameObject list = go.GetComponent<UICheckboxControlledObject>().target = Node("list", go.transform);
+			grids[i] = Node("grid", list.transform, typeof(UIGrid)).GetComponent<UIGrid>();
 		}
 		FPBuyGodsRefresh goldsTab = buy.checkTabs.GetComponentInChildren<FPBuyGodsRefresh>();
 		goldsTab.FPanelBuyItemPrefab = buyItem.gameObject;
@@ -436,6 +452,7 @@ public static class Scenes
 		FPMyToolsRe toolsTab = buy.checkTabs.GetComponentInChildren<FPMyToolsRe>();
 		toolsTab.FPanelToolsItemPrefab = toolItem.gameObject;
 		toolsTab.FPanelListViewGrid = grids[2];
+		goldsTab.GetComponent<UICheckbox>().isChecked = true;
 		opener("buyButton", buy.gameObject);
 
 		FP_Set_AccountS settings = Node("AccountSettings", panel, typeof(FP_Set_AccountS)).GetComponent<FP_Set_AccountS>();
@@ -449,6 +466,10 @@ public static class Scenes
 		settings.autologin.functionName = "OnAutoLogin";
 		settings.button_Bg = Node("button_Bg", settings.autologin.transform);
 		settings.button_Amation = Node("button_Amation", settings.autologin.transform);
+		UICheckbox effect = Node("effect", settings.transform, typeof(UICheckbox)).GetComponent<UICheckbox>();
+		effect.isChecked = PlayerPrefs.GetInt("hasEffect", 1) == 1;
+		effect.eventReceiver = settings.gameObject;
+		effect.functionName = "OnHasEffect";
 		opener("settingsButton", settings.gameObject);
 
 		FpBase_bankInfo bank = Node("bankPanel", hallPanel, typeof(RectTransform), typeof(FpBase_bankInfo)).GetComponent<FpBase_bankInfo>();
@@ -477,13 +498,10 @@ public static class Scenes
 		vip.OpenVipTypeButt = Button("OpenVipTypeButt", vip.transform, "VIP types");
 		opener("vipButton", vip.gameObject);
 
-		FPChangeNameDr rename = Node("changeNamePanel", hallPanel, typeof(RectTransform), typeof(FPChangeNameDr)).GetComponent<FPChangeNameDr>();
-		rename.InputName = Add<InputField>("InputName", rename.transform);
-		rename.okButt = Button("okButt", rename.transform, "OK");
-		rename.cancleButt = Button("cancleButt", rename.transform, "Cancel");
-		rename.titleText = Add<Text>("titleText", rename.transform);
-		rename.Progress = Node("Progress", rename.transform, typeof(RectTransform));
-		opener("renameButton", rename.gameObject);
+		Wire<FPChangeNameDr>(Prefab("changeNamePanel")).transform.Find("bg/closeButton").GetComponent<FPCHNameClose>();
+		GameObject renameButton = Node("renameButton", panel);
+		renameButton.AddComponent<Button>().onClick.AddListener(() => FPanelHelper.CloneObj(hallPanel, "changeNamePanel").name = "changeNamePanel");
+		Add<UILabel>("Label", renameButton.transform).text = "changeNamePanel";
 	}
 
 	static T Add<T>(string name, Transform parent) where T : Component
@@ -615,8 +633,7 @@ public static class Scenes
 		menu.Find("NormRoompanel/setButt").GetComponent<BJSetButt>();
 		menu.Find("bastRoomPanel/setButt").GetComponent<BJSetButt>();
 		menu.Find("bastRoomPanel/returnButt").GetComponent<BJReturnButton>();
-		Wire<HallSettingPanel>(Prefab("hallSettingPanel"), "closePanel", "closeButt", "backButt", "backButton", "logout", "logOutButt",
-			"taqButt", "TaqTitleBg", "editButt", "editTitleBg", "loginButt", "QQOrfacebookButt");
+		SettingsPrefab("hallSettingPanel");
 		Wire<FloatChatManager>(Prefab("FloatChatPanel"));
 		// The first-charge offer's buy buttons are shop items: the gem price sits in its own row, as in the shop's items.
 		BJPreferentialValuePanel offer = Wire<BJPreferentialValuePanel>(Prefab("PreferentialValuePanel"));
