@@ -117,16 +117,16 @@ public class FpTests
 	{
 		OpenProps();
 		const string list = "/Panel/PropsPrefab/diamondList/", mine = "/Panel/PropsPrefab/myDiamondList/";
-		Assert.Equal("diamond_blue_name", Label(list + "Diamond_5/diamondName"));
-		Assert.Equal("diamond_paoguancard_name", Label(list + "Diamond_1/diamondName"));
+		Assert.Equal("Blue Diamond Card", Label(list + "Diamond_5/diamondName"));
+		Assert.Equal("Polishing Card", Label(list + "Diamond_1/diamondName"));
 		long golds = Golds(), stones = Stones();
 		Click(list + "Diamond_5/receiveBtn");
 		Assert.True(EngineHost.RunUntil(() => Stones() == stones - State.hall.Item("18").pstones, 5));
 		Click(list + "Diamond_1/receiveBtn");
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find(mine + "MyDiamond_1") != null, 5));
 		Assert.Equal(stones - State.hall.Item("18").pstones - State.hall.Item("31").pstones, Stones());
-		Assert.Equal("diamond_paoguancard_name", Label(mine + "MyDiamond_0/diamondName"));
-		Assert.Equal("diamond_blue_name", Label(mine + "MyDiamond_1/diamondName"));
+		Assert.Equal("Polishing Card", Label(mine + "MyDiamond_0/diamondName"));
+		Assert.Equal("Blue Diamond Card", Label(mine + "MyDiamond_1/diamondName"));
 
 		Click(mine + "MyDiamond_1/receiveBtn");
 		Assert.True(EngineHost.RunUntil(() => Golds() == golds + State.hall.Item("18").bonuschips && HallInfo.instance.player.golds == Golds(), 5));
@@ -193,7 +193,7 @@ public class FpTests
 		Assert.Equal(NumberUtil.formatAddDou(HallInfo.instance.player.vipbonus), GameObject.Find("/Canvas/HallPanel/vipPanel/rebitChipNum").GetComponent<Text>().text);
 		long golds = Golds();
 		Click("/Canvas/HallPanel/vipPanel/receiveButt");
-		Assert.Equal("vipRebate", TestWorld.Alert().Find("title").GetComponent<Text>().text);
+		Assert.Equal("Only VIP players can collect the rebate.", TestWorld.Alert().Find("title").GetComponent<Text>().text);
 		EngineHost.RunFor(0.5f);
 		Assert.Equal(golds, Golds());
 	}

@@ -74,7 +74,7 @@ public class LoginTests
 		EngineHost.Click(GameObject.Find("/Canvas/RegLogin/Login/ButtonLogin"));
 
 		Assert.True(EngineHost.RunUntil(() => TestWorld.Alert() != null, 10));
-		Assert.Equal("loginfail", TestWorld.Alert().Find("title").GetComponent<Text>().text);
+		Assert.Equal("Login failed. Please check your e-mail and password.", TestWorld.Alert().Find("title").GetComponent<Text>().text);
 		EngineHost.RunFor(0.5f);
 		Assert.Equal("Login", EngineHost.SceneName);
 	}

@@ -119,7 +119,8 @@ namespace UnityEngine
 
     public class TextAsset : Object
     {
-        public string text => "";
-        public byte[] bytes => new byte[0];
+        internal string content = "";
+        public string text => content;
+        public byte[] bytes => Encoding.UTF8.GetBytes(content);
     }
 }

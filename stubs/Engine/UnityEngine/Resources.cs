@@ -1,6 +1,8 @@
-// Stand-in for Unity's UnityEngine.Resources: the project's assets are not here, so each load gives a blank placeholder.
+// Stand-in for Unity's UnityEngine.Resources: the project's assets are not here, so each load gives a blank placeholder;
+// a TextAsset reads Resources/NAME.txt beside the program when there is one.
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 namespace UnityEngine
 {
@@ -26,6 +28,8 @@ namespace UnityEngine
             if (systemTypeInstance == typeof(Object) || systemTypeInstance == typeof(GameObject)) made = Prefab(path, name);
             else if (typeof(Component).IsAssignableFrom(systemTypeInstance)) made = Prefab(path, name).GetComponent(systemTypeInstance);
             else made = EngineHost.NewAsset(systemTypeInstance, name);
+            string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
+            if (made is TextAsset t && File.Exists(file)) t.content = File.ReadAllText(file);
             if (made != null) loaded[key] = made;
             return made;
         }
