@@ -86,8 +86,8 @@ public class BJTaskServerSocketHandler : MonoBehaviour,BGISocket
     
     void BGISocket.socketConnectFail ()
     {
-        // A connect that fails takes the same way as a dropped link: its log and the next try.
-        ((BGISocket)this).scoketDiconnected();
+        // A connect that fails takes the same way as a dropped link, a second later: its log and the next try.
+        FrameDelayCall.AddTime(((BGISocket)this).scoketDiconnected, 1, this);
     }
     
     /// <summary>

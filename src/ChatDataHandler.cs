@@ -255,6 +255,10 @@ public class ChatDataHandler : MonoBehaviour
 				if (HallFloatChatMsg.intance != null) {
 					HallFloatChatMsg.intance.AddChatMsg (body);
 				}
+				GameObject chatB = GameObject.Find ("ChatBGameObject");
+				if (chatB != null) {
+					chatB.GetComponent<HallGameChatManager> ().pushText (body);
+				}
 			}
 			// In a game, world chat goes to the float list and also shows as a bubble over the
 			// sender's seat.

@@ -138,13 +138,14 @@ public class FPEmailManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Until a mail is selected, delete, reply, collect and quick collect stay grey and do not
-	/// respond.
+	/// Until a mail is selected, delete, reply and collect stay grey and do not respond; quick
+	/// collect goes grey only while no mail holds chips.
 	/// </summary>
 	void StartButtState(){ // 开始界面默认的按钮状态全部置灰 即没选中的状态
 		changeButtState (deletButt.transform, false);
 		changeButtState (replyButt.transform, false);
-		changeButtState (quickCollectButt.transform, false);
+		if (FPanelData.EmailList == null || !ishaveGolds ())
+			changeButtState (quickCollectButt.transform, false);
 		changeButtState (collectButt.transform, false);
 	}
 

@@ -41,7 +41,6 @@ public class HallChatChannelButton : MonoBehaviour
             return;
         }
 
-        // Throws if no handler has been assigned to clicked.
         clicked(channelIndex);        
     }
 

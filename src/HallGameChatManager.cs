@@ -26,6 +26,18 @@ public class HallGameChatManager : MonoBehaviour
 	void Start ()
 	{
 		hide ();
+		// A channel button's click selects its channel and sets the other two back.
+		HallChatChannelButton[] buttons = { personChannelButton.GetComponent<HallChatChannelButton> (), publicChannelButton.GetComponent<HallChatChannelButton> (), worldChannelButton.GetComponent<HallChatChannelButton> () };
+		foreach (HallChatChannelButton button in buttons) {
+			button.clicked = (index) => {
+				foreach (HallChatChannelButton other in buttons) {
+					if (other.channelIndex == index)
+						other.toSelected ();
+					else
+						other.toNormal ();
+				}
+			};
+		}
 	}
 
 

@@ -33,7 +33,7 @@ public class Hall2Tests
 		Assert.True(EngineHost.RunUntil(() => sign.islogin == "1", 5));
 	}
 
-	// The welcome mail: its text comes with the read, then its chips are collected on both sides.
+	// The welcome mail: its text comes with the read, then collect-all takes its chips on both sides.
 	[Fact]
 	public void MailIsReadAndItsChipsCollected()
 	{
@@ -49,7 +49,7 @@ public class Hall2Tests
 		Assert.True(EngineHost.RunUntil(() => mail.emailMsg.text == State.hall2.welcomeText, 10));
 
 		long golds = HallInfo.instance.player.golds;
-		EngineHost.Click(mail.collectButt.gameObject);
+		EngineHost.Click(mail.quickCollectButt.gameObject);
 		Assert.True(EngineHost.RunUntil(() => HallInfo.instance.player.golds == golds + State.hall2.welcomeGolds, 10));
 		Assert.Equal("0", mail.chipPrize.text);
 		lock (State.Lock)
@@ -99,6 +99,34 @@ public class Hall2Tests
 		NChatMsg got = FPanelData.pubNChatMsgList[FPanelData.pubNChatMsgList.Count - 1];
 		Assert.Equal(bob.uid, got.fromid);
 		Assert.Equal(NChatMsg.TYPE_WORLD, got.type);
+	}
+
+	// Bob's private line shows in the older hall chat, and a click on it opens Bob's card.
+	[Fact]
+	public void PrivateLineReachesTheOlderHallChat()
+	{
+		string device;
+		GameServer.Player me = Guest(out device), bob;
+		InHall(device);
+		Assert.True(EngineHost.RunUntil(() => HallInfo.instance.onlineListSort.ContainsKey(me.uid), 10));
+		NChatMsg msg = new NChatMsg();
+		msg.type = NChatMsg.TYPE_PRIVATE;
+		msg.toid = me.uid;
+		msg.msg = "hello you";
+		HallGameChatTextLine line = null;
+		using (TcpClient tcp = new TcpClient("127.0.0.1", TestWorld.server.ports.chat))
+		{
+			foreach (NDataPack pack in new[] { new NDataPack((short)NET_PROTO.CHAT_LOGIN, 0, Bob(out bob)), new NDataPack((short)NET_PROTO.CHAT_MSG, 0, msg) })
+			{
+				byte[] frame = pack.generate();
+				tcp.GetStream().Write(frame, 0, frame.Length);
+			}
+			Assert.True(EngineHost.RunUntil(() => (line = GameObject.Find("/Canvas/HallPanel/ChatBGameObject/ChatBPanel").GetComponentInChildren<HallGameChatTextLine>()) != null, 10));
+		}
+		Assert.StartsWith("Bob", line.textLabel.text);
+		Assert.EndsWith("hello you", line.textLabel.text);
+		EngineHost.Click(line.gameObject);
+		Assert.True(EngineHost.RunUntil(() => UserInfoPanel.insance != null && UserInfoPanel.insance.nameLabel.text == "Bob", 10));
 	}
 
 	// The friends the server keeps, as cards ranked by their chips.
