@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Net;
 using System.Net.Http;
 using System.Runtime.CompilerServices;
@@ -15,6 +16,8 @@ public static class TestWorld
 	[ModuleInitializer]
 	internal static void Start()
 	{
+		// The tests read the English texts, whatever the machine's language.
+		CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("en-US");
 		server = GameServer.Server.Start(new GameServer.Ports { http = 0, room = 0, task = 0, chat = 0 });
 		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + server.ports.http, true);
 	}
