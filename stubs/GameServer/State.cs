@@ -21,7 +21,8 @@ namespace GameServer
 		public string sex = "0";
 		public long golds;
 		public int stones;
-		public int vip;
+		public int vip;				// 1 while holding a VIP card (ServerState.Vip)
+		public long vipbonus;		// the day's VIP rebate while not yet taken (ServerState.Vip)
 		public int level = 1;
 		public int exp;
 		public long bank;
@@ -46,7 +47,7 @@ namespace GameServer
 			return new Hashtable {
 				{"uid", uid}, {"username", username}, {"nickname", nickname}, {"sex", sex},
 				{"golds", golds}, {"stones", stones}, {"vip", vip}, {"level", level}, {"exp", exp},
-				{"bank", bank}, {"charms", charms}
+				{"bank", bank}, {"charms", charms}, {"vipbonus", vipbonus}
 			};
 		}
 	}
@@ -110,6 +111,14 @@ namespace GameServer
 		{
 			p.sessionKey = Token();
 			p.pkey = Token();
+		}
+
+		// A player holding one of the diamond cards FpState.vipCards is VIP while the card lasts; the day's rebate waits until taken.
+		public void Vip(Player p)
+		{
+			long now = HallState.Now();
+			p.vip = hall.Of(p.uid).cards.Exists(c => c.deadline > now && Array.IndexOf(fp.vipCards, c.pid) >= 0) ? 1 : 0;
+			p.vipbonus = fp.Of(p.uid).rebateDate == DateTime.Now.Date ? 0 : fp.vipBonus * p.vip;
 		}
 
 		public Player BySession(string sessionKey)

@@ -16,7 +16,8 @@
 //      "pkey":PK,                                          → UserData.pkey (01CONN / 01TONN)
 //      "shortpkey":"{\"nn\":nickname,\"uid\":n,\"un\":username,\"key\":PK}" (a JSON string) → UserData.shortpkey (CHAT_LOGIN)
 //      "configs":{"mobile_notice":$GAMESERVER_MOBILE_NOTICE or ""}, → UserData.configs ("RateStar": the rate-us panel)
-//      "user":{uid,username,nickname,sex,golds,stones,vip,level,exp,bank,charms}} → HallInfo.instance.player
+//      "user":{uid,username,nickname,sex,golds,stones,vip,level,exp,bank,charms,vipbonus}} → HallInfo.instance.player
+//      (vip 1 while a VIP card is held, vipbonus the day's rebate until taken: ServerState.Vip)
 //   → {"ret":1} unknown token, missing device or type.
 //   Each login makes a new SK and PK; the old ones stop working.
 //
@@ -118,6 +119,7 @@ namespace GameServer
 					if (p == null)
 						return HttpReply.Json(new Hashtable { {"ret", 1} });
 					state.NewSession(p);
+					state.Vip(p);
 					Hashtable spin = null;	// the first login's free spin, drawn as the wheel draws one (credited when it has run)
 					if (p.newplayer)
 					{
@@ -143,6 +145,7 @@ namespace GameServer
 					Player p = state.BySession(r.Arg("sessionKey"));
 					if (p == null)
 						return HttpReply.Status(403);
+					state.Vip(p);
 					ArrayList channels = new ArrayList(), coins = new ArrayList(), roomtypes = new ArrayList();
 					SortedSet<long> allCoins = new SortedSet<long>();
 					foreach (RoomConfig c in state.rooms)

@@ -184,9 +184,10 @@ public class FpTests
 			Assert.Equal(3500, me.bank);
 	}
 
-	// The VIP panel shows the rebate amount of the player (FPBaseValueDriver) and refuses a claim under VIP without asking.
+	// The VIP panel shows the rebate amount of the player (FPBaseValueDriver) and refuses a claim under VIP without asking; with a
+	// blue diamond card bought, the next login makes the player VIP: the panel shows the day's rebate, which is claimed once.
 	[Fact]
-	public void VipShowsTheRebateAndRefusesUnderVip()
+	public void VipRefusesUnderVipAndACardGivesTheRebateOnce()
 	{
 		Click("/Panel/vipButton");
 		EngineHost.Tick();
@@ -196,6 +197,21 @@ public class FpTests
 		Assert.Equal("vipRebate", TestWorld.Alert().Find("title").GetComponent<Text>().text);
 		EngineHost.RunFor(0.5f);
 		Assert.Equal(golds, Golds());
+
+		OpenProps();
+		long stones = Stones();
+		Click("/Panel/PropsPrefab/diamondList/Diamond_5/receiveBtn");
+		Assert.True(EngineHost.RunUntil(() => Stones() < stones, 5));
+		Login();
+		Click("/Panel/vipButton");
+		EngineHost.Tick();
+		Assert.Equal(NumberUtil.formatAddDou(State.fp.vipBonus.ToString()), GameObject.Find("/Canvas/HallPanel/vipPanel/rebitChipNum").GetComponent<Text>().text);
+		Click("/Canvas/HallPanel/vipPanel/receiveButt");
+		Assert.True(EngineHost.RunUntil(() => TestWorld.Alert() != null && HallInfo.instance.player.golds == golds + State.fp.vipBonus, 5));
+		Click(TestWorld.Alert().name + "/sureButton");
+		Click("/Canvas/HallPanel/vipPanel/receiveButt");
+		Assert.True(EngineHost.RunUntil(() => TestWorld.Alert()?.Find("title").GetComponent<Text>().text == "Today's rebate has been taken.", 5));
+		Assert.Equal(golds + State.fp.vipBonus, Golds());
 	}
 
 	// Rename: an empty name is refused at once, one too long by the server; a new nickname is taken and the dialog closes.

@@ -21,6 +21,7 @@ namespace GameServer
 	public class FpState : PerPlayer<FpPlayer>
 	{
 		public int bankLogSize = 20;
+		public readonly string[] vipCards = { "18", "19", "20", "21" };	// the diamond cards whose holder is VIP
 		public long vipBonus = 5000;	// the day's rebate per VIP level
 		public int nicknameMax = 16;
 	}

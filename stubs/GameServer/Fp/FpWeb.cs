@@ -93,6 +93,7 @@ namespace GameServer
 		{
 			FpPlayer f = state.fp.Of(p.uid);
 			DateTime today = DateTime.Now.Date;
+			state.Vip(p);
 			if (p.vip <= 0)
 				return new Hashtable { {"result", 1}, {"msg", "The rebate is for VIP players."} };
 			if (f.rebateDate == today)
