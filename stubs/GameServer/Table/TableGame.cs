@@ -313,6 +313,7 @@ namespace GameServer
 			s.hands.Clear();
 			s.hands.Add(new Hand { bet = total });
 			s.safe = 0;
+			s.lotto = false;	// a ticket is for the round it was bought in
 			round.Add(s);
 			round.Sort((x, y) => x.pos - y.pos);
 			Broadcast(GLID_BACCARAT_BET, new Hashtable { {"result", 0}, {"nPos", s.pos}, {"username", c.player.username},
