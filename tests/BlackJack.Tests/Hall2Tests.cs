@@ -75,6 +75,18 @@ public class Hall2Tests
 		return login;
 	}
 
+	// A chat connection of the test's own, which has sent these packs.
+	static TcpClient ChatConnection(params NDataPack[] packs)
+	{
+		TcpClient tcp = new TcpClient("127.0.0.1", TestWorld.server.ports.chat);
+		foreach (NDataPack pack in packs)
+		{
+			byte[] frame = pack.generate();
+			tcp.GetStream().Write(frame, 0, frame.Length);
+		}
+		return tcp;
+	}
+
 	// Another player's world line, sent on a chat connection of its own, shows in the hall's float chat.
 	[Fact]
 	public void WorldChatReachesTheHall()
@@ -84,16 +96,10 @@ public class Hall2Tests
 		InHall(device);
 		Assert.True(EngineHost.RunUntil(() => HallInfo.instance.onlineListSort.ContainsKey(HallInfo.instance.player.uid), 10));
 		GameServer.Player bob;
-		ChatLogin login = Bob(out bob);
 		NChatMsg msg = new NChatMsg();
 		msg.msg = "hello hall";
-		using (TcpClient tcp = new TcpClient("127.0.0.1", TestWorld.server.ports.chat))
+		using (ChatConnection(new NDataPack((short)NET_PROTO.CHAT_LOGIN, 0, Bob(out bob)), new NDataPack((short)NET_PROTO.CHAT_MSG, 0, msg)))
 		{
-			foreach (NDataPack pack in new[] { new NDataPack((short)NET_PROTO.CHAT_LOGIN, 0, login), new NDataPack((short)NET_PROTO.CHAT_MSG, 0, msg) })
-			{
-				byte[] frame = pack.generate();
-				tcp.GetStream().Write(frame, 0, frame.Length);
-			}
 			Assert.True(EngineHost.RunUntil(() => FloatChatManager.intance.chatText.text.Contains("Bob:hello hall"), 10));
 		}
 		NChatMsg got = FPanelData.pubNChatMsgList[FPanelData.pubNChatMsgList.Count - 1];
@@ -114,13 +120,8 @@ public class Hall2Tests
 		msg.toid = me.uid;
 		msg.msg = "hello you";
 		HallGameChatTextLine line = null;
-		using (TcpClient tcp = new TcpClient("127.0.0.1", TestWorld.server.ports.chat))
+		using (ChatConnection(new NDataPack((short)NET_PROTO.CHAT_LOGIN, 0, Bob(out bob)), new NDataPack((short)NET_PROTO.CHAT_MSG, 0, msg)))
 		{
-			foreach (NDataPack pack in new[] { new NDataPack((short)NET_PROTO.CHAT_LOGIN, 0, Bob(out bob)), new NDataPack((short)NET_PROTO.CHAT_MSG, 0, msg) })
-			{
-				byte[] frame = pack.generate();
-				tcp.GetStream().Write(frame, 0, frame.Length);
-			}
 			Assert.True(EngineHost.RunUntil(() => (line = GameObject.Find("/Canvas/HallPanel/ChatBGameObject/ChatBPanel").GetComponentInChildren<HallGameChatTextLine>()) != null, 10));
 		}
 		Assert.StartsWith("Bob", line.textLabel.text);
@@ -162,14 +163,9 @@ public class Hall2Tests
 		ChatLogin login = Bob(out bob);
 		NChatInfo info = new NChatInfo();
 		info.uid = bob.uid;
-		using (TcpClient tcp = new TcpClient("127.0.0.1", TestWorld.server.ports.chat))
+		// Bob is online before the hall's chat login lists the players
+		using (TcpClient tcp = ChatConnection(new NDataPack((short)NET_PROTO.CHAT_LOGIN, 0, login), new NDataPack((short)NET_PROTO.UPID_CHANGE_INFO, 0, info)))
 		{
-			// Bob is online before the hall's chat login lists the players
-			foreach (NDataPack pack in new[] { new NDataPack((short)NET_PROTO.CHAT_LOGIN, 0, login), new NDataPack((short)NET_PROTO.UPID_CHANGE_INFO, 0, info) })
-			{
-				byte[] frame = pack.generate();
-				tcp.GetStream().Write(frame, 0, frame.Length);
-			}
 			InHall(device);
 			FriendInfoitem row = null;
 			Assert.True(EngineHost.RunUntil(() => (row = Array.Find(GameObject.Find("/Canvas/HallPanel/FriendSelectPlane/OnlinePlayerButton/grid")
