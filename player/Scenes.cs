@@ -342,10 +342,11 @@ public static class Scenes
 	// in; the shop, opened from a props row (FPDiamondItemDr.MoveShop), its pages switched by the title buttons (FP_ShopItemTitle
 	// on each), its rows sharing the pay-method box; the buy screen, its tabs a radio group each showing its own list, a row
 	// five levels under it (FPBuyItemDr.onPayFinish); the account settings. Under HallPanel the bank and VIP rebate (with
-	// FPBaseValueDriver for the rebate amount) dialogs. Screens the code never opens start hidden, each with a button whose
-	// FPStart activates its UIButtonMessage's target; a row's buttons send to their row. Each screen closes with its
-	// SetActiveHide button. The rename dialog destroys itself when done, so its button makes a new one from its prefab at
-	// each click; its close (FPCHNameClose) destroys its grandparent.
+	// FPBaseValueDriver for the rebate amount) dialogs. The account settings and the bank start hidden, each with a button
+	// whose FPStart activates its UIButtonMessage's target, and close with their SetActiveHide button; a row's buttons send to
+	// their row. The buy screen, the VIP dialog and the rename dialog load their data when they start and are destroyed when
+	// done (HidePanel; the rename dialog's FPCHNameClose destroys its grandparent), so each button makes a new one from its
+	// prefab at each click. A prefab outlives a scene load: its parts are found by Find and GetComponent, which make them once.
 	static void HallFp(Transform hallPanel)
 	{
 		Transform panel = GameObject.Find("/Panel").transform;
@@ -356,12 +357,17 @@ public static class Scenes
 			m.functionName = function;
 			return go;
 		};
-		Action<string, GameObject> opener = (name, screen) => {
+		Action<string, GameObject, string> opener = (name, screen, label) => {
 			GameObject go = send(name, panel, screen, null);
 			go.AddComponent<FPStart>();
-			Add<UILabel>("Label", go.transform).text = screen.name;
+			Add<UILabel>("Label", go.transform).text = label;
 			Node("closeButton", screen.transform, typeof(SetActiveHide));
 			screen.SetActive(false);
+		};
+		Action<string, Transform, string, string> cloner = (name, parent, prefab, label) => {
+			GameObject go = Node(name, panel);
+			go.AddComponent<Button>().onClick.AddListener(() => FPanelHelper.CloneObj(parent, prefab).name = prefab);
+			Add<UILabel>("Label", go.transform).text = label;
 		};
 
 		GameObject shop = Node("ShopPrefab", panel, typeof(PositionTween), typeof(FP_ShopManger));
@@ -370,10 +376,11 @@ public static class Scenes
 		shopManger.gemCounts = Add<UILabel>("gemCounts", shop.transform);
 		shopManger.Diamonds = Add<UILabel>("Diamonds", shop.transform);
 		GameObject payMethod = Node("payMethod", shop.transform);
-		foreach (string b in new[] { "googlePayBtn", "OtherPayBtn", "PayPalPayBtn" })
-			Add<UILabel>("Label", send(b, payMethod.transform, null, null).transform).text = b;
+		string[] payButtons = { "googlePayBtn", "OtherPayBtn", "PayPalPayBtn" }, payLabels = { "Google Pay", "IPay", "PayPal" };
+		for (int p = 0; p < 3; p++)
+			Add<UILabel>("Label", send(payButtons[p], payMethod.transform, null, null).transform).text = payLabels[p];
 		payMethod.SetActive(false);
-		string[] titles = { "GetChips", "GetGems", "GemGetChips" };
+		string[] titles = { "GetChips", "GetGems", "GemGetChips" }, titleLabels = { "Chips", "Gems", "Chips for gems" };
 		GameObject[] titleButts = new GameObject[3], pages = new GameObject[3];
 		FP_ShopItem[][] rows = { new FP_ShopItem[6], new FP_ShopItem[6], new FP_ShopItem[4] };
 		for (int t = 0; t < 3; t++)
@@ -381,7 +388,7 @@ public static class Scenes
 			titleButts[t] = Node(titles[t], shop.transform, typeof(FP_ShopItemTitle));
 			Node("bg", titleButts[t].transform, typeof(UISprite));
 			Node("selected", titleButts[t].transform, typeof(UISprite));
-			Add<UILabel>("Label", titleButts[t].transform).text = titles[t];
+			Add<UILabel>("Label", titleButts[t].transform).text = titleLabels[t];
 			pages[t] = Node(titles[t] + "List", shop.transform);
 			for (int i = 0; i < rows[t].Length; i++)
 			{
@@ -424,24 +431,25 @@ public static class Scenes
 		props.Diamonds = Add<UILabel>("Diamonds", props.transform);
 		props.gemProp = Add<UILabel>("gemProp", props.transform);
 		send("backButton", props.transform, props.gameObject, "ReturnPosition");
-		Add<UILabel>("Label", send("propsButton", panel, props.gameObject, "SetPositon").transform).text = "PropsPrefab";
+		Add<UILabel>("Label", send("propsButton", panel, props.gameObject, "SetPositon").transform).text = "Props";
 
 		Transform buyItem = Wire<FPBuyItemDr>(Prefab("FPanelBuyItemPrefab")).transform;
 		send("ButtonBuy", buyItem, buyItem.gameObject, "buyButtonOnClick");
 		Transform toolItem = Wire<FPMyToolItemDr>(Prefab("FPanelToolsItemPrefab")).transform;
 		send("ButtonBuy", toolItem, toolItem.gameObject, "buyButtonOnClick");
-		FPBuyManager buy = Node("BuyPanel", panel, typeof(FPBuyManager)).GetComponent<FPBuyManager>();
-		buy.checkTabs = Node("checkTabs", buy.transform);
-		string[] tabs = { "BuyGolds", "PropsShop", "MyTools" };
+		FPBuyManager buy = Prefab("BuyPanel").GetComponent<FPBuyManager>();
+		buy.checkTabs = buy.transform.Find("checkTabs").gameObject;
+		string[] tabs = { "BuyGolds", "PropsShop", "MyTools" }, tabLabels = { "Chips", "Props", "My tools" };
 		Type[] lists = { typeof(FPBuyGodsRefresh), typeof(FPBuyWorkCardRe), typeof(FPMyToolsRe) };
 		UIGrid[] grids = new UIGrid[3];
 		for (int i = 0; i < 3; i++)
 		{
-			GameObject go = Node(tabs[i], buy.checkTabs.transform, typeof(UICheckbox), lists[i], typeof(UICheckboxControlledObject));
-			go.GetComponent<UICheckbox>().radioButtonRoot = buy.checkTabs.transform;
-			Add<UILabel>("Label", go.transform).text = tabs[i];
-			GameObject list = go.GetComponent<UICheckboxControlledObject>().target = Node("list", go.transform);
-			grids[i] = Node("grid", list.transform, typeof(UIGrid)).GetComponent<UIGrid>();
+			Transform tab = buy.checkTabs.transform.Find(tabs[i]);
+			tab.GetComponent<UICheckbox>().radioButtonRoot = buy.checkTabs.transform;
+			tab.GetComponent(lists[i]);
+			tab.Find("Label").GetComponent<UILabel>().text = tabLabels[i];
+			tab.GetComponent<UICheckboxControlledObject>().target = tab.Find("list").gameObject;
+			grids[i] = tab.Find("list/grid").GetComponent<UIGrid>();
 		}
 		FPBuyGodsRefresh goldsTab = buy.checkTabs.GetComponentInChildren<FPBuyGodsRefresh>();
 		goldsTab.FPanelBuyItemPrefab = buyItem.gameObject;
@@ -453,7 +461,8 @@ public static class Scenes
 		toolsTab.FPanelToolsItemPrefab = toolItem.gameObject;
 		toolsTab.FPanelListViewGrid = grids[2];
 		goldsTab.GetComponent<UICheckbox>().isChecked = true;
-		opener("buyButton", buy.gameObject);
+		buy.transform.Find("closeButton").GetComponent<HidePanel>().hidePanel = buy.gameObject;
+		cloner("buyButton", panel, "BuyPanel", "Buy");
 
 		FP_Set_AccountS settings = Node("AccountSettings", panel, typeof(FP_Set_AccountS)).GetComponent<FP_Set_AccountS>();
 		settings.soundSlider = Node("soundSlider", settings.transform, typeof(UISlider)).GetComponent<UISlider>();
@@ -470,7 +479,7 @@ public static class Scenes
 		effect.isChecked = PlayerPrefs.GetInt("hasEffect", 1) == 1;
 		effect.eventReceiver = settings.gameObject;
 		effect.functionName = "OnHasEffect";
-		opener("settingsButton", settings.gameObject);
+		opener("settingsButton", settings.gameObject, "Settings");
 
 		FpBase_bankInfo bank = Node("bankPanel", hallPanel, typeof(RectTransform), typeof(FpBase_bankInfo)).GetComponent<FpBase_bankInfo>();
 		bank.Panel = Node("content", bank.transform, typeof(RectTransform));
@@ -480,28 +489,33 @@ public static class Scenes
 		bank.InButt = Button("InButt", bank.Panel.transform, "Deposit");
 		bank.OutButt = Button("OutButt", bank.Panel.transform, "Withdraw");
 		bank.tipTxt = Add<Text>("tipTxt", bank.transform);
-		opener("bankButton", bank.gameObject);
+		opener("bankButton", bank.gameObject, "Bank");
 
-		FpBase_vipInfo vip = Node("vipPanel", hallPanel, typeof(RectTransform), typeof(FPBaseValueDriver), typeof(FpBase_vipInfo)).GetComponent<FpBase_vipInfo>();
-		vip.vipButt = Button("vipButt", vip.transform, "VIP");
-		vip.SeniorButt = Button("seniorVipButt", vip.transform, "Senior VIP");
+		Transform vipPanel = Prefab("vipPanel");
+		vipPanel.GetComponent<FPBaseValueDriver>();
+		FpBase_vipInfo vip = vipPanel.GetComponent<FpBase_vipInfo>();
+		Func<string, string, EventTriggerListener> button = (name, label) => {
+			vipPanel.Find(name + "/Text").GetComponent<Text>().text = label;
+			return vipPanel.Find(name).GetComponent<EventTriggerListener>();
+		};
+		vip.vipButt = button("vipButt", "VIP");
+		vip.SeniorButt = button("seniorVipButt", "Senior VIP");
 		// a tab's page is its tip text's parent.parent
 		Func<string, Text> tip = page => {
-			Text text = Add<Text>("tip", Node("view", Node(page, vip.transform, typeof(RectTransform)).transform, typeof(RectTransform)).transform);
-			text.gameObject.AddComponent<TextWidth>();
+			Text text = vipPanel.Find(page + "/view/tip").GetComponent<Text>();
+			text.GetComponent<TextWidth>();
 			return text;
 		};
 		vip.vipTipText = tip("vipPage");
 		vip.SeniorVipTipText = tip("seniorVipPage");
-		vip.rebitChipNum = Add<Text>("rebitChipNum", vip.transform);
-		vip.receiveButt = Button("receiveButt", vip.transform, "Claim the rebate");
-		vip.OpenVipTypeButt = Button("OpenVipTypeButt", vip.transform, "VIP types");
-		opener("vipButton", vip.gameObject);
+		vip.rebitChipNum = vipPanel.Find("rebitChipNum").GetComponent<Text>();
+		vip.receiveButt = button("receiveButt", "Claim the rebate");
+		vip.OpenVipTypeButt = button("OpenVipTypeButt", "VIP types");
+		vipPanel.Find("closeButton").GetComponent<HidePanel>().hidePanel = vipPanel.gameObject;
+		cloner("vipButton", hallPanel, "vipPanel", "VIP");
 
 		Wire<FPChangeNameDr>(Prefab("changeNamePanel")).transform.Find("bg/closeButton").GetComponent<FPCHNameClose>();
-		GameObject renameButton = Node("renameButton", panel);
-		renameButton.AddComponent<Button>().onClick.AddListener(() => FPanelHelper.CloneObj(hallPanel, "changeNamePanel").name = "changeNamePanel");
-		Add<UILabel>("Label", renameButton.transform).text = "changeNamePanel";
+		cloner("renameButton", hallPanel, "changeNamePanel", "Rename");
 	}
 
 	static T Add<T>(string name, Transform parent) where T : Component

@@ -176,6 +176,7 @@ public class FPBuyItemDr : MonoBehaviour, BGIRequestResult{
 			} else if (_fpPayItem.payway == "1"){
 				if(UserData.loginType == UserData.LoginType.GUEST && IsVIP)
 				{
+					FPAlertDialog.showDialog(this.gameObject, GuestBuyConfirm, FPAlertDialog.AlertStyle.Message, LangPack.getLang("noticetitle", string.Empty) + "\n" + LangPack.getLang("paylocalwarn", string.Empty), false);
 				}			
 				else
 				{
@@ -188,6 +189,7 @@ public class FPBuyItemDr : MonoBehaviour, BGIRequestResult{
 			} else if (_workCardItem.payway == "1"){
 				if(UserData.loginType == UserData.LoginType.GUEST && IsVIP)
 				{
+					FPAlertDialog.showDialog(this.gameObject, GuestBuyConfirm, FPAlertDialog.AlertStyle.Message, LangPack.getLang("noticetitle", string.Empty) + "\n" + LangPack.getLang("paylocalwarn", string.Empty), false);
 				}			
 				else
 				{
@@ -235,7 +237,7 @@ public class FPBuyItemDr : MonoBehaviour, BGIRequestResult{
 	}
 
 	/* 游客商品购买确认 */
-	private void GuestBuyConfirm(){
+	private void GuestBuyConfirm(GameObject obj = null){
 		// Sent to the native side as the confirmation endpoint, together with the player's uid.
 		string confirmUrl = Configs.HttpServerUrl + "/mobile/payandroid.php?";
 		if (buyType == BuyType.chip) {

@@ -270,6 +270,7 @@ public class FP_ShopItem : MonoBehaviour, BGIRequestResult
         {
             if (UserData.loginType == UserData.LoginType.GUEST && confirm)
             {
+                FPAlertDialog.showDialog(this.gameObject, GuestBuyConfirm, FPAlertDialog.AlertStyle.Message, LangPack.getLang("noticetitle", string.Empty) + "\n" + LangPack.getLang("paylocalwarn", string.Empty), false);
             }
             else
             {
@@ -297,7 +298,7 @@ public class FP_ShopItem : MonoBehaviour, BGIRequestResult
     /// <summary>
     /// 购买确认
     /// </summary>
-    private void GuestBuyConfirm()
+    private void GuestBuyConfirm(GameObject obj)
     {
         if (shopTable >= 1 && shopTable <= 2)
         {
