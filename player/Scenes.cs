@@ -437,8 +437,7 @@ public static class Scenes
 		send("ButtonBuy", buyItem, buyItem.gameObject, "buyButtonOnClick");
 		Transform toolItem = Wire<FPMyToolItemDr>(Prefab("FPanelToolsItemPrefab")).transform;
 		send("ButtonBuy", toolItem, toolItem.gameObject, "buyButtonOnClick");
-		FPBuyManager buy = Prefab("BuyPanel").GetComponent<FPBuyManager>();
-		buy.checkTabs = buy.transform.Find("checkTabs").gameObject;
+		FPBuyManager buy = Wire<FPBuyManager>(Prefab("BuyPanel"));
 		string[] tabs = { "BuyGolds", "PropsShop", "MyTools" }, tabLabels = { "Chips", "Props", "My tools" };
 		Type[] lists = { typeof(FPBuyGodsRefresh), typeof(FPBuyWorkCardRe), typeof(FPMyToolsRe) };
 		UIGrid[] grids = new UIGrid[3];
@@ -491,27 +490,16 @@ public static class Scenes
 		bank.tipTxt = Add<Text>("tipTxt", bank.transform);
 		opener("bankButton", bank.gameObject, "Bank");
 
-		Transform vipPanel = Prefab("vipPanel");
-		vipPanel.GetComponent<FPBaseValueDriver>();
-		FpBase_vipInfo vip = vipPanel.GetComponent<FpBase_vipInfo>();
-		Func<string, string, EventTriggerListener> button = (name, label) => {
-			vipPanel.Find(name + "/Text").GetComponent<Text>().text = label;
-			return vipPanel.Find(name).GetComponent<EventTriggerListener>();
-		};
-		vip.vipButt = button("vipButt", "VIP");
-		vip.SeniorButt = button("seniorVipButt", "Senior VIP");
+		Prefab("vipPanel").GetComponent<FPBaseValueDriver>();
 		// a tab's page is its tip text's parent.parent
-		Func<string, Text> tip = page => {
-			Text text = vipPanel.Find(page + "/view/tip").GetComponent<Text>();
-			text.GetComponent<TextWidth>();
-			return text;
-		};
-		vip.vipTipText = tip("vipPage");
-		vip.SeniorVipTipText = tip("seniorVipPage");
-		vip.rebitChipNum = vipPanel.Find("rebitChipNum").GetComponent<Text>();
-		vip.receiveButt = button("receiveButt", "Claim the rebate");
-		vip.OpenVipTypeButt = button("OpenVipTypeButt", "VIP types");
-		vipPanel.Find("closeButton").GetComponent<HidePanel>().hidePanel = vipPanel.gameObject;
+		FpBase_vipInfo vip = Wire<FpBase_vipInfo>(Prefab("vipPanel"), "SeniorButt", "seniorVipButt", "vipTipText", "vipPage/view/tip",
+			"SeniorVipTipText", "seniorVipPage/view/tip");
+		string[] vipButtons = { "vipButt", "seniorVipButt", "receiveButt", "OpenVipTypeButt" }, vipLabels = { "VIP", "Senior VIP", "Claim the rebate", "VIP types" };
+		for (int b = 0; b < 4; b++)
+			vip.transform.Find(vipButtons[b] + "/Text").GetComponent<Text>().text = vipLabels[b];
+		vip.vipTipText.GetComponent<TextWidth>();
+		vip.SeniorVipTipText.GetComponent<TextWidth>();
+		vip.transform.Find("closeButton").GetComponent<HidePanel>().hidePanel = vip.gameObject;
 		cloner("vipButton", hallPanel, "vipPanel", "VIP");
 
 		Wire<FPChangeNameDr>(Prefab("changeNamePanel")).transform.Find("bg/closeButton").GetComponent<FPCHNameClose>();
