@@ -6,7 +6,8 @@ using System.Collections;
 /// </summary>
 public class BJChipController : MonoBehaviour
 {
-    private readonly GameObject parentPanel;
+    [SerializeField]
+    private GameObject parentPanel;
     private bool isSelf;
     private ArrayList chipsList = new ArrayList();
     /// <summary>
