@@ -192,11 +192,7 @@ public class BJGameBetController : MonoBehaviour
             sliderObj.value += 0.01f;
         }
 
-        if (changeNum != 0)
-        {
-            long curBetTotalCalcute = (currentBetTotal / step) * step;
-            betValue.text = "" + NumberUtil.formatLongNumber("" + curBetTotalCalcute);
-        }
+        betValue.text = "" + NumberUtil.formatLongNumber("" + currentBetTotal);
     }
 
     private void JianNumClick(GameObject obj)
@@ -221,11 +217,7 @@ public class BJGameBetController : MonoBehaviour
             sliderObj.value += 0.01f;
         }
 
-        if (changeNum != 0)
-        {
-            long curBetTotalCalcute = (currentBetTotal / step) * step;
-            betValue.text = "" + NumberUtil.formatLongNumber("" + curBetTotalCalcute);
-        }
+        betValue.text = "" + NumberUtil.formatLongNumber("" + currentBetTotal);
     }
 
     /// <summary>

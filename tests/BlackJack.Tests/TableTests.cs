@@ -18,17 +18,23 @@ public class TableTests
 
 	static BJGameOperateButtonsManager Operate { get { return BJGameSelfManager.instance.operateButtonsManager; } }
 
-	// Up to the player's turn (or, ahead, the actions to pick before it), the operate buttons live; the gold before the
-	// stake is returned.
-	static long StakeAndDeal(string deck, int chip = 1, bool ahead = false)
+	// A guest logs in and enters the first room, up to the seats to sit down on.
+	static void AtTable()
 	{
-		TestWorld.server.sockets.room.tables.NewDeck = () => new List<string>(deck.Split(','));
 		TestWorld.AtLogin();
 		EngineHost.Click(GameObject.Find("/Canvas/GuestButton"));
 		Assert.True(EngineHost.RunUntil(() => EngineHost.SceneName == "Hall", 10));
 		EngineHost.RunFor(0.2f);
 		EngineHost.Click(GameObject.Find("/Canvas/HallPanel/roomPanel/room1"));
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find(Panel + "seats/BJGameSitDownButt(Clone)") != null, 10));
+	}
+
+	// Up to the player's turn (or, ahead, the actions to pick before it), the operate buttons live; the gold before the
+	// stake is returned.
+	static long StakeAndDeal(string deck, int chip = 1, bool ahead = false)
+	{
+		TestWorld.server.sockets.room.tables.NewDeck = () => new List<string>(deck.Split(','));
+		AtTable();
 		long golds = HallInfo.instance.player.golds;
 		GameServer.RoomTables tables = TestWorld.server.sockets.room.tables;
 		GameServer.TableGame table;
@@ -126,5 +132,23 @@ public class TableTests
 		EngineHost.RunFor(1);
 		Assert.True(Operate.doubleButton.gameObject.activeInHierarchy);
 		Assert.Equal(100, BJPlayerManager.instance.getSelfGamePlayer().head.betGold);
+	}
+
+	// The quick bet: the slider is let go at the middle, then minus and plus bring the stake back; the label shows the stake.
+	[Fact]
+	public void QuickBetLabelFollowsPlusAndMinus()
+	{
+		AtTable();
+		Click("seats/BJGameSitDownButt(Clone)");
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(Panel + "betButtons/BJGameChipButt_1(Clone)") != null, 30));
+		BJGameBetController bet = BJGameBetController.intance;
+		Click("betController/quickBetButton");
+		bet.sliderObj.value = 0.5f;
+		bet.ChangeValue();
+		long set = bet.currentBetTotal;
+		Click("betController/sliderPanel/minusButton");
+		Click("betController/sliderPanel/plusButton");
+		Assert.Equal(set, bet.currentBetTotal);
+		Assert.Equal(NumberUtil.formatLongNumber(set.ToString()), bet.betValue.text);
 	}
 }
