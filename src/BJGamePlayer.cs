@@ -697,14 +697,14 @@ public class BJGamePlayer : MonoBehaviour, BGIRequestResult
 		resultSplit = split;
          resulGoldChange  = golds;
         head.betGold = 0;
-        // Setting betGold to zero first keeps the head from showing the finished bet. A win pays
-        // back both the net gain and the stake; a loss changes nothing here because the stake was
+        // Setting betGold to zero first keeps the head from showing the finished bet. A win or a push
+        // pays back both the net gain and the stake; a loss changes nothing here because the stake was
         // taken off when it was placed.
         if (golds != 0)
         {
 			ShowChipsChange(golds);
         }
-        if (golds > 0)
+        if (golds >= 0)
         {
             head.playerInfo.golds += golds;
             head.playerInfo.golds += roundBetCoins;
