@@ -122,7 +122,7 @@ public class BJGamePlayerHead : MonoBehaviour {
 		maxTime = inMaxTime;
 		// currentTime is read as a fraction of the bar, not in seconds: Update adds
 		// deltaTime/maxTime, so a 15 second turn adds 1/15 per second.
-		currentTime = inCurrentTime;
+		currentTime = inCurrentTime / maxTime;
 		isStartCount = true;
 		isNoticed = false;
 	}
