@@ -142,6 +142,7 @@ public class BJGamePokersSet : MonoBehaviour
         {
             string pi = dealPokerBuffer[0].ToString();
             int si = (int)splitIndexBuffer[0];
+            isAnimation = true;
             StartCoroutine(delayAddpoker(pi, si));
             dealPokerBuffer.RemoveAt(0);
             splitIndexBuffer.RemoveAt(0);
@@ -562,9 +563,9 @@ public class BJGamePokersSet : MonoBehaviour
         try
         {
             isSplit = true;
-            if (flagline1 == 2)//这样写为了控制在两张A下时，分牌第一行第二张牌为10的情况下，消掉第一行的A的值的统计
+            if (flagline1 == 2)//这样写为了在两张A分牌时，让两路的A都重新从0开始统计
             {
-                flagline1 = 1;
+                flagline1 = 0;
                 flagline2 = 0;
             }
             // The second card becomes line 2 and the first stays as line 1. It must be read before
@@ -763,6 +764,8 @@ public class BJGamePokersSet : MonoBehaviour
         line2TotalPoint.btype = 0;
         flagline1 = 0;//将line1的总点数中出现a的标志数设为0
         flagline2 = 0;//将line2的总点数中出现a的标志数设为0
+        isLastBackground = false;
+        isBanker = false;
         point1.transform.localPosition = new Vector3(0, -40, 0);
         point2.transform.localPosition = new Vector3(0, -40, 0);
         point1.GetComponent<BJGamePokerPoint>().bigCard();

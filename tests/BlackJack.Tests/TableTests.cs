@@ -114,6 +114,20 @@ public class TableTests
 		Assert.Equal(golds - 200, HallInfo.instance.player.golds);
 	}
 
+	// A pair of aces splits: each hand holds an ace and a five, and both count it as 1 or 11.
+	[Fact]
+	public void SplitAcesCountEachAceSoft()
+	{
+		StakeAndDeal("s1,c9,h1,hT,d5,c5");
+		Click("operateButtons/splitButton");
+
+		BJGamePokersSet hand = BJPlayerManager.instance.getSelfGamePlayer().pokersSet;
+		Assert.True(EngineHost.RunUntil(() => hand.line1Pokers.Count == 2 && hand.line2Pokers.Count == 2, 10));
+		EngineHost.RunFor(1);
+		Assert.Equal("6/16", hand.point1.GetComponent<BJGamePokerPoint>().pointLabel.text);
+		Assert.Equal("6/16", hand.point2.GetComponent<BJGamePokerPoint>().pointLabel.text);
+	}
+
 	// Under the banker's ace a double is picked ahead and the insurance box left open; the banker's blackjack ends the
 	// round before any turn. The next round starts with no box and nothing picked, and its turn waits for a click.
 	[Fact]
