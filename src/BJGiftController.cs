@@ -65,6 +65,7 @@ public class BJGiftController : MonoBehaviour, BGIRequestResult
 
     void BGIRequestResult.requestFail(int requestTag)
     {
+        enableClick = true;
     }
 
     void BGIRequestResult.requestSuccessedTexture(Texture texure, int requestTag)
