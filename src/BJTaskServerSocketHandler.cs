@@ -143,6 +143,8 @@ public class BJTaskServerSocketHandler : MonoBehaviour,BGISocket
     
     private void Start()
     {             
+        if (BJTaskServerSocketHandler.onlyone != null && BJTaskServerSocketHandler.onlyone != this)
+            return;
         renewBGSocket();
     }
     
@@ -222,6 +224,8 @@ public class BJTaskServerSocketHandler : MonoBehaviour,BGISocket
                 if(pingTimeoutTimes>=2)
                 {
                     Debug.Log("################超时未收到时间ping两次:干");
+                    pingTimeoutTimes = 0;
+                    startSendPingPong = false;
                     testBreak();
                 }
                 
@@ -259,6 +263,11 @@ public class BJTaskServerSocketHandler : MonoBehaviour,BGISocket
     }
     
     void OnDestroy(){
+        if (BJTaskServerSocketHandler.onlyone != null && BJTaskServerSocketHandler.onlyone != this)
+        {
+            clearData();
+            return;
+        }
         disconnect();
     }
     #endregion
