@@ -369,9 +369,12 @@ public class BlackJackSocketHandler : MonoBehaviour, BGISocket
         else
         {
             // A message needs a 9-character numeric head and at least one body character. Shorter
-            // ones return without being popped, so they stay at the head of the queue.
+            // ones are popped and dropped so they cannot block the queue.
             if (reversedStr.Length <= 9)
+            {
+                popMsgData();
                 return;
+            }
             int headStr = 0;
             try
             {
@@ -381,6 +384,7 @@ public class BlackJackSocketHandler : MonoBehaviour, BGISocket
             {
                 Debuger.log("read head error");
                 Debuger.log(e.ToString());
+                popMsgData();
                 return;
             }
 

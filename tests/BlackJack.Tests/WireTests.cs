@@ -76,7 +76,8 @@ public class WireTests
 		return frame;
 	}
 
-	// Room frames are split out of the byte chunks as they come and handed out one a frame.
+	// Room frames are split out of the byte chunks as they come and handed out one a frame; a bare head
+	// and a head that isn't a number are dropped without holding up the frames behind them.
 	[Fact]
 	public void RoomFramesSplitAcrossChunks()
 	{
@@ -88,6 +89,8 @@ public class WireTests
 		List<byte> all = new List<byte>();
 		all.AddRange(roomFrame("134230529{\"a\":1}"));
 		all.AddRange(roomFrame("000012345{}"));
+		all.AddRange(roomFrame("134230529"));
+		all.AddRange(roomFrame("head12345{}"));
 		all.AddRange(roomFrame("134230553{\"seat\":2}"));
 		byte[] bytes = all.ToArray();
 		int cut = bytes.Length - 6;
@@ -99,6 +102,7 @@ public class WireTests
 		EngineHost.Tick();
 		Assert.Equal(2, got.Count);
 		link.receiveData(bytes[cut..]);
+		EngineHost.Tick();
 		EngineHost.Tick();
 		Assert.Equal(new[] { "134230529:{\"a\":1}", "12345:{}", "134230553:{\"seat\":2}" }, got);
 	}
