@@ -51,10 +51,14 @@ public class ChangeLanguage : MonoBehaviour
 		initLanguage ();
 		currentLanguage.GetComponent<EventTriggerListener> ().onClick += OnSelect;
 		otherLanguage.GetComponent<EventTriggerListener> ().onClick += listener;
-		theOther.GetComponent<EventTriggerListener> ().onClick += listener;
+		if (theOther != null) {
+			theOther.GetComponent<EventTriggerListener> ().onClick += listener;
+		}
 		FPanelHelper.ButtEnlargeAnim (currentLanguage.gameObject, new Vector3 (0.95f, 0.95f, 0.95f), 0.07f);
 		FPanelHelper.ButtEnlargeAnim (otherLanguage.gameObject, new Vector3 (0.95f, 0.95f, 0.95f), 0.07f);
-		FPanelHelper.ButtEnlargeAnim (theOther.gameObject, new Vector3 (0.95f, 0.95f, 0.95f), 0.07f);
+		if (theOther != null) {
+			FPanelHelper.ButtEnlargeAnim (theOther.gameObject, new Vector3 (0.95f, 0.95f, 0.95f), 0.07f);
+		}
 	}
 
 	void OnDestroy ()
