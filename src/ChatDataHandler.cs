@@ -56,6 +56,8 @@ public class ChatDataHandler : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{	
+		if (onlyone != this)
+			return;
 		
 		if (!socket.isConnected)
 			StartCoroutine (delayConnect ());
@@ -73,6 +75,8 @@ public class ChatDataHandler : MonoBehaviour
 	
 	void Update ()
 	{
+		if (onlyone != this)
+			return;
 		
 		// Heartbeat every PINGTIME seconds. It goes through send, so while connected is 0 it is
 		// queued in offlinemsgs like any other pack.
