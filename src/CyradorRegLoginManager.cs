@@ -29,6 +29,7 @@ public class CyradorRegLoginManager : MonoBehaviour
     public static string CyradorRestKey = "YOUR_REST_KEY";
 
     private formType _type = formType.Register;
+    private bool _displaySet = false;
     public static bool IsRest = false;
 
     public formType DisplayType
@@ -63,6 +64,7 @@ public class CyradorRegLoginManager : MonoBehaviour
             regEmail.text = emailAccount;
             loginEmail.text = emailAccount;
             _type = value;
+            _displaySet = true;
         }
     }
 
@@ -108,7 +110,8 @@ public class CyradorRegLoginManager : MonoBehaviour
     void Start()
     {
         target = gameObject;
-        startData();
+        if (!_displaySet)
+            startData();
         ButtonGoLogin.onClick += OnGoLoginClick;
         ButtonLogin.onClick += OnLoginClick;
         ButtonReg.onClick += OnRegClick;
