@@ -38,7 +38,7 @@ public class CyradorResetPass : MonoBehaviour {
         if (string.IsNullOrEmpty(email.text))
         {
             showAlert(Localization.instance.Get("emailempty"), null);
-            ok.GetComponent<Image>().raycastTarget = false;
+            ok.GetComponent<Image>().raycastTarget = true;
             return;
         }
         progress.SetActive(true);
