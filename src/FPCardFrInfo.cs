@@ -103,8 +103,8 @@ public class FPCardFrInfo : DependencyObject
 		public int friendsbonus
 {
 	get {
-		// An unset value returns null, and unboxing null to int throws.
-		return (int)this.GET("friendsbonus", null);
+		// Defaults to 0, so an unset value reads as 0.
+		return (int)this.GET("friendsbonus", 0);
 	}
 	set {
 		this.SET("friendsbonus", value);
