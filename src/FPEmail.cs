@@ -23,7 +23,7 @@ public class FPEmail : DependencyObject
     {
         get
         {
-            return (string)GET("pid", 0);
+            return (string)GET("pid", "0");
         }
         set
         {
@@ -95,7 +95,7 @@ public class FPEmail : DependencyObject
     {
         get
         {
-            return (string)GET("sendtime", 0);
+            return (string)GET("sendtime", "0");
         }
         set
         {
@@ -131,7 +131,7 @@ public class FPEmail : DependencyObject
     {
         get
         {
-            return (string)GET("state", 0);
+            return (string)GET("state", "0");
         }
         set
         {
