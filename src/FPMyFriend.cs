@@ -1,8 +1,8 @@
 using obtarix.framework.data;
 	
 /// <summary>
-/// Friend record stored as keyed values. Every getter defaults to the integer 0, so reading an
-/// unset key casts a boxed int to string and throws.
+/// Friend record stored as keyed values. Every getter defaults to an empty string when the
+/// key is unset.
 /// </summary>
 public class FPMyFriend : DependencyObject {
 
@@ -13,7 +13,7 @@ public class FPMyFriend : DependencyObject {
 		public string uid
 {
 	get {
-		return (string)this.GET("uid", 0);
+		return (string)this.GET("uid", "");
 	}
 	set {
 		this.SET("uid", value);
@@ -23,7 +23,7 @@ public class FPMyFriend : DependencyObject {
 		public string fbid
 {
 	get {
-		return (string)this.GET("fbid", 0);
+		return (string)this.GET("fbid", "");
 	}
 	set {
 		this.SET("fbid", value);
@@ -33,7 +33,7 @@ public class FPMyFriend : DependencyObject {
 		public string dateline
 {
 	get {
-		return (string)this.GET("dateline", 0);
+		return (string)this.GET("dateline", "");
 	}
 	set {
 		this.SET("dateline", value);
@@ -43,7 +43,7 @@ public class FPMyFriend : DependencyObject {
 		public string state
 {
 	get {
-		return (string)this.GET("state", 0);
+		return (string)this.GET("state", "");
 	}
 	set {
 		this.SET("state", value);
@@ -53,7 +53,7 @@ public class FPMyFriend : DependencyObject {
 		public string sex
 {
 	get {
-		return (string)this.GET("sex", 0);
+		return (string)this.GET("sex", "");
 	}
 	set {
 		this.SET("sex", value);
@@ -63,7 +63,7 @@ public class FPMyFriend : DependencyObject {
 		public string username
 {
 	get {
-		return (string)this.GET("username", 0);
+		return (string)this.GET("username", "");
 	}
 	set {
 		this.SET("username", value);
@@ -73,7 +73,7 @@ public class FPMyFriend : DependencyObject {
 		public string nickname
 {
 	get {
-		return (string)this.GET("nickname", 0);
+		return (string)this.GET("nickname", "");
 	}
 	set {
 		this.SET("nickname", value);
@@ -83,7 +83,7 @@ public class FPMyFriend : DependencyObject {
 		public string golds
 {
 	get {
-		return (string)this.GET("golds", 0);
+		return (string)this.GET("golds", "");
 	}
 	set {
 		this.SET("golds", value);
@@ -94,7 +94,7 @@ public class FPMyFriend : DependencyObject {
         {
             get
             {
-                return (string)this.GET("level", 0);
+                return (string)this.GET("level", "");
             }
             set
             {
@@ -109,7 +109,7 @@ public class FPMyFriend : DependencyObject {
 		public string pid
 {
 	get {
-		return (string)this.GET("pid", 0);
+		return (string)this.GET("pid", "");
 	}
 	set {
 		this.SET("pid", value);
@@ -119,7 +119,7 @@ public class FPMyFriend : DependencyObject {
 		public string logindate
 {
 	get {
-		return (string)this.GET("logindate", 0);
+		return (string)this.GET("logindate", "");
 	}
 	set {
 		this.SET("logindate", value);
