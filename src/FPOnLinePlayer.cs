@@ -150,9 +150,9 @@ public class FPOnLinePlayer : MonoBehaviour
         if (this.sortOnlineItems.ContainsKey(id))
         {
             GameObject gameObject = this.sortOnlineItems[id];
-            // Friendship is checked again at removal. If it changed since the row was added, the
-            // row may stay in OnlineFriend after it is destroyed.
-            if (FPanelData.isMyFriend(id))
+            // The row is dropped from OnlineFriend whenever it is listed there, even if friendship
+            // changed since the row was added.
+            if (this.OnlineFriend.Contains(gameObject))
             {
                 this.OnlineFriend.Remove(gameObject);
             }
