@@ -163,6 +163,7 @@ public class FPanelHelper : MonoBehaviour
 
                 if (waitForMove != null)
                 {
+                    currentFPanel.Remove(this.gameObject);
                     waitForMove.GetComponent<FPanelHelper>().Start();
                 }
             }
