@@ -113,7 +113,7 @@ public class FpBase_vipInfo : MonoBehaviour
 	 
 		 
 	    private void rebateCallback(System.Object data){
-	    	if (data == null) { return; }
+	    	if (data == null) { deletLoading(); return; }
 					deletLoading();
 					String result = data.ToString();
 					if(result!=null && result !=""){
