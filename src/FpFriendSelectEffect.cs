@@ -29,8 +29,8 @@ public class FpFriendSelectEffect : MonoBehaviour {
 	void Start () {
         if(Introduction != null){
             Introduction.text = Localization.instance.Get("Blackjackquestion");
-            DragPanel.SetActive(false);
-            DragPanel1.SetActive(true);
+            DragPanel.SetActive(true);
+            DragPanel1.SetActive(false);
         }
 		if (agentLabel != null)
 			agentLabel.SetActive(HallInfo.instance.player.show_agent == 1);
