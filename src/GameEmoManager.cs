@@ -223,9 +223,9 @@ public class GameEmoManager : MonoBehaviour {
             if (nSmillieType == 0)
             {
                 GifTexture temporGif = animGif.GetComponent<GifTexture>();
-                // The ID is appended after "1_00" with no padding, so 5 gives "1_005.gif" and 12
-                // gives "1_0012.gif".
-                temporGif.m_GifFileName = "EmoAnimPrefab/1_00" + nSmillieID + ".gif";
+                // The ID is zero-padded to three digits after "1_", so 5 gives "1_005.gif" and 12
+                // gives "1_012.gif".
+                temporGif.m_GifFileName = "EmoAnimPrefab/1_" + nSmillieID.ToString("000") + ".gif";
                 temporGif._playGifing = true;
                 temporGif.GifInit();
                 temporGif._playEndBack = (GameObject _obj) =>
