@@ -10,11 +10,11 @@ public class GameEmoPanelControlButton : MonoBehaviour {
 
     public void OnClick()
     {
-        showPanel(isExpend);
+        showPanel(!isExpend);
     }
     /// <summary>
-    /// showPanel stores isShow into isExpend, so this passes the current state back unchanged
-    /// rather than flipping it.
+    /// showPanel stores isShow into isExpend, so OnClick passes the negated current state
+    /// to flip it.
     /// </summary>
     public void showPanel(bool isShow)
     {
