@@ -163,7 +163,7 @@ public class GameNotificationBoard : MonoBehaviour
         FrameDelayCall.AddTime(() =>
         {
             // Only a fade to zero destroys the board; fading in never does.
-            if (endalpha == 0f && gameNotificationBoard)
+            if (endalpha == 0f && gameNotificationBoard && !isShowing)
             {
                 Object.Destroy(gameNotificationBoard);
             }
