@@ -142,7 +142,7 @@ namespace GardeVio.Lang
             {"system_tips","開心牌九計分規則：\n豹子 5倍\n九點 4倍\n八點 3倍\n七點 2倍\n其他點數1倍"},
             {"system_notice_tips","上莊有優勢，不但有雙倍經驗，同點數莊吃閑家哦。"},
             {"become_fan_reward","贈送{0}籌碼"},
-            {"fan_reward","恭喜您,{您成功獲得{0}粉絲獎勵!"},
+            {"fan_reward","恭喜您,您成功獲得{0}粉絲獎勵!"},
             {"become_fan","恭喜您,{您成功加為粉絲!"},
             {"reinvite_reward","再邀請{0}個FB好友額外再送{1}籌碼!"},
 
