@@ -270,13 +270,14 @@ public class HallBastRoomEvent : MonoBehaviour
             if (hallActivePanel != null)
                 hallActivePanel.hotImage.enabled = false;
             is_BastTimeOut = false;
+            bool alreadyAsked = _timeState == TimeState.endTime;
+            // The state stays endTime, so a reply that still holds no upcoming window asks no more.
             _timeState = TimeState.endTime;
-            // The state always ends as none, so countdown's endTime check never stops the restart.
-            _timeState = TimeState.none;
             bastCountDownTxt.text = string.Empty;
             bastCountDownTip.text = LangPack.getLang("BJRoomResult9", string.Empty);
             bastCountDownTip.transform.localPosition = new Vector3(-4f, -170f, 0f);
-            RequireBastTimeUrl();
+            if (!alreadyAsked)
+                RequireBastTimeUrl();
         }
     }
 
