@@ -127,13 +127,9 @@ public class HallFriendManger : MonoBehaviour {
 		}
 
 		foreach(FriendItemPrefab item in friendItemlist){
-			// Rows whose uid matches the player are skipped but still dropped from the list by
-			// Clear, so they stay in the grid untracked.
-			if(item.uid.Equals(Cyrador.Game.HallInfo.instance.player.uid.ToString())){
-				continue;
-			}else{
-				Destroy(item.gameObject);
-			}
+			// The player's own row is destroyed too, since Clear drops every row from the list
+			// and a new one is built below.
+			Destroy(item.gameObject);
 		}
 		friendItemlist.Clear();
 		deletLoading();
