@@ -129,7 +129,12 @@ public class HallGradeRankPrefab : MonoBehaviour {
 
 	void RequireAllPhotoUrl(){
 		string serverUrl = Configs.HttpServerAvatarUrl + friendInfo.username + "&type=large";
-		BGHttpRequest.simpleRequest(photoAllCallBack,BGHttpRequest.RequestType.IMAGE,serverUrl);
+		FriendInfo requested = friendInfo;
+		BGHttpRequest.simpleRequest(delegate (object data) {
+			// A reply for a player this row no longer shows is dropped.
+			if(requested != friendInfo){ return; }
+			photoAllCallBack(data);
+		},BGHttpRequest.RequestType.IMAGE,serverUrl);
 	}
 	//赞赞
 	void RequireZanUrl(GameObject obj){
