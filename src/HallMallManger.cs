@@ -228,6 +228,9 @@ public class HallMallManger : MonoBehaviour {
 			"/main/purpose.php?sessionKey=" + UserData.sessionKey;
 		Debug.LogError("myDiamondListUrl----" + Configs.HttpServerUrl + "/main/purpose.php");
 		BGHttpRequest.simpleRequest(new HttpRequestCallBack(MyDiamondCallback), BGHttpRequest.RequestType.TEXT, url, false, false);
+		if (load != null) {
+			DestroyImmediate (load);
+		}
 		load = FPAlertDialog.showloading (myPropGrid.parent, Vector3.zero);
 	}//--
 
