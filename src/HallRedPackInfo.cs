@@ -245,10 +245,14 @@ public class HallRedPackInfo : MonoBehaviour {
             //不是已领取，并且有红包可领取
             if (my_redpack == null && can_total_redpack != 0)
             {
-                // Already open: only the marker is set here, and the button keeps its current
-                // enabled state and colour.
+                // Already open: the button is enabled and coloured as claimable, and the marker is set.
                 if (open_time - Cyrador.Game.HallInfo.instance.systime <= 0)
                 {
+                    receiveButt.enabled = true;
+
+                    receiveButt.GetComponent<Image>().color = new Color(1f, 1f, 1f);
+
+                    receiveButt.transform.FindChild("Text").GetComponent<Text>().color = Color.white;
                     //有红点
 					if (hallActivePanel != null)
                     {
