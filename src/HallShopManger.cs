@@ -448,10 +448,12 @@ public class HallShopManger : MonoBehaviour
                 }, 200);
             return;
         }
-        // Only the PayPal lists are cleared here; the iPay lists filled by shopPaypallistData are
-        // appended to on every call.
+        // Both the PayPal lists and the iPay lists filled by shopPaypallistData are cleared here
+        // before refilling.
         FPanelData.PayPalChipsItems.Clear();
         FPanelData.PayPalStonesItems.Clear();
+        FPanelData.iPayChipsItems.Clear();
+        FPanelData.iPayStonesItems.Clear();
         string str = data.ToString();
         FPanelData.shopIpayAddPaypalListStr = str;
         Hashtable ht = MiniJSON.jsonDecode(str) as Hashtable;
