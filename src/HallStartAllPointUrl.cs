@@ -120,8 +120,10 @@ public class HallStartAllPointUrl : MonoBehaviour
                         int resData = FPDateUtils.getTime(FPDateUtils.getCurTimestamp().ToString()).Day;
                         int resUserDay = FPDateUtils.getTime(fp.Usertime).Day;
 
-                        int resDataMonth = FPDateUtils.getTime(FPDateUtils.getCurTimestamp().ToString()).Month;
-                        int resUserMonth = FPDateUtils.getTime(fp.Usertime).Month;
+                        var curTime = FPDateUtils.getTime(FPDateUtils.getCurTimestamp().ToString());
+                        var userTime = FPDateUtils.getTime(fp.Usertime);
+                        int resDataMonth = curTime.Year * 12 + curTime.Month;
+                        int resUserMonth = userTime.Year * 12 + userTime.Month;
 
                         if (resUserMonth == resDataMonth)
                         {
@@ -138,8 +140,8 @@ public class HallStartAllPointUrl : MonoBehaviour
                         }
                         else
                         {
-                            // Only month numbers are compared, so a use time in December checked
-                            // in January is not treated as earlier.
+                            // Months are compared together with their years, so a use time in
+                            // December checked in January is treated as earlier.
                             if (resDataMonth > resUserMonth)
                                 fp.Usestate = "0";
                         }
