@@ -120,8 +120,8 @@ public class HallStartTurnPlateData : MonoBehaviour
         }
 
         // With no open window found, the check repeats after 5 and stops once the instance is
-        // gone.
-        if (!_isTrue)
+        // gone. The repeat is skipped while the 5-second poll is already running.
+        if (!_isTrue && !IsInvoking("AnalyTurnPlateTimeData"))
         {
             FrameDelayCall.AddTime(delegate
             {

@@ -80,5 +80,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) => EngineHost.AddInvoke(this, methodName, time, repeatRate);
         public void CancelInvoke() => EngineHost.CancelInvokes(this, null);
         public void CancelInvoke(string methodName) => EngineHost.CancelInvokes(this, methodName);
+        public bool IsInvoking(string methodName) => EngineHost.IsInvoking(this, methodName);
     }
 }

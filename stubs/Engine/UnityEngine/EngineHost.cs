@@ -422,6 +422,9 @@ namespace UnityEngine
             invokes.RemoveAll(i => i.gone);
         }
 
+        internal static bool IsInvoking(MonoBehaviour mb, string name) =>
+            invokes.Exists(i => i.owner == mb && !i.gone && i.method == name);
+
         static void RunInvokes()
         {
             foreach (var i in invokes.ToArray())
