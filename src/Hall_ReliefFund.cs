@@ -62,8 +62,8 @@ public class Hall_ReliefFund : MonoBehaviour,BGIRequestResult
             timebg2.enabled = false;
             long money = long.Parse(bankrupt["bonus"].ToString());
             nextGold = money;
-            // No CancelInvoke comes before this, so calling analyse twice runs two ticks per
-            // second.
+            // Any running countdown is cancelled first, so only one tick runs per second.
+            CancelInvoke("countdown");
             InvokeRepeating("countdown", 0, 1);
         }
         else
