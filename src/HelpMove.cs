@@ -62,7 +62,7 @@ public class HelpMove : MonoBehaviour {
         iTween.Defaults.isLocal = true;
         // isLocal is set only for this call and restored after it, so other iTween users keep the
         // default.
-        iTween.MoveTo(gameObject, new Vector3(gameObject.transform.localPosition.x + Movelength, 0, 0), 0.50f);//第一个参数，iTween对象。第二个参数, ...加上一张图的长度就能移动到下一张，可以增加缓动。第三个参数时间。第四个transform的rotation。第五个transform的scale
+        iTween.MoveTo(gameObject, new Vector3(currentX + Movelength, 0, 0), 0.50f);//第一个参数，iTween对象。第二个参数, ...加上一张图的长度就能移动到下一张，可以增加缓动。第三个参数时间。第四个transform的rotation。第五个transform的scale
         iTween.Defaults.isLocal = false;
         // currentX is updated straight away, not when the tween ends, so the bounds checks use the
         // target position.
@@ -77,7 +77,7 @@ public class HelpMove : MonoBehaviour {
     {
         isOnDrag = true;
         iTween.Defaults.isLocal = true;
-        iTween.MoveTo(gameObject, new Vector3(gameObject.transform.localPosition.x - Movelength, 0, 0), 0.50f);//第一个参数，iTween对象。第二个参数, ...加上一张图的长度就能移动到下一张，可以增加缓动。第三个参数时间。第四个transform的rotation。第五个transform的scale
+        iTween.MoveTo(gameObject, new Vector3(currentX - Movelength, 0, 0), 0.50f);//第一个参数，iTween对象。第二个参数, ...加上一张图的长度就能移动到下一张，可以增加缓动。第三个参数时间。第四个transform的rotation。第五个transform的scale
         iTween.Defaults.isLocal = false;
         currentX = currentX - Movelength;
         SetArrow();
