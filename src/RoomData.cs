@@ -155,10 +155,9 @@ public static class RoomData {
 			Clone.handleCoinsList();
 			HallInfo.instance.roomlist.Add(Clone);
 
-			// roomlistsort is keyed by roomid alone, and only the first room seen for a roomid is
-			// stored. The three-argument FindRoomByID builds a "roomid_rid_tableid" key, which
-			// this loop never inserts.
-			string _key = Clone.roomid;
+			// roomlistsort is keyed by "roomid_rid_tableid", matching the three-argument
+			// FindRoomByID, and only the first room seen for a key is stored.
+			string _key = Clone.roomid + "_" + Clone.rid.ToString() + "_" + Clone.tableid.ToString();
 			if (!roomlistsort.ContainsKey(_key))
 			{
 				roomlistsort.Add(_key, Clone);
