@@ -412,6 +412,15 @@ public class SoundsManager : MonoBehaviour
 		audios.Remove(audioname);
 	}
 	
+	private static void forget(AudioSource source)
+	{
+		List<SoundsName> keys = new List<SoundsName>();
+		foreach (KeyValuePair<SoundsName, AudioSource> pair in audios)
+			if (pair.Value == source) keys.Add(pair.Key);
+		foreach (SoundsName key in keys)
+			audios.Remove(key);
+	}
+
 	private static void play(SoundsName audioname,bool isloop = false)
 	{
 		// A cached entry whose source has become null is discarded and rebuilt.
@@ -514,6 +523,7 @@ public class SoundsManager : MonoBehaviour
 				}
 
 				soundsource = sounds[soundsStep];
+				forget(soundsource);
 				soundsource.pitch = pitch;
 				soundsource.clip = clip;
 				soundsource.volume = volume;
@@ -561,6 +571,7 @@ public class SoundsManager : MonoBehaviour
 				{
 					musicsource =  mListener.gameObject.AddComponent<AudioSource>();
 				}
+				forget(musicsource);
 				musicsource.pitch = pitch;
 				musicsource.clip = clip;
 				musicsource.volume = volume;
