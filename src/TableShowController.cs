@@ -203,7 +203,7 @@ public class TableShowController : MonoBehaviour
 				enterButton.active = false;
 				Headers.SetActive(false);
 			}
-			else if (reflect.active == false)
+			else if (value > 0.01f && reflect.active == false)
 			{
 				reflect.active = true;
 				
