@@ -8,6 +8,8 @@ using Cyrador.Game;
 public class TopBarAvatar : MonoBehaviour, BGIRequestResult
 {
 	private UITexture ut;
+	private bool headRetried;
+	private bool freshRetried;
 	
 	void Start()
 	{
@@ -19,14 +21,19 @@ public class TopBarAvatar : MonoBehaviour, BGIRequestResult
 		string url = Configs.HttpServerAvatarUrl + HallInfo.instance.player.username+"&type=large";
 
 		BJRequestURL.RequestImageUrl (url, delegate (object data) {
-			// A failed download retries at once with no limit or delay.
+			// A failed download is retried once.
 			if (data == null)
 			{
-				startDownloadHeadImage();
+				if (!headRetried)
+				{
+					headRetried = true;
+					startDownloadHeadImage();
+				}
 				return;
 			}
 			try
 			{
+				headRetried = false;
 				Texture texure = data as Texture;
 				
 				HallInfo.instance.player.MainTexture = texure;
@@ -74,15 +81,20 @@ public class TopBarAvatar : MonoBehaviour, BGIRequestResult
 	}
 	
 	/// <summary>
-	/// Retries the refresh with no limit whenever a request fails.
+	/// Retries the refresh once when a request fails.
 	/// </summary>
 	void BGIRequestResult.requestFail(int requestTag)
 	{
-		freshDownloadHeadImage();
+		if (!freshRetried)
+		{
+			freshRetried = true;
+			freshDownloadHeadImage();
+		}
 	}
 	
 	void BGIRequestResult.requestSuccessedTexture(Texture texure, int requestTag)
 	{
+		freshRetried = false;
 		if (ut == null)
 		{
 			ut = NGUITools.AddWidget<UITexture>(gameObject);
