@@ -12,10 +12,10 @@ public class UmengManager : MonoBehaviour
     }
 
 	//实现系统的api,来实现应用切换到后台切换回来后友盟的统计
-	void OnApplicationPause()
+	void OnApplicationPause(bool pauseStatus)
 	{
-		// The flag flips on every call, so pause and resume callbacks must alternate, starting
-		// with a pause.
+		// The flag follows the pause state that Unity reports on each call.
+		isPause = pauseStatus;
 		if(isPause)
 		{
 			Umeng.Analytics.onPause();
@@ -24,7 +24,6 @@ public class UmengManager : MonoBehaviour
 		{
 			Umeng.Analytics.onResume (Umeng.Analytics.AppKey, Umeng.Analytics.ChannelId);
 		}
-		isPause = !isPause;
 	}
 
 
