@@ -7,13 +7,13 @@ public class VerBundle : MonoBehaviour {
 		// With a label present, only "Ver " and the version are shown.
 		if(GetComponent<UILabel>() != null)
 			GetComponent<UILabel>().Text = "Ver " + Configs.version;
-		else{
+		else if(GetComponentInChildren<UILabel>() != null){
 			if(Localization.instance.currentLanguage == "TW"){
-				GetComponent<UILabel>().Text = "BlackJack(黑傑克的崛起) 當前版本:" + Configs.version;
+				GetComponentInChildren<UILabel>().Text = "BlackJack(黑傑克的崛起) 當前版本:" + Configs.version;
 			}else if(Localization.instance.currentLanguage == "English"){
-				GetComponent<UILabel>().Text = "BlackJack Current Version:" + Configs.version;
+				GetComponentInChildren<UILabel>().Text = "BlackJack Current Version:" + Configs.version;
 			}else if(Localization.instance.currentLanguage == "CN"){
-				GetComponent<UILabel>().Text = "BlackJack(黑杰克的崛起) 当前版本:" + Configs.version;
+				GetComponentInChildren<UILabel>().Text = "BlackJack(黑杰克的崛起) 当前版本:" + Configs.version;
 			}
 		}
 	}
