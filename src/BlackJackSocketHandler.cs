@@ -274,6 +274,8 @@ public class BlackJackSocketHandler : MonoBehaviour, BGISocket
                 if (pingTimeoutTimes >= 2)
                 {
                     Debug.LogWarning("################超时未收到时间ping两次:干");
+                    pingTimeoutTimes = 0;
+                    startSendPingPong = false;
                     testBreak();
                 }
             }
@@ -310,6 +312,8 @@ public class BlackJackSocketHandler : MonoBehaviour, BGISocket
 
     void OnDestroy()
     {
+        if (onlyone != null && onlyone != this)
+            return;
         disconnect();
     }
 
