@@ -492,15 +492,14 @@ public class BJGameSceneManager : MonoBehaviour
             int nid = int.Parse(emoData["nSmillieID"].ToString());
             string animPath = "";
 
-            // Small emotes build the frame file name by appending the id to a fixed prefix. For
-            // example, id 5 becomes "EmoAnimPrefab/1_005.gif", so ids of two digits or more
-            // produce a different pattern.
+            // Small emotes zero-pad the id to three digits after "1_", so id 5 becomes
+            // "EmoAnimPrefab/1_005.gif" and id 12 "EmoAnimPrefab/1_012.gif".
             if (ntype == 0)//小表情
             {
                 animPath = "EmoAnimPrefab/RunEmoAnimPrefab";
                 currEmoAnim = Instantiate(Resources.Load(animPath)) as GameObject;
                 var gif = currEmoAnim.GetComponent<GifTexture>();
-                gif.m_GifFileName = "EmoAnimPrefab/1_00" + nid + ".gif";
+                gif.m_GifFileName = "EmoAnimPrefab/1_" + nid.ToString("000") + ".gif";
                 gif._playGifing = true;
                 gif.setDelay = 0.08f;
                 gif.totalTimes = 2;
