@@ -67,10 +67,11 @@ public class HallStartBastData : MonoBehaviour
                     HallInfo.instance.pointInfo.activePointNum -= 1;
                 }
             }
+            bool alreadyAsked = _timeState == TimeState.endTime;
+            // The state stays endTime, so a reply that still holds no upcoming window asks no more.
             _timeState = TimeState.endTime;
-            // Once the window is past, the times are fetched again; a reply with the same past
-            // window loops straight back here.
-            RequireBastTimeUrl();
+            if (!alreadyAsked)
+                RequireBastTimeUrl();
         }
     }
     private int open_time;
