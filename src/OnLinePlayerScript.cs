@@ -192,9 +192,7 @@ public class OnLinePlayerScript : MonoBehaviour {
 		}
 		GameObject item=sortOnlineItems[id];
 		// Removing a row that OnlineFriend does not hold is a no-op for List.Remove.
-		if(FPanelData.isMyFriend(id)){
-			OnlineFriend.Remove(item);
-		}
+		OnlineFriend.Remove(item);
 		Destroy(item);
 		sortOnlineItems.Remove(id);
 		modify=true;
