@@ -59,9 +59,8 @@ public class FpBase_bankInfo : MonoBehaviour
 	    }
 	    private void bankCallBack(System.Object data) {
 
-			// A null response returns here, so the loading overlay and hidden panel stay as they
-			// are.
-			if (data == null) {	return; }
+			// A null response removes the loading overlay and returns; the panel stays hidden.
+			if (data == null) { deletLoading(); return; }
 			deletLoading();
 	        String result = data.ToString();          
 	       
