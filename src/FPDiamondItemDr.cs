@@ -235,13 +235,16 @@ public class FPDiamondItemDr : MonoBehaviour, BGIRequestResult
 			deadDay.Text = "[B04100]" + Math.Ceiling(((double)Convert.ToInt64(diamondInfo.Deadline) - FPDateUtils.getCurTimestamp()) / 86400.0) + "[-]";
 			dailyChips.Text = "[B04100]" + NumberUtil.formatLongNumber(diamondInfo.Bonuschips, 0) + "[-]";
 			receiveBtn.transform.Find("Label").GetComponent<UILabel>().Text = Localization.instance.Get("diamond_receive_btn");
-			// Only the day and month of now and of Usertime are compared. If Usertime is in the
-			// same month on an earlier day, or in an earlier month, the claim button is enabled.
+			// The day, and the month counted with its year, of now and of Usertime are compared. If
+			// Usertime is in the same month on an earlier day, or in an earlier month, the claim
+			// button is enabled.
 			// On the same day it shows as already claimed and its collider is off.
 			int curDay = FPDateUtils.getTime(FPDateUtils.getCurTimestamp().ToString()).Day;
 			int useDay = FPDateUtils.getTime(diamondInfo.Usertime).Day;
-			int curMonth = FPDateUtils.getTime(FPDateUtils.getCurTimestamp().ToString()).Month;
-			int useMonth = FPDateUtils.getTime(diamondInfo.Usertime).Month;
+			DateTime curTime = FPDateUtils.getTime(FPDateUtils.getCurTimestamp().ToString());
+			DateTime useTime = FPDateUtils.getTime(diamondInfo.Usertime);
+			int curMonth = curTime.Year * 12 + curTime.Month;
+			int useMonth = useTime.Year * 12 + useTime.Month;
 			// When useMonth is greater than curMonth, neither branch runs, and the button keeps
 			// whatever state the prefab had.
 			if (useMonth == curMonth)
