@@ -274,6 +274,8 @@ public class BlackJackSocketHandler : MonoBehaviour, BGISocket
                 if (pingTimeoutTimes >= 2)
                 {
                     Debug.LogWarning("################超时未收到时间ping两次:干");
+                    pingTimeoutTimes = 0;
+                    startSendPingPong = false;
                     testBreak();
                 }
             }
@@ -310,6 +312,8 @@ public class BlackJackSocketHandler : MonoBehaviour, BGISocket
 
     void OnDestroy()
     {
+        if (onlyone != null && onlyone != this)
+            return;
         disconnect();
     }
 
@@ -369,9 +373,12 @@ public class BlackJackSocketHandler : MonoBehaviour, BGISocket
         else
         {
             // A message needs a 9-character numeric head and at least one body character. Shorter
-            // ones return without being popped, so they stay at the head of the queue.
+            // ones are popped and dropped so they cannot block the queue.
             if (reversedStr.Length <= 9)
+            {
+                popMsgData();
                 return;
+            }
             int headStr = 0;
             try
             {
@@ -381,6 +388,7 @@ public class BlackJackSocketHandler : MonoBehaviour, BGISocket
             {
                 Debuger.log("read head error");
                 Debuger.log(e.ToString());
+                popMsgData();
                 return;
             }
 
