@@ -222,13 +222,13 @@ public class GameEmoManager : MonoBehaviour {
             // seat.
             if (nSmillieType == 0)
             {
-                GifTexture temporGif = animGif.GetComponent<GifTexture>();
+                GifTexture emoGif = animGif.GetComponent<GifTexture>();
                 // The ID is zero-padded to three digits after "1_", so 5 gives "1_005.gif" and 12
                 // gives "1_012.gif".
-                temporGif.m_GifFileName = "EmoAnimPrefab/1_" + nSmillieID.ToString("000") + ".gif";
-                temporGif._playGifing = true;
-                temporGif.GifInit();
-                temporGif._playEndBack = (GameObject _obj) =>
+                emoGif.m_GifFileName = "EmoAnimPrefab/1_" + nSmillieID.ToString("000") + ".gif";
+                emoGif._playGifing = true;
+                emoGif.GifInit();
+                emoGif._playEndBack = (GameObject _obj) =>
                 {
                 };
                 Debug.LogError("nSmillieID---" + nSmillieID);
