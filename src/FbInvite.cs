@@ -12,9 +12,9 @@ public class FbInvite : MonoBehaviour {
 	void Update () {
 	}
 	private void OnClick(){
-		ExternalInterface.callExtern(2,abc);
+		ExternalInterface.callExtern(2,onInviteReply);
 	}
 	
-	private void abc(string data){
+	private void onInviteReply(string data){
 	}
 }
