@@ -739,12 +739,12 @@ public class BJTaskServerSocketHandler : MonoBehaviour,BGISocket
             Hashtable jsonObjs = MiniJSON.jsonDecode(msg) as Hashtable;
             if (jsonObjs == null)
                 return;
-            string info = Convert.ToString(jsonObjs["info"].ToString());
+            string info = jsonObjs["info"].ToString();
             int type = Convert.ToInt32(jsonObjs["type"].ToString());
             //0:系统喇叭 1:红包喇叭 2:公告 3:维护
             if (type == 0)
             {
-                string lage = Convert.ToString(jsonObjs["lage"].ToString());
+                string lage = jsonObjs["lage"].ToString();
                 string langeStr2 = string.Empty;
                 // Both branches show the same board, so the language check does not change the
                 // output.
@@ -803,8 +803,8 @@ public class BJTaskServerSocketHandler : MonoBehaviour,BGISocket
         if (jsonObjs == null)
             return;
         
-        string from = Convert.ToString(jsonObjs["fun"].ToString());
-        string text = Convert.ToString(jsonObjs["msg"].ToString());
+        string from = jsonObjs["fun"].ToString();
+        string text = jsonObjs["msg"].ToString();
         int type = Convert.ToInt32(jsonObjs["type"].ToString());//2 小喇叭聊天
 
         NChatMsg chatmsg = new NChatMsg(null);
