@@ -192,7 +192,7 @@ public class BJGameSceneManager : MonoBehaviour
             SoundsManager.Start_Game();
             int haveTime = System.Convert.ToInt32(gameStatus["costTime"]);
             int allTime = System.Convert.ToInt32(gameStatus["totalTime"]);
-            this.handleBettingWait((int)allTime, (int)haveTime);
+            this.handleBettingWait(allTime, haveTime);
 
             int roomType = HallInfo.instance.currentRoomInfo.roomtype;
             // Room types start at 1 while roomlist is zero-based, so type 1 reads roomlist[0]; a

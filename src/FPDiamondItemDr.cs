@@ -358,7 +358,7 @@ public class FPDiamondItemDr : MonoBehaviour, BGIRequestResult
 					ChangeDiamondItem1(trans, "FP_MyDiamondItemPrefab(Clone)", pos, 0f, false);
 					for (int i = 0; i < FPPropManager.Instance.myDiamondList.Count; i++)
 					{
-						ChangeDiamondItem1(trans, "MyDiamond_" + i, pos, -204f - 76f * (float)i, true);
+						ChangeDiamondItem1(trans, "MyDiamond_" + i, pos, -204f - 76f * i, true);
 					}
 				}
 			}
@@ -374,7 +374,7 @@ public class FPDiamondItemDr : MonoBehaviour, BGIRequestResult
 					ChangeDiamondItem1(trans, "FP_MyDiamondItemPrefab(Clone)", pos, 0f, true);
 					for (int j = 0; j < FPPropManager.Instance.myDiamondList.Count; j++)
 					{
-						ChangeDiamondItem1(trans, "MyDiamond_" + j, pos, 0f - 76f * (float)j, true);
+						ChangeDiamondItem1(trans, "MyDiamond_" + j, pos, 0f - 76f * j, true);
 					}
 				}
 				myinformation.gameObject.SetActive(false);

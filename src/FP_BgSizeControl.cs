@@ -17,15 +17,15 @@ public class FP_BgSizeControl : MonoBehaviour {
         if (bg != null)
         {
             // The full screen size in pixels is used as the scale.
-            bg.transform.localScale = new Vector3((float)Screen.width, (float)Screen.height, 0);
+            bg.transform.localScale = new Vector3(Screen.width, Screen.height, 0);
         }
         if (line1 != null)
         {
-            line1.transform.localScale = new Vector3((float)Screen.width, 4, 0);
+            line1.transform.localScale = new Vector3(Screen.width, 4, 0);
         }
         if (line2 != null)
         {
-            line2.transform.localScale = new Vector3((float)Screen.width, 4, 0);
+            line2.transform.localScale = new Vector3(Screen.width, 4, 0);
         }
         if (MM != null)
         {

@@ -106,7 +106,7 @@ public class FpBase_bankInfo : MonoBehaviour
 				}
 				// Child rows were removed with DestroyImmediate, so childCount here counts only
 				// the rows just built plus any other children.
-				recordParent.GetComponent<UpdateGrid_WidthOrHight>().refashGrid((int)recordParent.childCount);
+				recordParent.GetComponent<UpdateGrid_WidthOrHight>().refashGrid(recordParent.childCount);
 	        }else{
 				tipTxt.enabled = true;
 				FPAlertDialog.showDialog(gameObject, null, FPAlertDialog.AlertStyle.Warnning, content, true);
@@ -193,7 +193,7 @@ public class FpBase_bankInfo : MonoBehaviour
 						item.flag = i + 1;
 						row.GetComponent<BankRecordInfo>().bankRecord = item;
 					}
-					recordParent.GetComponent<UpdateGrid_WidthOrHight>().refashGrid((int)recordParent.childCount);
+					recordParent.GetComponent<UpdateGrid_WidthOrHight>().refashGrid(recordParent.childCount);
 		        }else{
 					FPAlertDialog.showDialog(gameObject, null, FPAlertDialog.AlertStyle.Warnning, content, true);
 		        }

@@ -108,7 +108,7 @@ public class HallGameChatManager : MonoBehaviour
 		for (int i = chatText.Count - 1; i >= 0; i--) {
 			GameObject a1 = chatText [i] as GameObject;
 			Vector3 tmpPositon = new Vector3 (0, h, -2);
-			h -= (int)a1.GetComponent<HallGameChatTextLine> ().lineHeight;
+			h -= a1.GetComponent<HallGameChatTextLine> ().lineHeight;
 			//行间距+2
 			h -= 2;
 			a1.transform.localPosition = tmpPositon;

@@ -53,7 +53,7 @@ public class HallGameChatTextLine : MonoBehaviour
 				} else if (body.fromid == HallInfo.instance.player.uid) {
 					name = string.Format (LangPack.getLang ("chat_tosome", "你對{0}說:"), body.tonick);
 				}
-			} else if (body.type == (int)NChatMsg.TYPE_RESULT_SYSTEM || body.fromid == 0) {
+			} else if (body.type == NChatMsg.TYPE_RESULT_SYSTEM || body.fromid == 0) {
 				name = LangPack.getLang ("chat_system", "系統:");
 			}
 			type = body.type;
