@@ -223,8 +223,7 @@ public class HallShopManger : MonoBehaviour
         {
             Hashtable jsonItem = list[i] as Hashtable;
             FPPayItem fpSignItem = new FPPayItem();
-            Hashtable ht2 = new Hashtable();
-            ht2 = ObjectUtils.getMapList(fpSignItem);
+            Hashtable ht2 = ObjectUtils.getMapList(fpSignItem);
             if (jsonItem.ContainsKey("hot"))
             {
                 string hot = System.Convert.ToString(jsonItem["hot"]);
@@ -347,8 +346,7 @@ public class HallShopManger : MonoBehaviour
         {
             Hashtable jsonItem = list[i] as Hashtable;
             FPPayItem fppa = new FPPayItem();
-            Hashtable ht2 = new Hashtable();
-            ht2 = ObjectUtils.getMapList(fppa);
+            Hashtable ht2 = ObjectUtils.getMapList(fppa);
             ObjectUtils.copyValues(list[i], fppa, ht2, false);
             fppa.channel = _channel;
             // The request and callback URLs are stored in the return and cancel fields, matching
@@ -364,8 +362,7 @@ public class HallShopManger : MonoBehaviour
         {
             Hashtable jsonItem = list2[j] as Hashtable;
             FPPayItem fpST = new FPPayItem();
-            Hashtable ht2 = new Hashtable();
-            ht2 = ObjectUtils.getMapList(fpST);
+            Hashtable ht2 = ObjectUtils.getMapList(fpST);
             ObjectUtils.copyValues(list2[j], fpST, ht2, false);
             fpST.channel = _channel;
             fpST.return_url = _request_url;
@@ -403,10 +400,9 @@ public class HallShopManger : MonoBehaviour
 
         for (int i = 0; i < listNum; i++)
         {
-            Hashtable ht2 = new Hashtable();
             FPPayItem fpSignItem = new FPPayItem();
             Hashtable jsonItem = datalist[i] as Hashtable;
-            ht2 = ObjectUtils.getMapList(fpSignItem);
+            Hashtable ht2 = ObjectUtils.getMapList(fpSignItem);
             ObjectUtils.copyValues(datalist[i], fpSignItem, ht2, false);
             // The "_new" fields replace whatever purpose and name copyValues set; a missing key
             // converts to an empty string.
@@ -475,9 +471,8 @@ public class HallShopManger : MonoBehaviour
             // throws.
             for (int i = 0; i < list.Count; i++)
             {
-                Hashtable ht2 = new Hashtable();
                 FPPayItem fppa = new FPPayItem();
-                ht2 = ObjectUtils.getMapList(fppa);
+                Hashtable ht2 = ObjectUtils.getMapList(fppa);
                 ObjectUtils.copyValues(list[i], fppa, ht2, false);
                 fppa.channel = _channel;
                 fppa.return_url = _return_url;
@@ -490,8 +485,7 @@ public class HallShopManger : MonoBehaviour
             for (int i = 0; i < list2.Count; i++)
             {
                 FPPayItem fpST = new FPPayItem();
-                Hashtable ht2 = new Hashtable();
-                ht2 = ObjectUtils.getMapList(fpST);
+                Hashtable ht2 = ObjectUtils.getMapList(fpST);
                 ObjectUtils.copyValues(list2[i], fpST, ht2, false);
                 fpST.channel = _channel;
                 fpST.return_url = _return_url;
@@ -516,9 +510,8 @@ public class HallShopManger : MonoBehaviour
             // 筹码
             for (int i = 0; i < list.Count; i++)
             {
-                Hashtable ht2 = new Hashtable();
                 FPPayItem fppa = new FPPayItem();
-                ht2 = ObjectUtils.getMapList(fppa);
+                Hashtable ht2 = ObjectUtils.getMapList(fppa);
                 ObjectUtils.copyValues(list[i], fppa, ht2, false);
                 fppa.channel = _channel;
                 fppa.return_url = _request_url;
@@ -531,8 +524,7 @@ public class HallShopManger : MonoBehaviour
             for (int i = 0; i < list2.Count; i++)
             {
                 FPPayItem fpST = new FPPayItem();
-                Hashtable ht2 = new Hashtable();
-                ht2 = ObjectUtils.getMapList(fpST);
+                Hashtable ht2 = ObjectUtils.getMapList(fpST);
                 ObjectUtils.copyValues(list2[i], fpST, ht2, false);
                 fpST.channel = _channel;
                 fpST.return_url = _request_url;
