@@ -10,11 +10,10 @@ using UnityEngine;
 public class FPPropManager : MonoBehaviour, BGIRequestResult
 {
     /// <summary>
-    /// Request tags passed to BGHttpRequest; requestSuccessed dispatches on the same values 1 and
-    /// 2.
+    /// Request tags passed to BGHttpRequest; requestSuccessed dispatches on the same tags.
     /// </summary>
     private const int diamondListTag = 1;
-    private const int diamondListTag1 = 2;
+    private const int myDiamondListTag = 2;
     public static FPPropManager Instance = null;
     public GameObject diamondItemParent;
     public GameObject diamondItemPrefab;
@@ -146,8 +145,8 @@ public class FPPropManager : MonoBehaviour, BGIRequestResult
     {
         string url = Configs.HttpServerUrl + "/main/purpose.php?sessionKey=" + UserData.sessionKey;
         Debug.Log("DiamondListReq----" + Configs.HttpServerUrl + "/main/purpose.php");
-        // Tag 1 response fills both the shop list and the owned list.
-        BGHttpRequest.newRequest(this, BGHttpRequest.RequestType.TEXT, url, 1, 20f, false, false);
+        // The diamondListTag response fills both the shop list and the owned list.
+        BGHttpRequest.newRequest(this, BGHttpRequest.RequestType.TEXT, url, diamondListTag, 20f, false, false);
         // The loading overlay is removed by the reply handlers or, failing that, after the same 20
         // seconds given as the request timeout.
         Loading = Instantiate(Resources.Load("Load(login)")) as GameObject;
@@ -158,11 +157,11 @@ public class FPPropManager : MonoBehaviour, BGIRequestResult
 
     public void DiamondListReq1()
     {
-        // Sends the session key as "sk", not "sessionKey" as in DiamondListReq, and uses tag 2,
-        // which refreshes only the owned list.
+        // Sends the session key as "sk", not "sessionKey" as in DiamondListReq, and uses
+        // myDiamondListTag, which refreshes only the owned list.
         string url = Configs.HttpServerUrl + "/main/purpose.php?sk=" + UserData.sessionKey;
         Debug.Log("MyDiamondListReq------list =" + Configs.HttpServerUrl + "/main/purpose.php");
-        BGHttpRequest.newRequest(this, BGHttpRequest.RequestType.TEXT, url, 2, 20f, false, false);
+        BGHttpRequest.newRequest(this, BGHttpRequest.RequestType.TEXT, url, myDiamondListTag, 20f, false, false);
         Loading = Instantiate(Resources.Load("Load(login)")) as GameObject;
         Invoke("DeleteLoad", 20f);
 
@@ -529,11 +528,11 @@ public class FPPropManager : MonoBehaviour, BGIRequestResult
         DeleteLoad();
         switch (requestTag)
         {
-            case 1:
+            case diamondListTag:
                 AnalyzeDiamondListData(responeStr);
                 break;
 
-            case 2:
+            case myDiamondListTag:
                 AnalyzeDiamondListData1(responeStr);
                 break;
 
