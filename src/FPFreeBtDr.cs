@@ -8,10 +8,10 @@ using UnityEngine;
 public class FPFreeBtDr : MonoBehaviour, BGIRequestResult {
 		
 	/// <summary>
-	/// Tags 0x1 and 0x2 both use the config request. 0x1 is the automatic fetch at start and 0x2 is
-	/// the user click, which always opens the panel.
+	/// ReqAutoFrTag and ReqManualFrTag both use the config request. ReqAutoFrTag is the automatic
+	/// fetch at start and ReqManualFrTag is the user click, which always opens the panel.
 	/// </summary>
-	private const int ReqCardFrTag = 0x1;
+	private const int ReqAutoFrTag = 0x1;
 		
 	private const int ReqManualFrTag = 0x2;
 		
@@ -37,11 +37,11 @@ public class FPFreeBtDr : MonoBehaviour, BGIRequestResult {
 	UnityEngine.Debug.Log(responeStr);
 	// The loading object is removed before dispatch, so it goes away whatever the tag.
 	this.DeleteLoad();
-	if (requestTag == 0x1) {
-		this.analyzeData(responeStr, 0x1);
-	} else if (requestTag == 0x2) {
-		this.analyzeData(responeStr, 0x2);
-	} else if (requestTag == 0x3) {
+	if (requestTag == ReqAutoFrTag) {
+		this.analyzeData(responeStr, ReqAutoFrTag);
+	} else if (requestTag == ReqManualFrTag) {
+		this.analyzeData(responeStr, ReqManualFrTag);
+	} else if (requestTag == ReqFreeGolds) {
 		this.dealFreeGolds(responeStr);
 	}
 		}
@@ -49,7 +49,7 @@ public class FPFreeBtDr : MonoBehaviour, BGIRequestResult {
 		void BGIRequestResult.requestFail(int requestTag)
 {
 	this.DeleteLoad();
-	if (requestTag == 0x1) {
+	if (requestTag == ReqAutoFrTag) {
 		UnityEngine.Debug.Log("FPMyBankBtDriver get content  fail!");
 	}
 		}
@@ -93,7 +93,7 @@ public class FPFreeBtDr : MonoBehaviour, BGIRequestResult {
        
 	// The first fetch is delayed by 0.6 s after Start.
 	FrameDelayCall.AddTime((() => {
-		this.getData(0x1);
+		this.getData(ReqAutoFrTag);
 	}), 0.6f, null, false, false);
 		}
 		
@@ -109,7 +109,7 @@ public class FPFreeBtDr : MonoBehaviour, BGIRequestResult {
 	// Without cached rewards the click fetches config first and opens the panel from the response,
 	// otherwise it reuses the cache.
 	if (this.reward == null) {
-		this.getData(0x2);
+		this.getData(ReqManualFrTag);
 	} else {
 		this.startPanel(this.day, this.reward, this.islogin, this.dailyRewardStones);
 	}
@@ -130,14 +130,14 @@ public class FPFreeBtDr : MonoBehaviour, BGIRequestResult {
 	this.day = hashtable["day"].ToString();
 	this.reward = arrayList;
 	this.dailyRewardStones = System.Convert.ToInt32(data["DailyRewardStones"]);
-	if (requestTag == 1) {
+	if (requestTag == ReqAutoFrTag) {
 		// On the automatic fetch the panel opens only when today is not yet claimed ("0").
 		if (this.islogin == "0") {
 			this.startPanel(this.day, this.reward, this.islogin, this.dailyRewardStones);
 			// The relief fund gift is requested only on this unclaimed automatic path.
 			Hall_ReliefFund.intance.getGift();
 		}
-	} else if (requestTag == 2) {
+	} else if (requestTag == ReqManualFrTag) {
 		this.startPanel(this.day, this.reward, this.islogin, this.dailyRewardStones);
 		if (this.islogin == "0") {
 			FPAlertDialog.showDialog(base.gameObject, null, FPAlertDialog.AlertStyle.Warnning
@@ -179,7 +179,7 @@ public class FPFreeBtDr : MonoBehaviour, BGIRequestResult {
 {
 	string httpUrl = Configs.HttpServerUrl + "/main/daily.php?ac=getbonus&sk=" + UserData.sessionKey;
 	UnityEngine.Debug.Log("getgoldsUrl=" + Configs.HttpServerUrl + "/main/daily.php?ac=getbonus");
-	BGHttpRequest.newRequest(this, BGHttpRequest.RequestType.TEXT, httpUrl, 0x3, 20.0f, false, false);
+	BGHttpRequest.newRequest(this, BGHttpRequest.RequestType.TEXT, httpUrl, ReqFreeGolds, 20.0f, false, false);
 		}
 		
 		private void dealFreeGolds(string responeStr)
