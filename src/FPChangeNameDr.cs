@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// </summary>
 public class FPChangeNameDr : MonoBehaviour, BGIRequestResult
 {
-    private const int GetBaseInfoTag = 0x1;
+    private const int RenameTag = 0x1;
 
     public InputField InputName;
 
@@ -23,8 +23,8 @@ public class FPChangeNameDr : MonoBehaviour, BGIRequestResult
 
     void BGIRequestResult.requestSuccessed(string responeStr, int requestTag)
     {
-        // Only the rename request uses tag 0x1; any other tag is ignored.
-        if (requestTag != 0x1)
+        // Only the rename request uses RenameTag; any other tag is ignored.
+        if (requestTag != RenameTag)
         {
             return;
         }
@@ -65,7 +65,7 @@ public class FPChangeNameDr : MonoBehaviour, BGIRequestResult
     {
         // This message is shared with other request handlers, so it does not identify this dialog.
         Debug.Log("FPMyBankBtDriver get content  fail!");
-        if (requestTag == 0x1)
+        if (requestTag == RenameTag)
         {
             // A transport failure closes the dialog without any alert, so the player is not told
             // why.
@@ -114,7 +114,7 @@ public class FPChangeNameDr : MonoBehaviour, BGIRequestResult
                 + "&nickname=" + WWW.EscapeURL(text);
             // Only the base URL is logged, keeping the session key out of the log.
             Debug.Log("changeNameUrl---" + Configs.HttpServerUrl + "/mobile/rest.php?ac=rename");
-            BGHttpRequest.newRequest(this, BGHttpRequest.RequestType.TEXT, httpUrl, 0x1, 20.0f, false, false);
+            BGHttpRequest.newRequest(this, BGHttpRequest.RequestType.TEXT, httpUrl, RenameTag, 20.0f, false, false);
             Progress.SetActive(true);
             // Hiding both buttons blocks a second rename or a close while the request is in
             // flight.
