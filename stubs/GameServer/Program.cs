@@ -47,7 +47,7 @@ namespace GameServer
 			s.chat = new ChatServer(s);
 			Web.Register(s);
 			HallWeb.Register(s);
-			Hall2Web.Register(s);
+			HallSocialWeb.Register(s);
 			FpWeb.Register(s);
 			Table2Web.Register(s);
 			s.ports = new Ports();

@@ -85,7 +85,7 @@ namespace GameServer
 		public int startStones = 50;	// a card and a polish card in the mall
 		public int spinStones = 5;		// gems a spin of the wheel costs (TurnTable takes 5 off locally)
 		public readonly HallState hall = new HallState();	// shop, mall, wheel, sign-in, relief, special rooms (Hall/)
-		public readonly Hall2State hall2 = new Hall2State();	// mail, friends, ranks, likes, red packs, activities (Hall2/)
+		public readonly HallSocialState hallSocial = new HallSocialState();	// mail, friends, ranks, likes, red packs, activities (Hall/)
 		public readonly FpState fp = new FpState();	// bank log, VIP rebate (Fp/)
 		public readonly Table2State table2 = new Table2State();	// the table's chest, offer, gifts and rules (Table2/)
 		int nextUid = 10001;

@@ -29,7 +29,7 @@
 //     <channels>[{"roomid","tablename","onlineMaxNum","maxBanker","index","minbosscoin","lmchip":"lo|hi","base","betLeast",
 //                 "minBringChip","maxBringChip","chipset":"a|b|..","rid","roomtype","name","infoid"} (all strings)]</channels> → RoomData.analyzeChannelInfo
 //     <coins>[100,500,..]</coins>                                      → RoomData.analyzeCoinsList
-//     <turnplate>{"turn_plate","stones","room_type","roomtype":[..],"task":0|1,"product":[8 wheel labels],"show_agent","ActiveNew","activity_time":[{start_time,end_time}] (Hall2Web.WheelWindows)}</turnplate> → RoomData.analyzeturnPlateList
+//     <turnplate>{"turn_plate","stones","room_type","roomtype":[..],"task":0|1,"product":[8 wheel labels],"show_agent","ActiveNew","activity_time":[{start_time,end_time}] (HallSocialWeb.WheelWindows)}</turnplate> → RoomData.analyzeturnPlateList
 //     <tuser>n</tuser>                                                 → RoomData.analyzeTuserData
 //     <user>{same as the login's "user"}</user>                        → HallInfo.instance.player (Global.reloadUserInfo)
 //     <items>[{name,pid,pstones,pchips,purpose,bonuscharms,bonuschips}]</items> → UserData.analyzeItems (the table's gifts 1..6)
@@ -166,7 +166,7 @@ namespace GameServer
 					Hashtable turnplate = new Hashtable {
 						{"turn_plate", p.turnPlate}, {"stones", state.spinStones}, {"room_type", p.roomtype}, {"roomtype", roomtypes},
 						{"task", state.taskServer ? 1 : 0}, {"product", HallWeb.WheelLabels(state.hall)}, {"show_agent", 0}, {"ActiveNew", 0},
-						{"activity_time", Hall2Web.WheelWindows(state.hall2)}
+						{"activity_time", HallSocialWeb.WheelWindows(state.hallSocial)}
 					};
 					ArrayList roomservices = new ArrayList {
 						new Hashtable { {"host", "127.0.0.1"}, {"port", server.ports.room} },

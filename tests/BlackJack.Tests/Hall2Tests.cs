@@ -46,16 +46,16 @@ public class Hall2Tests
 		FPEmailManager mail = null;
 		Assert.True(EngineHost.RunUntil(() => (mail = FPEmailManager.intance) != null && mail.sysprefabsList.Count == 1, 10));
 		EngineHost.Click(mail.sysButt.gameObject);
-		Assert.True(EngineHost.RunUntil(() => mail.emailMsg.text == State.hall2.welcomeText, 10));
+		Assert.True(EngineHost.RunUntil(() => mail.emailMsg.text == State.hallSocial.welcomeText, 10));
 
 		long golds = HallInfo.instance.player.golds;
 		EngineHost.Click(mail.quickCollectButt.gameObject);
-		Assert.True(EngineHost.RunUntil(() => HallInfo.instance.player.golds == golds + State.hall2.welcomeGolds, 10));
+		Assert.True(EngineHost.RunUntil(() => HallInfo.instance.player.golds == golds + State.hallSocial.welcomeGolds, 10));
 		Assert.Equal("0", mail.chipPrize.text);
 		lock (State.Lock)
 		{
-			Assert.Equal(golds + State.hall2.welcomeGolds, me.golds);
-			Assert.Equal(0, State.hall2.Of(me.uid).mails[0].golds);
+			Assert.Equal(golds + State.hallSocial.welcomeGolds, me.golds);
+			Assert.Equal(0, State.hallSocial.Of(me.uid).mails[0].golds);
 		}
 	}
 
@@ -141,8 +141,8 @@ public class Hall2Tests
 			GameServer.Player ann = State.NewPlayer("Ann"), ben = State.NewPlayer("Ben");
 			ann.golds = 5000;
 			ben.golds = 900000;
-			State.hall2.MakeFriends(me.uid, ann.uid);
-			State.hall2.MakeFriends(me.uid, ben.uid);
+			State.hallSocial.MakeFriends(me.uid, ann.uid);
+			State.hallSocial.MakeFriends(me.uid, ben.uid);
 		}
 		InHall(device);
 		EngineHost.Click(HallButtEvent.intance.friendButt.gameObject);

@@ -184,15 +184,15 @@ namespace GameServer
 			foreach (Player p in state.players.Values)
 				if (p.username == username)
 					to = p;
-			Hall2Player mine = state.hall2.Of(c.player.uid);
+			HallSocialPlayer mine = state.hallSocial.Of(c.player.uid);
 			int rel = to == null ? -2 : to == c.player ? -1 : mine.friends.Contains(to.uid) ? -3
-				: mine.friends.Count >= state.table2.maxFriends || state.hall2.Of(to.uid).friends.Count >= state.table2.maxFriends ? -4 : 0;
+				: mine.friends.Count >= state.table2.maxFriends || state.hallSocial.Of(to.uid).friends.Count >= state.table2.maxFriends ? -4 : 0;
 			Hashtable reply = new Hashtable { {"fusername", username}, {"ntype", 0}, {"nrel", rel}, {"username", c.player.username},
 				{"fnickname", to == null ? string.Empty : Uri.EscapeDataString(to.nickname)} };
 			c.Send(GLID_BACCARAT_FRIEND, reply);
 			if (rel != 0)
 				return;
-			state.hall2.MakeFriends(c.player.uid, to.uid);
+			state.hallSocial.MakeFriends(c.player.uid, to.uid);
 			Send(t, to, GLID_BACCARAT_FRIEND, new Hashtable { {"fusername", c.player.username}, {"ntype", 0}, {"nrel", 0},
 				{"username", to.username}, {"fnickname", Uri.EscapeDataString(c.player.nickname)} });
 		}
@@ -369,7 +369,7 @@ namespace GameServer
 				Player p = t.round[i].player;
 				Hashtable entry = (Hashtable)players[i];
 				long total = Convert.ToInt64(entry["total"]);
-				Hall2Player h = state.hall2.Of(p.uid);
+				HallSocialPlayer h = state.hallSocial.Of(p.uid);
 				h.rounds++;
 				h.wins += total > 0 ? 1 : 0;
 				h.winChanges += total;

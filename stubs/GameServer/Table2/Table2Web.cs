@@ -53,7 +53,7 @@ namespace GameServer
 
 		static Hashtable Personal(ServerState state, Player p)
 		{
-			Hall2Player h = state.hall2.Of(p.uid);
+			HallSocialPlayer h = state.hallSocial.Of(p.uid);
 			return new Hashtable { {"level", p.level}, {"uid", p.uid}, {"nickname", p.nickname}, {"username", p.username},
 				{"exps", p.exp}, {"rounds", h.rounds}, {"wins", h.wins}, {"golds", p.golds}, {"vip", p.vip}, {"seniorVip", 0} };
 		}

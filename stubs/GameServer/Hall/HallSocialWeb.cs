@@ -1,4 +1,4 @@
-// The hall's social HTTP answers, from ServerState and its Hall2State. The session key comes
+// The hall's social HTTP answers, from ServerState and its HallSocialState. The session key comes
 // as sk or sessionKey; an unknown one gets 403, an unknown ac 404.
 //
 //   /main/mail.php          (no ac)      → {maillist:[{toid,pid,username,nickname,fromid,gender,golds,sendtime,readtime,dateline,state,title,ps}]}
@@ -27,7 +27,7 @@ using System.Collections.Generic;
 
 namespace GameServer
 {
-	public static class Hall2Web
+	public static class HallSocialWeb
 	{
 		public static void Register(Server server)
 		{
@@ -48,7 +48,7 @@ namespace GameServer
 
 		static object Mail(ServerState state, Player p, HttpRequest r)
 		{
-			Hall2Player me = state.hall2.Of(p.uid);
+			HallSocialPlayer me = state.hallSocial.Of(p.uid);
 			Mail m = me.mails.Find(x => x.pid.ToString() == r.Arg("pid"));
 			switch (r.Arg("ac"))
 			{
@@ -96,13 +96,13 @@ namespace GameServer
 
 		static object SendOut(ServerState state, Player p, HttpRequest r)
 		{
-			Hall2State h2 = state.hall2;
+			HallSocialState social = state.hallSocial;
 			long golds;
 			int toid;
 			Player to;
 			string ps = r.Arg("ps") ?? string.Empty;
-			if (!long.TryParse(string.IsNullOrEmpty(r.Arg("golds")) ? "0" : r.Arg("golds"), out golds) || golds < 0 || (golds > 0 && golds < h2.mailMinGolds))
-				return Refuse("Chips by mail: none, or at least " + h2.mailMinGolds + ".");
+			if (!long.TryParse(string.IsNullOrEmpty(r.Arg("golds")) ? "0" : r.Arg("golds"), out golds) || golds < 0 || (golds > 0 && golds < social.mailMinGolds))
+				return Refuse("Chips by mail: none, or at least " + social.mailMinGolds + ".");
 			if (ps.Trim().Length == 0)
 				return Refuse("The message is empty.");
 			if (!int.TryParse(r.Arg("toid"), out toid) || !state.players.TryGetValue(toid, out to))
@@ -114,7 +114,7 @@ namespace GameServer
 			if (golds > p.golds)
 				return Refuse("Not enough chips.");
 			p.golds -= golds;
-			h2.Send(p.uid, to.uid, r.Arg("title") ?? string.Empty, ps, golds);
+			social.Send(p.uid, to.uid, r.Arg("title") ?? string.Empty, ps, golds);
 			return new Hashtable { {"status", 0} };
 		}
 
@@ -141,10 +141,10 @@ namespace GameServer
 		static object Friends(ServerState state, Player p)
 		{
 			ArrayList list = new ArrayList();
-			foreach (int uid in state.hall2.Of(p.uid).friends)
+			foreach (int uid in state.hallSocial.Of(p.uid).friends)
 			{
 				Player f = state.players[uid];
-				Hall2Player h = state.hall2.Of(uid);
+				HallSocialPlayer h = state.hallSocial.Of(uid);
 				list.Add(new Hashtable {
 					{"uid", f.uid.ToString()}, {"username", f.username}, {"name", Uri.EscapeDataString(f.nickname)}, {"sex", f.sex},
 					{"golds", f.golds.ToString()}, {"level", f.level.ToString()}, {"vip", f.vip.ToString()}, {"seniorVip", "0"},
@@ -159,19 +159,19 @@ namespace GameServer
 			int uid;
 			if (r.Arg("ac") != "delinfriend" || !int.TryParse(r.Arg("fuid"), out uid))
 				return null;
-			state.hall2.Of(p.uid).friends.Remove(uid);
-			state.hall2.Of(uid).friends.Remove(p.uid);
+			state.hallSocial.Of(p.uid).friends.Remove(uid);
+			state.hallSocial.Of(uid).friends.Remove(p.uid);
 			return new Hashtable { {"ret", 0} };
 		}
 
 		static object Ranks(ServerState state, Player p)
 		{
-			Hall2State h2 = state.hall2;
-			Hall2Player me = h2.Today(p.uid, HallState.Now());
+			HallSocialState social = state.hallSocial;
+			HallSocialPlayer me = social.Today(p.uid, HallState.Now());
 			List<Player> world = new List<Player>(state.players.Values), friends = new List<Player> { p };
 			foreach (int uid in me.friends)
 				friends.Add(state.players[uid]);
-			Func<Player, long> wins = x => h2.Of(x.uid).winChanges, golds = x => x.golds + x.bank, level = x => ((long)x.level << 32) + x.exp;
+			Func<Player, long> wins = x => social.Of(x.uid).winChanges, golds = x => x.golds + x.bank, level = x => ((long)x.level << 32) + x.exp;
 			return new Hashtable {
 				{"ret", 0}, {"SelfWorldWinGold", me.winChanges}, {"SelfFriWinGold", me.winChanges},
 				{"worldRankWins", RankList(state, me, world, wins)}, {"friendRankWins", RankList(state, me, friends, wins)},
@@ -180,14 +180,14 @@ namespace GameServer
 			};
 		}
 
-		static ArrayList RankList(ServerState state, Hall2Player me, List<Player> players, Func<Player, long> key)
+		static ArrayList RankList(ServerState state, HallSocialPlayer me, List<Player> players, Func<Player, long> key)
 		{
 			players.Sort((a, b) => key(b).CompareTo(key(a)));
 			ArrayList list = new ArrayList();
 			for (int i = 0; i < players.Count && i < 10; i++)
 			{
 				Player x = players[i];
-				Hall2Player h = state.hall2.Of(x.uid);
+				HallSocialPlayer h = state.hallSocial.Of(x.uid);
 				list.Add(new Hashtable {
 					{"uid", x.uid}, {"username", x.username}, {"name", x.nickname}, {"nickname", x.nickname}, {"golds", x.golds + x.bank},
 					{"level", x.level.ToString()}, {"vip", x.vip.ToString()}, {"seniorVip", "0"}, {"changes", h.winChanges},
@@ -201,9 +201,9 @@ namespace GameServer
 
 		static object Likes(ServerState state, Player p, HttpRequest r)
 		{
-			Hall2State h2 = state.hall2;
+			HallSocialState social = state.hallSocial;
 			long now = HallState.Now();
-			Hall2Player me = h2.Today(p.uid, now);
+			HallSocialPlayer me = social.Today(p.uid, now);
 			switch (r.Arg("ac"))
 			{
 				case "like":
@@ -213,20 +213,20 @@ namespace GameServer
 						return new Hashtable { {"ret", 1} };
 					if (!me.liked.Add(uid))
 						return new Hashtable { {"ret", 2} };
-					h2.Today(uid, now).likes++;
-					p.golds += h2.likeReward;
-					return new Hashtable { {"ret", 0}, {"golds", h2.likeReward} };
+					social.Today(uid, now).likes++;
+					p.golds += social.likeReward;
+					return new Hashtable { {"ret", 0}, {"golds", social.likeReward} };
 				case "getTopRank":
 					List<Player> ranked = LikeRanking(state, now);
 					ArrayList rank = new ArrayList();
 					for (int i = 0; i < ranked.Count && i < 10; i++)
-						rank.Add(new Hashtable { {"nickname", ranked[i].nickname}, {"total", h2.Of(ranked[i].uid).likes}, {"bonus", LikeBonus(h2, i)} });
+						rank.Add(new Hashtable { {"nickname", ranked[i].nickname}, {"total", social.Of(ranked[i].uid).likes}, {"bonus", LikeBonus(social, i)} });
 					Hashtable myRank = new Hashtable { {"uid", p.uid}, {"total", me.likes}, {"can_get", me.likes > 0 && !me.likeBonusTaken ? 1 : 0} };
 					return new Hashtable { {"ret", 0}, {"data", new Hashtable { {"rank", rank}, {"myRank", myRank} }} };
 				case "getRankBonus":
 					if (me.likes == 0 || me.likeBonusTaken)
 						return new Hashtable { {"ret", 1}, {"data", new Hashtable { {"type", 0}, {"num", 0}, {"name", string.Empty} }} };
-					long num = LikeBonus(h2, LikeRanking(state, now).IndexOf(p));
+					long num = LikeBonus(social, LikeRanking(state, now).IndexOf(p));
 					me.likeBonusTaken = true;
 					p.golds += num;
 					return new Hashtable { {"ret", 0}, {"data", new Hashtable { {"type", 1}, {"num", num}, {"name", "chips"} }} };
@@ -239,27 +239,27 @@ namespace GameServer
 		{
 			List<Player> list = new List<Player>();
 			foreach (Player o in state.players.Values)
-				if (state.hall2.Today(o.uid, now).likes > 0)
+				if (state.hallSocial.Today(o.uid, now).likes > 0)
 					list.Add(o);
-			list.Sort((a, b) => state.hall2.Of(b.uid).likes.CompareTo(state.hall2.Of(a.uid).likes));
+			list.Sort((a, b) => state.hallSocial.Of(b.uid).likes.CompareTo(state.hallSocial.Of(a.uid).likes));
 			return list;
 		}
 
-		static long LikeBonus(Hall2State h2, int place)
+		static long LikeBonus(HallSocialState social, int place)
 		{
-			return h2.likeBonus[Math.Min(place, h2.likeBonus.Length - 1)];
+			return social.likeBonus[Math.Min(place, social.likeBonus.Length - 1)];
 		}
 
 		// ---- activities ----
 
 		static object Activities(ServerState state)
 		{
-			Hall2State h2 = state.hall2;
+			HallSocialState social = state.hallSocial;
 			ArrayList data = new ArrayList {
 				Activity(1, 1, "Special rooms", "Enter", string.Empty, "Play the special rooms while they are open: the best three of each room win prizes."),
-				Activity(2, 1, "Red packs", "Take", string.Empty, "Every " + h2.redPackPeriod / 60 + " minutes " + h2.redPackCount + " red packs of " + h2.redPackMin + " to " + h2.redPackMax + " chips wait to be taken, one each."),
-				Activity(3, 0, "Wheel room", "Enter", string.Empty, "The fourth room opens for the first " + h2.wheelOpen / 60 + " minutes of every hour."),
-				Activity(4, 0, "Likes", "Take", "Today", "Like the winners on the win board (" + h2.likeReward + " chips a like). The most liked players of the day take up to " + h2.likeBonus[0] + " chips."),
+				Activity(2, 1, "Red packs", "Take", string.Empty, "Every " + social.redPackPeriod / 60 + " minutes " + social.redPackCount + " red packs of " + social.redPackMin + " to " + social.redPackMax + " chips wait to be taken, one each."),
+				Activity(3, 0, "Wheel room", "Enter", string.Empty, "The fourth room opens for the first " + social.wheelOpen / 60 + " minutes of every hour."),
+				Activity(4, 0, "Likes", "Take", "Today", "Like the winners on the win board (" + social.likeReward + " chips a like). The most liked players of the day take up to " + social.likeBonus[0] + " chips."),
 				Activity(5, 0, "Recharge", "Shop", string.Empty, "Top up your chips in the shop."),
 			};
 			return new Hashtable { {"ret", 0}, {"data", data} };
@@ -271,12 +271,12 @@ namespace GameServer
 		}
 
 		// The wheel room's windows of the next day (serverlist activity_time).
-		public static ArrayList WheelWindows(Hall2State h2)
+		public static ArrayList WheelWindows(HallSocialState social)
 		{
 			ArrayList list = new ArrayList();
 			long hour = HallState.Now() / 3600 * 3600;
 			for (int i = 0; i < 24; i++)
-				list.Add(new Hashtable { {"start_time", hour + i * 3600}, {"end_time", hour + i * 3600 + h2.wheelOpen} });
+				list.Add(new Hashtable { {"start_time", hour + i * 3600}, {"end_time", hour + i * 3600 + social.wheelOpen} });
 			return list;
 		}
 
@@ -284,28 +284,28 @@ namespace GameServer
 
 		static object RedPack(Server server, ServerState state, Player p, HttpRequest r)
 		{
-			Hall2State h2 = state.hall2;
-			Hall2Player me = h2.Of(p.uid);
-			long now = HallState.Now(), round = now / h2.redPackPeriod, next = (round + 1) * h2.redPackPeriod;
-			if (h2.redPackRound != round)
+			HallSocialState social = state.hallSocial;
+			HallSocialPlayer me = social.Of(p.uid);
+			long now = HallState.Now(), round = now / social.redPackPeriod, next = (round + 1) * social.redPackPeriod;
+			if (social.redPackRound != round)
 			{
-				h2.redPackRound = round;
-				h2.redPackLeft = h2.redPackCount;
+				social.redPackRound = round;
+				social.redPackLeft = social.redPackCount;
 			}
 			switch (r.Arg("ac"))
 			{
 				case null:
-					bool open = me.redPackRound != round && h2.redPackLeft > 0;
-					long stime = open ? round * h2.redPackPeriod : next;
-					Hashtable redpack = new Hashtable { {"countdown", Math.Max(0, stime - now)}, {"stime", stime}, {"can_total", open ? h2.redPackLeft : h2.redPackCount} };
+					bool open = me.redPackRound != round && social.redPackLeft > 0;
+					long stime = open ? round * social.redPackPeriod : next;
+					Hashtable redpack = new Hashtable { {"countdown", Math.Max(0, stime - now)}, {"stime", stime}, {"can_total", open ? social.redPackLeft : social.redPackCount} };
 					return new Hashtable { {"state", 0}, {"my_redpack", null}, {"redpack", redpack}, {"next_redpack", new Hashtable { {"countdown", next - now} }} };
 				case "get_redpack":
 					if (me.redPackRound == round)
 						return new Hashtable { {"state", 2} };
-					if (h2.redPackLeft == 0)
+					if (social.redPackLeft == 0)
 						return new Hashtable { {"state", 4} };
-					long num = (h2.redPackMin + state.random.NextInt64(h2.redPackMax - h2.redPackMin + 1)) / 100 * 100;
-					h2.redPackLeft--;
+					long num = (social.redPackMin + state.random.NextInt64(social.redPackMax - social.redPackMin + 1)) / 100 * 100;
+					social.redPackLeft--;
 					me.redPackRound = round;
 					p.golds += num;
 					server.chat.Notify(p.nickname + " took " + num + " chips from a red pack!");

@@ -1,5 +1,5 @@
 // The hall's social part of the server stand-in's memory: each player's mail, friends,
-// table results for the win board, likes and red packs (Hall2Player, by uid), and what the activities offer.
+// table results for the win board, likes and red packs (HallSocialPlayer, by uid), and what the activities offer.
 // All access goes through ServerState.Lock, as for the rest of the state.
 using System;
 using System.Collections.Generic;
@@ -19,7 +19,7 @@ namespace GameServer
 		public bool read;
 	}
 
-	public class Hall2Player
+	public class HallSocialPlayer
 	{
 		public readonly List<Mail> mails = new List<Mail>();		// newest first
 		public readonly HashSet<int> friends = new HashSet<int>();
@@ -35,7 +35,7 @@ namespace GameServer
 		public long redPackRound = -1;	// the last red-pack round this player took one from
 	}
 
-	public class Hall2State : PerPlayer<Hall2Player>
+	public class HallSocialState : PerPlayer<HallSocialPlayer>
 	{
 		int nextPid = 1;
 
@@ -66,9 +66,9 @@ namespace GameServer
 		}
 
 		// The player with the day's like counts (a new day starts them again).
-		public Hall2Player Today(int uid, long now)
+		public HallSocialPlayer Today(int uid, long now)
 		{
-			Hall2Player h = Of(uid);
+			HallSocialPlayer h = Of(uid);
 			DateTime day = HallState.Day(now);
 			if (h.likeDay != day)
 			{
