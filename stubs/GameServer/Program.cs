@@ -49,7 +49,7 @@ namespace GameServer
 			HallWeb.Register(s);
 			HallSocialWeb.Register(s);
 			FpWeb.Register(s);
-			Table2Web.Register(s);
+			TableExtrasWeb.Register(s);
 			s.ports = new Ports();
 			s.http.Start(ports.http);
 			s.ports.http = s.http.port;

@@ -15,7 +15,7 @@ namespace GameServer
 			this.server = server;
 			this.sockets = sockets;
 			tables = new RoomTables(server.state.Lock);
-			tables.extras = new Table2(server.state, tables);
+			tables.extras = new TableExtras(server.state, tables);
 		}
 
 		// Called under server.state.Lock, as are Command and Leave.

@@ -87,7 +87,7 @@ namespace GameServer
 		public readonly HallState hall = new HallState();	// shop, mall, wheel, sign-in, relief, special rooms (Hall/)
 		public readonly HallSocialState hallSocial = new HallSocialState();	// mail, friends, ranks, likes, red packs, activities (Hall/)
 		public readonly FpState fp = new FpState();	// bank log, VIP rebate (Fp/)
-		public readonly Table2State table2 = new Table2State();	// the table's chest, offer, gifts and rules (Table2/)
+		public readonly TableExtrasState tableExtras = new TableExtrasState();	// the table's chest, offer, gifts and rules (Table/)
 		int nextUid = 10001;
 
 		public readonly List<RoomConfig> rooms = new List<RoomConfig> {

@@ -174,7 +174,7 @@ namespace GameServer
 					};
 					ArrayList chatservices = new ArrayList { new Hashtable { {"host", "127.0.0.1"}, {"port", server.ports.chat.ToString()} } };
 					ArrayList items = new ArrayList();
-					foreach (TableGift g in state.table2.gifts)
+					foreach (TableGift g in state.tableExtras.gifts)
 						items.Add(new Hashtable { {"name", "gift" + g.pid}, {"pid", g.pid}, {"pstones", 0}, {"pchips", g.pchips},
 							{"purpose", g.pchips + " chips: +" + g.bonuscharms + " charms, +" + g.bonuschips + " chips to the receiver"},
 							{"bonuscharms", g.bonuscharms}, {"bonuschips", g.bonuschips} });

@@ -163,7 +163,7 @@ public class Table2Tests
 		{
 			Assert.DoesNotContain(table.watchers, c => c.player.uid == HallInfo.instance.player.uid);
 			Assert.Null(table.seats[mine]);
-			Assert.Equal(stones - State.table2.kickStones, peer.player.stones);
+			Assert.Equal(stones - State.tableExtras.kickStones, peer.player.stones);
 		}
 	}
 

@@ -66,17 +66,17 @@ public class TableTests
 		Assert.Equal(2000, BJPlayerManager.instance.getSelfGamePlayer().head.betGold);
 		GameServer.ServerState state = TestWorld.server.state;
 		lock (state.Lock)
-			state.players[HallInfo.instance.player.uid].exp = (int)GameServer.Table2State.LevelExp(2) - state.table2.expWin;
+			state.players[HallInfo.instance.player.uid].exp = (int)GameServer.TableExtrasState.LevelExp(2) - state.tableExtras.expWin;
 		Click("operateButtons/stopButton");
 
 		Assert.True(EngineHost.RunUntil(() => HallInfo.instance.player.level == 2, 15));
-		long won = golds + 2000 + state.table2.levelGolds * 2;
+		long won = golds + 2000 + state.tableExtras.levelGolds * 2;
 		Assert.Equal(won, HallInfo.instance.player.golds);
 		Assert.Equal(2000, BJGameSelfManager.instance.record);
 		lock (state.Lock)
 			Assert.Equal(won, state.players[HallInfo.instance.player.uid].golds);
 		Assert.Equal(NumberUtil.formatLongNumber(won.ToString(), 0), BJPlayerManager.instance.getSelfGamePlayer().head.goldLabel.text);
-		Assert.Equal(GameServer.Table2State.LevelExp(2).ToString(), PlayerInfocontrol.intances.expText.text);
+		Assert.Equal(GameServer.TableExtrasState.LevelExp(2).ToString(), PlayerInfocontrol.intances.expText.text);
 		Assert.NotNull(GameObject.Find(Panel + "LevelUpAnimPrefab(Clone)"));
 	}
 

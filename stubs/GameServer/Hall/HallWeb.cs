@@ -11,7 +11,7 @@
 //                           ac=bankruptConfig → {bankrupt:{state 1,time,bonus}} while broke, else {bankrupt:{state:0}}
 //                           ac=bankruptBonus  → {ret:0} relief credited, else {ret:1}
 //   /mobile/shop.php        ac=list        → {pay:[6 chip packs, then 6 gem packs]} (real money: paid outside, never credited here);
-//                                            the first-charge offer's packs (Table2Web) carry bankrupt 1 and 2
+//                                            the first-charge offer's packs (TableExtrasWeb) carry bankrupt 1 and 2
 //   /product.php                           → {pt_alipay,pt_paypal,pt_iapppay} the same packs for the other channels, largest first
 //   /mobile/iapppay.php     payid&extra_params → {status:"0",result:{orderId}} an order for a channel pack and a player | {status:"1"}
 //   /main/stones_golds.php  ac=list        → [exchange packs]; ac=get&key&s → {ret:0,golds} | 1 too few gems | 3 bad key or sign;
@@ -221,7 +221,7 @@ namespace GameServer
 		static Hashtable ShopList(ServerState state)
 		{
 			ArrayList pay = Packs(state.hall.chipPacks, state.hall.gemPacks);
-			// the first-charge offer quotes the first two chip packs (Table2Web.Bankrupt): its first and second
+			// the first-charge offer quotes the first two chip packs (TableExtrasWeb.Bankrupt): its first and second
 			for (int i = 0; i < 2 && i < state.hall.chipPacks.Count; i++)
 				((Hashtable)pay[i])["bankrupt"] = i + 1;
 			return new Hashtable { {"pay", pay} };

@@ -15,7 +15,7 @@ namespace GameServer
 		public double riffSeconds = 1, betSeconds = 15, safeSeconds = 6, turnSeconds = 15, resultSeconds = 4;
 		public Random random = new Random();
 		public Func<List<string>> NewDeck;
-		public Table2 extras;	// the table's extras (Table2/): emotes, gifts, friends, kicks, the player banker, away seats, event rooms
+		public TableExtras extras;	// the table's extras (TableExtras.cs): emotes, gifts, friends, kicks, the player banker, away seats, event rooms
 		public readonly List<TableGame> tables = new List<TableGame>();
 		readonly Dictionary<GameConnection, TableGame> at = new Dictionary<GameConnection, TableGame>();
 		readonly Dictionary<RoomConfig, long> pools = new Dictionary<RoomConfig, long>();

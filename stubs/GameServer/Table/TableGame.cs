@@ -576,7 +576,7 @@ namespace GameServer
 			});
 		}
 
-		// ---- the table's commands (its extras, emotes to the player banker, are Table2's) ----
+		// ---- the table's commands (its extras, emotes to the player banker, are TableExtras's) ----
 
 		public void Command(GameConnection c, string tag, string args)
 		{

@@ -1,4 +1,4 @@
-// The table's HTTP answers, from ServerState and its Table2State. An answer this file does not
+// The table's HTTP answers, from ServerState and its TableExtrasState. An answer this file does not
 // give goes on to the path's earlier handler (404 if none).
 //
 //   /main/personal.php  type=username&username=U → {level,uid,nickname,username,exps,rounds,wins,golds,vip,seniorVip} (no session:
@@ -15,7 +15,7 @@ using System.Text;
 
 namespace GameServer
 {
-	public static class Table2Web
+	public static class TableExtrasWeb
 	{
 		public static void Register(Server server)
 		{
@@ -61,14 +61,14 @@ namespace GameServer
 		// The chest: a claim once the step's wait is over credits its chips and starts the next step's wait.
 		static Hashtable FourHour(ServerState state, Player p, bool claim)
 		{
-			Table2State t2 = state.table2;
+			TableExtrasState extras = state.tableExtras;
 			long now = HallState.Now();
-			Table2Player t = t2.Chest(p.uid, now);
+			TableExtrasPlayer t = extras.Chest(p.uid, now);
 			Hashtable reply = new Hashtable { {"state", 1} };
-			int last = t2.chestSteps.Length - 1;
-			if (claim && t.chestSeq <= last && now >= t.chestTime + t2.chestSteps[t.chestSeq])
+			int last = extras.chestSteps.Length - 1;
+			if (claim && t.chestSeq <= last && now >= t.chestTime + extras.chestSteps[t.chestSeq])
 			{
-				long bonus = t2.chestBonus[t.chestSeq];
+				long bonus = extras.chestBonus[t.chestSeq];
 				p.golds += bonus;
 				t.chestSeq++;
 				t.chestTime = now;
@@ -77,7 +77,7 @@ namespace GameServer
 			}
 			int seq = Math.Min(t.chestSeq, last);
 			reply["fourhour"] = new Hashtable { {"time", t.chestTime}, {"seq", t.chestSeq},
-				{"idx", new Hashtable { {"timelen", t2.chestSteps[seq]}, {"bonus", t2.chestBonus[seq]} }} };
+				{"idx", new Hashtable { {"timelen", extras.chestSteps[seq]}, {"bonus", extras.chestBonus[seq]} }} };
 			reply["systime"] = now;
 			return reply;
 		}
@@ -85,23 +85,23 @@ namespace GameServer
 		// The first-charge offer starts the first time a broke player asks in a day and runs offerLength seconds.
 		static Hashtable Bankrupt(ServerState state, Player p)
 		{
-			Table2State t2 = state.table2;
+			TableExtrasState extras = state.tableExtras;
 			long now = HallState.Now();
 			RoomConfig room = state.Room(p.roomid) ?? state.rooms[0];
-			Table2Player t = t2.Of(p.uid);
+			TableExtrasPlayer t = extras.Of(p.uid);
 			if (p.golds + p.bank >= room.minBringChip || state.hall.chipPacks.Count < 2)
 				return new Hashtable { {"is_show", 0} };
 			if (t.offerDay != HallState.Day(now))
 			{
 				t.offerDay = HallState.Day(now);
-				t.offerUntil = now + t2.offerLength;
+				t.offerUntil = now + extras.offerLength;
 			}
 			if (now >= t.offerUntil)
 				return new Hashtable { {"is_show", 0} };
 			Hashtable data = new Hashtable();
 			for (int i = 0; i < 2; i++)
-				data[(i + 1).ToString()] = new Hashtable { {"all_golds", state.hall.chipPacks[i].golds * (100 + t2.offerRate) / 100},
-					{"rate", t2.offerRate + "%"} };
+				data[(i + 1).ToString()] = new Hashtable { {"all_golds", state.hall.chipPacks[i].golds * (100 + extras.offerRate) / 100},
+					{"rate", extras.offerRate + "%"} };
 			return new Hashtable { {"is_show", 1}, {"count_down", t.offerUntil}, {"data", data} };
 		}
 	}

@@ -1,6 +1,6 @@
 // The table's extras in the server stand-in's memory: each player's timed chest and first-charge offer
-// (Table2Player, by uid), the gifts one can send at a table, the chest's steps, the banker's and the event rooms' rules.
-// The tables' own extras (banker queue, away seats, event-room clock) are in Table2. All access goes through ServerState.Lock.
+// (TableExtrasPlayer, by uid), the gifts one can send at a table, the chest's steps, the banker's and the event rooms' rules.
+// The tables' own extras (banker queue, away seats, event-room clock) are in TableExtras. All access goes through ServerState.Lock.
 using System;
 using System.Collections.Generic;
 
@@ -15,7 +15,7 @@ namespace GameServer
 		public int bonuscharms;
 	}
 
-	public class Table2Player
+	public class TableExtrasPlayer
 	{
 		// The timed chest of the day chestDay: step chestSeq opens chestSteps[seq] seconds after chestTime.
 		public DateTime chestDay;
@@ -26,7 +26,7 @@ namespace GameServer
 		public long offerUntil;
 	}
 
-	public class Table2State : PerPlayer<Table2Player>
+	public class TableExtrasState : PerPlayer<TableExtrasPlayer>
 	{
 		public readonly List<TableGift> gifts = new List<TableGift> {
 			new TableGift { pid = 1, pchips = 100, bonuscharms = 1 },
@@ -64,9 +64,9 @@ namespace GameServer
 		}
 
 		// The chest of the day (a new day starts from the first step).
-		public Table2Player Chest(int uid, long now)
+		public TableExtrasPlayer Chest(int uid, long now)
 		{
-			Table2Player t = Of(uid);
+			TableExtrasPlayer t = Of(uid);
 			DateTime day = HallState.Day(now);
 			if (t.chestDay != day)
 			{

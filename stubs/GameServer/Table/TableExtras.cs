@@ -49,7 +49,7 @@ namespace GameServer
 		public bool broken;
 	}
 
-	public class Table2
+	public class TableExtras
 	{
 		public readonly ServerState state;
 		readonly RoomTables tables;
@@ -57,7 +57,7 @@ namespace GameServer
 		readonly Dictionary<BastRoom, RoomConfig> bastConfigs = new Dictionary<BastRoom, RoomConfig>();
 		readonly Dictionary<BastRoom, BastBank> banks = new Dictionary<BastRoom, BastBank>();
 
-		public Table2(ServerState state, RoomTables tables)
+		public TableExtras(ServerState state, RoomTables tables)
 		{
 			this.state = state;
 			this.tables = tables;
@@ -166,7 +166,7 @@ namespace GameServer
 		void Gift(TableGame t, GameConnection c, string[] a)
 		{
 			int pid;
-			TableGift gift = a.Length == 2 && int.TryParse(a[0], out pid) ? state.table2.Gift(pid) : null;
+			TableGift gift = a.Length == 2 && int.TryParse(a[0], out pid) ? state.tableExtras.Gift(pid) : null;
 			GameConnection to = a.Length == 2 ? t.watchers.Find(o => o.player.username == a[1]) : null;
 			if (gift == null || to == null || to == c || Pos(t, c) < 0 || c.player.golds < gift.pchips)
 				return;
@@ -186,7 +186,7 @@ namespace GameServer
 					to = p;
 			HallSocialPlayer mine = state.hallSocial.Of(c.player.uid);
 			int rel = to == null ? -2 : to == c.player ? -1 : mine.friends.Contains(to.uid) ? -3
-				: mine.friends.Count >= state.table2.maxFriends || state.hallSocial.Of(to.uid).friends.Count >= state.table2.maxFriends ? -4 : 0;
+				: mine.friends.Count >= state.tableExtras.maxFriends || state.hallSocial.Of(to.uid).friends.Count >= state.tableExtras.maxFriends ? -4 : 0;
 			Hashtable reply = new Hashtable { {"fusername", username}, {"ntype", 0}, {"nrel", rel}, {"username", c.player.username},
 				{"fnickname", to == null ? string.Empty : Uri.EscapeDataString(to.nickname)} };
 			c.Send(GLID_BACCARAT_FRIEND, reply);
@@ -204,11 +204,11 @@ namespace GameServer
 			Seat target = parsed && pos > 0 && pos < 6 ? t.seats[pos] : null;
 			HallPlayer hall = state.hall.Of(c.player.uid);
 			int cards;
-			hall.amounts.TryGetValue(state.table2.kickCard, out cards);
+			hall.amounts.TryGetValue(state.tableExtras.kickCard, out cards);
 			int result = !parsed || Pos(t, c) < 0 ? 1 : pos == 0 ? 2 : target == null ? 4 : target.conn == c ? 3
 				: t.round.Contains(target) && t.state >= TableGame.DEALCARD && t.state < TableGame.RESULT ? 5
 				: type == 0 && c.player.viptusers == 0 ? 6
-				: type == 1 && cards == 0 && c.player.stones < state.table2.kickStones ? 1 : 0;
+				: type == 1 && cards == 0 && c.player.stones < state.tableExtras.kickStones ? 1 : 0;
 			Hashtable body = new Hashtable { {"result", result}, {"fromname", c.player.username},
 				{"toname", target == null ? string.Empty : target.player.username}, {"nPos", pos} };
 			if (result != 0)
@@ -219,9 +219,9 @@ namespace GameServer
 			if (type == 0 && c.player.viptusers > 0)
 				c.player.viptusers--;
 			else if (type == 1 && cards > 0)
-				hall.amounts[state.table2.kickCard] = cards - 1;
+				hall.amounts[state.tableExtras.kickCard] = cards - 1;
 			else if (type == 1)
-				c.player.stones -= state.table2.kickStones;
+				c.player.stones -= state.tableExtras.kickStones;
 			Broadcast(t, GLID_BLACKJACK_Dismissed, body);
 			GameConnection victim = target.conn;
 			victim.Send(ACK | GLID_BLACKJACK_KICKTOHALL, new Hashtable { {"result", 0}, {"nMoney", 0} });
@@ -329,7 +329,7 @@ namespace GameServer
 					int n;
 					side.idle.TryGetValue(s.player, out n);
 					side.idle[s.player] = n = t.round.Contains(s) ? 0 : n + 1;
-					if (n >= state.table2.awayRounds)
+					if (n >= state.tableExtras.awayRounds)
 					{
 						side.away.Add(s.player);
 						gone.Add(new Hashtable { {"nPos", s.pos}, {"leave", 1} });
@@ -348,7 +348,7 @@ namespace GameServer
 				Close(t, side, bank);
 				return false;
 			}
-			side.lastRound = bank.window - now < state.table2.bastLastRound;
+			side.lastRound = bank.window - now < state.tableExtras.bastLastRound;
 			if (side.lastRound && side.warnedWindow != bank.window)
 			{
 				side.warnedWindow = bank.window;
@@ -363,7 +363,7 @@ namespace GameServer
 		public void Settled(TableGame t, long bankerNet, ArrayList players)
 		{
 			TableSide side = Side(t);
-			Table2State t2 = state.table2;
+			TableExtrasState extras = state.tableExtras;
 			for (int i = 0; i < t.round.Count && i < players.Count; i++)
 			{
 				Player p = t.round[i].player;
@@ -379,13 +379,13 @@ namespace GameServer
 					hall.bastRoomType = side.bast.roomType;
 					hall.bastChanges += total;
 				}
-				int add = total > 0 ? t2.expWin : t2.expPlay, level = p.level;
+				int add = total > 0 ? extras.expWin : extras.expPlay, level = p.level;
 				p.exp += add;
-				while (p.exp >= Table2State.LevelExp(p.level + 1))
+				while (p.exp >= TableExtrasState.LevelExp(p.level + 1))
 					p.level++;
 				long gold = 0;
 				for (int l = level + 1; l <= p.level; l++)
-					gold += t2.levelGolds * l;
+					gold += extras.levelGolds * l;
 				p.golds += gold;
 				entry["exp"] = p.exp;
 				entry["level"] = p.level;
