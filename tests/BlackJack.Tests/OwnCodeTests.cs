@@ -23,7 +23,7 @@ public class OwnCodeTests
 	[Fact]
 	public void FailedReconnectsEndInTheHall()
 	{
-		Table2Tests.AtHall("own-reconnect");
+		TableExtrasTests.AtHall("own-reconnect");
 		ToTable();
 		EngineHost.RunFor(0.2f);
 		EngineHost.Click(GameObject.Find(Panel + "seats/BJGameSitDownButt(Clone)"));
@@ -50,11 +50,11 @@ public class OwnCodeTests
 	[Fact]
 	public void FriendAddedAtATableIsListedInTheHall()
 	{
-		Table2Tests.AtHall("own-friend");
+		TableExtrasTests.AtHall("own-friend");
 		EngineHost.Click(HallButtEvent.intance.friendButt.gameObject);
 		Assert.True(EngineHost.RunUntil(() => FPanelData.MyCardFriends != null, 10));
 		ToTable();
-		using Table2Tests.Peer peer = new Table2Tests.Peer("bj1");
+		using TableExtrasTests.Peer peer = new TableExtrasTests.Peer("bj1");
 
 		peer.Send("02FRID" + UserData.username);
 		string message = "成功添加牌友 " + peer.player.nickname;

@@ -5,7 +5,7 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-public class Hall2Tests
+public class HallSocialTests
 {
 	static ServerState State => TestWorld.server.state;
 
@@ -15,7 +15,7 @@ public class Hall2Tests
 		lock (State.Lock)
 		{
 			GameServer.Player p = State.NewPlayer(null);
-			device = "hall2-" + Guid.NewGuid().ToString("N");
+			device = "hallsocial-" + Guid.NewGuid().ToString("N");
 			State.guests.Add(device, p.uid);
 			return p;
 		}

@@ -9,7 +9,7 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-public class Table2Tests
+public class TableExtrasTests
 {
 	static ServerState State => TestWorld.server.state;
 
@@ -132,7 +132,7 @@ public class Table2Tests
 	[Fact]
 	public void EmoteShowsAtTheSendersSeat()
 	{
-		AtTable("table2-emote");
+		AtTable("tableextras-emote");
 		using Peer peer = new Peer("bj1");
 		int pos = PeerSits(peer, ClientTable());
 		Assert.True(EngineHost.RunUntil(() => BJPlayerManager.instance.getPos(peer.player.username) == pos, 10));
@@ -149,7 +149,7 @@ public class Table2Tests
 	[Fact]
 	public void KickSendsThePlayerToTheHall()
 	{
-		AtTable("table2-kick");
+		AtTable("tableextras-kick");
 		int mine = SitDown();
 		TableGame table = ClientTable();
 		using Peer peer = new Peer("bj1");
@@ -171,7 +171,7 @@ public class Table2Tests
 	[Fact]
 	public void OwnedPaidEmoteSetIsLit()
 	{
-		AtTable("table2-smile", p => { State.hall.Of(p.uid).smiles["8"] = HallState.Now() + 86400; State.hall.Of(p.uid).amounts["39"] = 1; });
+		AtTable("tableextras-smile", p => { State.hall.Of(p.uid).smiles["8"] = HallState.Now() + 86400; State.hall.Of(p.uid).amounts["39"] = 1; });
 		GameEmoManager emo = GameObject.Find(Panel + "emoPanel").GetComponent<GameEmoManager>();
 		Assert.True(EngineHost.RunUntil(() => emo.EmoGrid2.childCount == 20, 10));
 
@@ -184,7 +184,7 @@ public class Table2Tests
 	[Fact]
 	public void LottoTicketAfterABetMovesGold()
 	{
-		AtTable("table2-lotto");
+		AtTable("tableextras-lotto");
 		SitDown();
 		EngineHost.Click(GameObject.Find(Panel + "LottoPanel2"));
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find(Panel + "betButtons/BJGameChipButt_1(Clone)") != null, 10));
@@ -219,7 +219,7 @@ public class Table2Tests
 	[Fact]
 	public void GiftPaysItsPriceAndReachesTheReceiver()
 	{
-		AtTable("table2-gift");
+		AtTable("tableextras-gift");
 		SitDown();
 		using Peer peer = new Peer("bj1");
 		int pos = PeerSits(peer, ClientTable());
@@ -238,7 +238,7 @@ public class Table2Tests
 	[Fact]
 	public void FirstChargeOfferWhenUnderTheRoomsMinimum()
 	{
-		AtTable("table2-broke", p => p.golds = State.rooms[0].minBringChip);
+		AtTable("tableextras-broke", p => p.golds = State.rooms[0].minBringChip);
 		SitDown();
 		using Peer peer = new Peer("bj1");
 		SendGift(PeerSits(peer, ClientTable()), 1);
@@ -250,7 +250,7 @@ public class Table2Tests
 	[Fact]
 	public void BeBankerThenQuit()
 	{
-		AtTable("table2-banker", p => p.golds = State.rooms[0].minbosscoin);
+		AtTable("tableextras-banker", p => p.golds = State.rooms[0].minbosscoin);
 		SitDown();
 		EngineHost.RunFor(0.2f);
 		BJGameBeBankerButton button = BJGameBeBankerButton.intance;
@@ -275,7 +275,7 @@ public class Table2Tests
 		}
 		try
 		{
-			AtHall("table2-event");
+			AtHall("tableextras-event");
 			EngineHost.RunFor(0.2f);
 			EngineHost.Click(GameObject.Find("/Canvas/HallPanel/HallButtEvent/ActiveButton"));
 			EngineHost.RunFor(2f);	// the panel's rooms and the event's window come from the server
