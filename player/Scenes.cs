@@ -136,8 +136,8 @@ public static class Scenes
 		HallSceneManager manager = Node("HallSceneManager", null, typeof(HallSceneManager), typeof(HallStartBastData)).GetComponent<HallSceneManager>();
 		manager.topPanel = (RectTransform)top.transform;
 		Node("NewAccountButton", Node("Panel", null).transform, typeof(CyradorHallNewAccountBtn));
-		Hall2(hallPanel);
-		Hall1(hallPanel, manager);
+		HallSocial(hallPanel);
+		HallRoomsAndShops(hallPanel, manager);
 		HallFp(hallPanel);
 	}
 
@@ -153,7 +153,7 @@ public static class Scenes
 	// The top bar: the player, the wheel, the relief fund (hidden until the server offers it), the top lotto (its list has
 	// a return button). The shop and the mall are active at load (their intance is used before they open), parked below the
 	// screen; the menu bar (HallButtEvent) is the menu that "menuButton" opens and closes.
-	static void Hall1(Transform hallPanel, HallSceneManager manager)
+	static void HallRoomsAndShops(Transform hallPanel, HallSceneManager manager)
 	{
 		GameObject.Find("SoundsManager").GetComponent<SoundsManager>().TurnTableSound = Resources.Load<AudioClip>("TurnTableSound");
 		Wire<TurnTable>(Prefab("TurnTablePrefab"), "spinButt", "panel/spinButt", "moreSpinButt", "panel/moreSpinButt", "backButt", "tipInfo/backButt",
@@ -258,7 +258,7 @@ public static class Scenes
 
 	// Mail, friends, ranks, activities and chat. The mail panel shows a list as its grid's
 	// parent.parent; a rank grid's parent is its board. The menu opens the mail, activity and friend panels by button name.
-	static void Hall2(Transform hallPanel)
+	static void HallSocial(Transform hallPanel)
 	{
 		// The write page is hidden until its tab opens it, so it builds its friend list after it has the chosen friend.
 		GameObject write = Wire<FPEmailManager>(Prefab("HallEmailPanel"), "writeEmailbutt", "writeButt",
@@ -546,7 +546,7 @@ public static class Scenes
 	static void Game()
 	{
 		GamePrefabs();
-		Table2Prefabs();
+		TableExtrasPrefabs();
 		Transform panel = Node("GamePanel", Canvas(), typeof(RectTransform)).transform;
 		Node("UICamera", null, typeof(Camera));
 		Node("Panel", null);
@@ -611,13 +611,13 @@ public static class Scenes
 		bar.SendExpressButt = Listener("SendExpressButt", bar.transform);
 		bar.chatButt = Listener("chatButt", bar.transform);
 		bar.lottoButt = Listener("lottoButt", bar.transform);
-		Table2(panel, scene, self, bar);
+		TableExtras(panel, scene, self, bar);
 	}
 
 	// The prefabs of the table's extras, wired before the scene has listeners of its own: the player panel
 	// (a gift's click calls the panel's itemButtonClick(1..6), as the prefab's entry does), the paid emote buttons (an image
 	// to darken), the menu's settings, the settings panel, the chat panel, the first-charge offer.
-	static void Table2Prefabs()
+	static void TableExtrasPrefabs()
 	{
 		Transform info = Wire<BJGameUserInfoPanel>(Prefab("GamePrefab/BJPlayerInfoPrefab")).transform;
 		for (int i = 1; i <= 6; i++)
@@ -645,7 +645,7 @@ public static class Scenes
 
 	// The table's extras: the emote picker parked above the table (its tabs are told apart by name), the chest on the
 	// toolbar, the chat panel below the table, the away button (shown while away) and the first-charge offer's button.
-	static void Table2(Transform panel, BJGameSceneManager scene, BJGameSelfManager self, BJGameButtsContral bar)
+	static void TableExtras(Transform panel, BJGameSceneManager scene, BJGameSelfManager self, BJGameButtsContral bar)
 	{
 		GameEmoManager emo = Node("emoPanel", panel, typeof(RectTransform), typeof(GameEmoManager)).GetComponent<GameEmoManager>();
 		emo.transform.localPosition = new Vector3(0, 1000, 0);
