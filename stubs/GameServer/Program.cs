@@ -47,9 +47,9 @@ namespace GameServer
 			s.chat = new ChatServer(s);
 			Web.Register(s);
 			HallWeb.Register(s);
-			Hall2Web.Register(s);
+			HallSocialWeb.Register(s);
 			FpWeb.Register(s);
-			Table2Web.Register(s);
+			TableExtrasWeb.Register(s);
 			s.ports = new Ports();
 			s.http.Start(ports.http);
 			s.ports.http = s.http.port;
