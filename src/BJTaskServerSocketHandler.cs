@@ -264,10 +264,7 @@ public class BJTaskServerSocketHandler : MonoBehaviour,BGISocket
     
     void OnDestroy(){
         if (BJTaskServerSocketHandler.onlyone != null && BJTaskServerSocketHandler.onlyone != this)
-        {
-            clearData();
             return;
-        }
         disconnect();
     }
     #endregion

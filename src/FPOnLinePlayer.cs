@@ -150,12 +150,9 @@ public class FPOnLinePlayer : MonoBehaviour
         if (this.sortOnlineItems.ContainsKey(id))
         {
             GameObject gameObject = this.sortOnlineItems[id];
-            // The row is dropped from OnlineFriend whenever it is listed there, even if friendship
-            // changed since the row was added.
-            if (this.OnlineFriend.Contains(gameObject))
-            {
-                this.OnlineFriend.Remove(gameObject);
-            }
+            // The row is dropped from OnlineFriend even if friendship changed since it was added;
+            // Remove does nothing for a row that isn't listed.
+            this.OnlineFriend.Remove(gameObject);
             DestroyImmediate(gameObject);
             this.sortOnlineItems.Remove(id);
         }

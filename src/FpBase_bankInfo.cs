@@ -59,9 +59,9 @@ public class FpBase_bankInfo : MonoBehaviour
 	    }
 	    private void bankCallBack(System.Object data) {
 
-			// A null response removes the loading overlay and returns; the panel stays hidden.
-			if (data == null) { deletLoading(); return; }
 			deletLoading();
+			// A null response returns here, after the loading overlay is gone; the panel stays hidden.
+			if (data == null) {	return; }
 	        String result = data.ToString();          
 	       
 	        // The body must decode to an object with a "ret" field; if that key is missing,

@@ -113,8 +113,8 @@ public class FpBase_vipInfo : MonoBehaviour
 	 
 		 
 	    private void rebateCallback(System.Object data){
-	    	if (data == null) { deletLoading(); return; }
 					deletLoading();
+	    	if (data == null) { return; }
 					String result = data.ToString();
 					if(result!=null && result !=""){
 						Destroy(load); load=null;
