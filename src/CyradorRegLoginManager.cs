@@ -45,7 +45,7 @@ public class CyradorRegLoginManager : MonoBehaviour
                 loginEmail.transform.parent.parent.gameObject.SetActive(true);
                 string loginEmail_parent = PlayerPrefs.GetString("loginEmail", string.Empty);
                 string loginPass_parent = PlayerPrefs.GetString("loginPass", string.Empty);
-                if (!string.IsNullOrEmpty(loginEmail_parent) && !string.IsNullOrEmpty(loginPass_parent))
+                if (!string.IsNullOrEmpty(loginEmail_parent))
                 {
                     emailAccount = loginEmail_parent;
                     loginPass.text = loginPass_parent;
@@ -207,7 +207,7 @@ public class CyradorRegLoginManager : MonoBehaviour
             isCyradorAcccountCreate = true;
             emailAccount = regEmail.text;
             PlayerPrefs.SetString("loginEmail", regEmail.text);
-            PlayerPrefs.SetString("loginPass", regPass.text);
+            PlayerPrefs.DeleteKey("loginPass");
             UserData.loginType = UserData.LoginType.GardeVio;
             showAlert(Localization.instance.Get("regstatus1"), Relogin);
             cyradorAccess_token = (getdata["data"] as Hashtable)["access_token"].ToString();
@@ -298,7 +298,7 @@ public class CyradorRegLoginManager : MonoBehaviour
         {
             emailAccount = loginEmail.text;
             PlayerPrefs.SetString("loginEmail", loginEmail.text);
-            PlayerPrefs.SetString("loginPass", loginPass.text);
+            PlayerPrefs.DeleteKey("loginPass");
 
             Debug.LogError("loginEmail--"+loginEmail.text);
 

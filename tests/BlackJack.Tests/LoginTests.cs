@@ -63,9 +63,8 @@ public class LoginTests
 		Assert.Equal(Application.version, Configs.version);	// taken at the start, for the settings page
 	}
 
-	// Account login with a wrong password: the refusal is shown and the player stays at the login screen.
-	[Fact]
-	public void WrongPasswordIsRefused()
+	// Ann's account (password "right") logs in from the login form with the password given.
+	static void AccountLogin(string password)
 	{
 		lock (TestWorld.server.state.Lock)
 			TestWorld.server.state.accounts["ann@example.com"] = new GameServer.Account { email = "ann@example.com", password = "right",
@@ -73,8 +72,27 @@ public class LoginTests
 		TestWorld.AtLogin();
 		EngineHost.Click(GameObject.Find("/Canvas/CyradorButton"));
 		EngineHost.Type(GameObject.Find("/Canvas/RegLogin/Login/emailRow/loginEmail"), "ann@example.com");
-		EngineHost.Type(GameObject.Find("/Canvas/RegLogin/Login/passRow/loginPass"), "wrong");
+		EngineHost.Type(GameObject.Find("/Canvas/RegLogin/Login/passRow/loginPass"), password);
 		EngineHost.Click(GameObject.Find("/Canvas/RegLogin/Login/ButtonLogin"));
+	}
+
+	// Account login: the hall is reached; the device keeps the e-mail for the form, not the password.
+	[Fact]
+	public void AccountLoginKeepsNoPassword()
+	{
+		AccountLogin("right");
+
+		Assert.True(EngineHost.RunUntil(() => EngineHost.SceneName == "Hall", 10));
+		Assert.Equal(UserData.LoginType.GardeVio, UserData.loginType);
+		Assert.Equal("ann@example.com", PlayerPrefs.GetString("loginEmail", ""));
+		Assert.Equal("", PlayerPrefs.GetString("loginPass", ""));
+	}
+
+	// Account login with a wrong password: the refusal is shown and the player stays at the login screen.
+	[Fact]
+	public void WrongPasswordIsRefused()
+	{
+		AccountLogin("wrong");
 
 		Assert.True(EngineHost.RunUntil(() => TestWorld.Alert() != null, 10));
 		Assert.Equal("Login failed. Please check your e-mail and password.", TestWorld.Alert().Find("title").GetComponent<Text>().text);
