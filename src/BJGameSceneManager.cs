@@ -368,7 +368,7 @@ public class BJGameSceneManager : MonoBehaviour
                     playerManager.getSelfGamePlayer().updateGold(selfManager.selfBetTotal);
                 }, 0.5f);
             }
-            else if (selfManager.selfBetTotal > HallInfo.instance.currentRoomInfo.LessBet && selfManager.selfBetTotal > 0)
+            else if (selfManager.selfBetTotal >= HallInfo.instance.currentRoomInfo.LessBet && selfManager.selfBetTotal > 0)
             {
                 selfManager.okBetButtonClicked();
             }

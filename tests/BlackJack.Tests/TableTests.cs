@@ -33,9 +33,17 @@ public class TableTests
 	// stake is returned.
 	static long StakeAndDeal(string deck, int chip = 1, bool ahead = false)
 	{
+		SitDown(deck);
+		long golds = HallInfo.instance.player.golds;
+		Stake(chip, ahead);
+		return golds;
+	}
+
+	// A guest at the first room sits down on the deck given; the player's table is returned.
+	static GameServer.TableGame SitDown(string deck)
+	{
 		TestWorld.server.sockets.room.tables.NewDeck = () => new List<string>(deck.Split(','));
 		AtTable();
-		long golds = HallInfo.instance.player.golds;
 		GameServer.RoomTables tables = TestWorld.server.sockets.room.tables;
 		GameServer.TableGame table;
 		lock (tables.Lock)
@@ -43,8 +51,7 @@ public class TableTests
 		// a round that an earlier test's player began deals from its own deck: sit down once the table is idle
 		Assert.True(EngineHost.RunUntil(() => table.state == GameServer.TableGame.INVALID, 30));
 		Click("seats/BJGameSitDownButt(Clone)");
-		Stake(chip, ahead);
-		return golds;
+		return table;
 	}
 
 	static void Stake(int chip, bool ahead)
@@ -146,6 +153,22 @@ public class TableTests
 		EngineHost.RunFor(1);
 		Assert.True(Operate.doubleButton.gameObject.activeInHierarchy);
 		Assert.Equal(100, BJPlayerManager.instance.getSelfGamePlayer().head.betGold);
+	}
+
+	// The device stalls as the betting opens, so the betting ends before its own confirm is due: a stake of exactly the
+	// room's least bet (room 1's first chip) is sent then and dealt, not left on the table while the cards are shuffled.
+	[Fact]
+	public void LeastStakeIsSentWhenBettingEnds()
+	{
+		GameServer.TableGame table = SitDown("sT,c8,s9,h9");
+		Assert.True(EngineHost.RunUntil(() => table.state == GameServer.TableGame.RIFF, 10));
+		System.Threading.Thread.Sleep(4000);
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(Panel + "betButtons/BJGameChipButt_1(Clone)") != null, 10));
+		Click("betButtons/BJGameChipButt_1(Clone)");
+
+		Assert.True(EngineHost.RunUntil(() => table.state == GameServer.TableGame.RIFF
+			|| Operate.stopButton.gameObject.activeInHierarchy && Operate.stopButton.isActive, 20));
+		Assert.NotEqual(GameServer.TableGame.RIFF, table.state);
 	}
 
 	// The quick bet: the slider is let go at the middle, then minus and plus bring the stake back; the label shows the stake.
